@@ -1,0 +1,13 @@
+namespace ValnoLio.Frameworks.WindowsUI.Commands.ApplicationCommands
+{
+    public class SaveAllCommand : FormCommandBase
+    {
+        public override void Execute()
+        {
+            if (this.ParentForm != null)
+            {
+                this.ParentForm.SaveAllCommandExecuted();
+            }
+        }
+    }
+}

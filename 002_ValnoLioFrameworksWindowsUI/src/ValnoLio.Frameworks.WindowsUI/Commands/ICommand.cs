@@ -1,0 +1,8 @@
+namespace ValnoLio.Frameworks.WindowsUI.Commands
+{
+    public interface ICommand
+    {
+        object Tag { get; set; }
+        void Execute();
+    }
+}

@@ -1,0 +1,9 @@
+using DevExpress.XtraGrid;
+
+namespace ValnoLio.Frameworks.WindowsUI.Forms.DevForms
+{
+    public interface IDevGridForm
+    {
+        GridControl GetCurrnetGrid();
+    }
+}

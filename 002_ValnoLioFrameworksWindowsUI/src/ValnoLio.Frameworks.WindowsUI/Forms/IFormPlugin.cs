@@ -1,0 +1,9 @@
+namespace ValnoLio.Frameworks.WindowsUI.Forms
+{
+    using System;
+
+    public interface IFormPlugin : IDisposable
+    {
+        bool IsMdiContainer { get; set; }
+    }
+}
