@@ -296,6 +296,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
         {
             try
             {
+                paramClient.Disconnect();
                 if (Clients.Contains(paramClient))
                 {
                     lock (Clients)
@@ -306,7 +307,6 @@ namespace ValnoLio.Frameworks.Communications.Sockets
                         }
                     }
                 }
-                paramClient.Disconnect();
             }
             catch (Exception ex)
             {

@@ -79,13 +79,14 @@ namespace ValnoLio.Frameworks.Communications.Sockets
         }
 
         private ITimer timer = new AsyncTimer(10);
+        private int receiveInterval = 10;
         /// <summary>
         /// 接收的间隔时间
         /// </summary>
         public int ReceiveInterval
         {
-            get { return timer.Interval; }
-            set { timer.Interval = value; }
+            get { return receiveInterval; }
+            set { receiveInterval = timer.Interval = value; }
         }
 
         private object tag;

@@ -235,6 +235,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
         {
             try
             {
+                paramClient.Disconnect();
                 if (this.Clients.Contains(paramClient))
                 {
                     lock (this.Clients)
@@ -245,7 +246,6 @@ namespace ValnoLio.Frameworks.Communications.Sockets
                         }
                     }
                 }
-                paramClient.Disconnect();
             }
             catch (Exception ex)
             {
