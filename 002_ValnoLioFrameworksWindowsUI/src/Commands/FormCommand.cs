@@ -17,7 +17,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Commands
                     if (f.GetType().Equals(currentForm.GetType())) //如果当前窗口已经打开过
                     {
                         f.Activate();
-                        currentForm.WindowState = FormWindowState.Maximized;
+                        f.WindowState = FormWindowState.Maximized;
                         return;
                     }
                 }

@@ -1,7 +1,6 @@
 using ValnoLio.Frameworks;
 using ValnoLio.Frameworks.Configuration;
 using ValnoLio.Frameworks.Logger;
-using ValnoLio.Frameworks.Mvc.StateParam;
 using ValnoLio.Frameworks.WindowsUI.DoBusiness;
 using System;
 using System.Collections;

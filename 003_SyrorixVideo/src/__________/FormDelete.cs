@@ -11,7 +11,6 @@ namespace Syrorix.Video
     using Syrorix.Video.Base.IO;
     using Syrorix.Video.Base;
     using Syrorix.Video.DataEntity;
-    using Syrorix.Video.DataEntity.Struct;
 
     /// <remarks>
     /// 删除功能

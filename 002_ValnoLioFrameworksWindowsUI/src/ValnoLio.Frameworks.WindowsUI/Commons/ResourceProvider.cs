@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ValnoLio.Frameworks.Permissions.Failures;
 using System.Resources;
 using System.Reflection;
 using ValnoLio.Frameworks.WindowsUI.Commons;

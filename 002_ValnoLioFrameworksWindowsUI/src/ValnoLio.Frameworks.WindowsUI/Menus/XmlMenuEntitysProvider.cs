@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using ValnoLio.Frameworks.WindowsUI.Commons;
-using ValnoLio.Frameworks.WindowsUI.Images;
-using ValnoLio.Frameworks.WindowsUI.Forms.ChildForms;
 using System.Xml.Linq;
 using System.Linq;
 

@@ -10,6 +10,7 @@ using System.Threading;
 using System.Windows.Forms;
 using ValnoLio.Frameworks.Configuration;
 using ValnoLio.Frameworks.WindowsUI;
+using ValnoLio.Frameworks.WindowsUI.DoBusiness;
 using Syrorix.Video.Base;
 using Syrorix.Video.Base.IO;
 using Syrorix.Video.Base.TempAdjust;

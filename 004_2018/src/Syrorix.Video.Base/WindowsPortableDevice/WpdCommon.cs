@@ -47,8 +47,8 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                 pars[0] = m_WindowsPortableDevice;
                 string[] sds = GetCopyName(m_WindowsPortableDevice.DeviceID, sdHt);
                 pars[1] = sds;
-                pars[2] = outPath;
-                pars[3] = index;
+                pars[2] = index;
+                pars[3] = outPath;
                 if (sds[0] != null)
                 {
                     CopyCacheSinglePhoto(pars);
@@ -220,10 +220,10 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
 
                                 index += 1;
                             }
-                        }
-                        else
-                        {
-                            return;
+                            else
+                            {
+                                return;
+                            }
                         }
                     }
                 }
@@ -278,10 +278,6 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                                 Directory.CreateDirectory(temp);
 
                             device.GetFile(file, temp);
-                        }
-                        else
-                        {
-                            return;
                         }
                     }
                 }

@@ -330,7 +330,7 @@ namespace Syrorix.Video.Base
                     wavList += "\r\n";
                 }
                 File.WriteAllText(audioPath + "\\audiolist.txt", wavList);
-                string arguments = "-f concat -i \"" + audioPath + "\\audiolist.txt\" -c copy \"" + audioPath + "\\project.wav\"";
+                string arguments = "-safe 0 -f concat -i \"" + audioPath + "\\audiolist.txt\" -c copy \"" + audioPath + "\\project.wav\"";
                 Process myProcess = new Process
                 {
                     StartInfo =

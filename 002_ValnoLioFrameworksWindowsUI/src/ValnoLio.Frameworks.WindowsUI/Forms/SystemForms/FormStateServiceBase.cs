@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using ValnoLio.Frameworks.Commons.Delegates;
-using ValnoLio.Frameworks.Commons.Extensions;
 using ValnoLio.Frameworks.Commons.Interfaces;
 using IContainer = System.ComponentModel.IContainer;
 

@@ -85,6 +85,20 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms.SystemForms
         {
 
         }
+
+        /// <summary>
+        /// 保存全部子窗体
+        /// </summary>
+        public virtual void SaveAllCommandExecuted()
+        {
+            foreach (Form child in this.MdiChildren)
+            {
+                if (child is IFormMdi)
+                {
+                    ((IFormMdi)child).SaveCommandExecuted();
+                }
+            }
+        }
         /// <summary>
         /// 清理所有正在使用的资源。
         /// </summary>

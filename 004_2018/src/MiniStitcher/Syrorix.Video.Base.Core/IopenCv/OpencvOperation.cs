@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using Emgu.CV.Structure;
 
 namespace Syrorix.Video.Base
 {
@@ -43,7 +42,7 @@ namespace Syrorix.Video.Base
                     {
                         if (mat != null)
                         {
-                            mat.Bitmap.Save(savePath, ImageFormat.Jpeg);
+                            using (FileStream fs = File.Create(savePath)) mat.Bitmap.Save(fs, ImageFormat.Jpeg);
                         }
                         else
                         {
@@ -76,7 +75,7 @@ namespace Syrorix.Video.Base
                     {
                         if (mat != null)
                         {
-                            mat.Bitmap.Save(savePath, ImageFormat.Jpeg);
+                            using (FileStream fs = File.Create(savePath)) mat.Bitmap.Save(fs, ImageFormat.Jpeg);
                         }
                         else
                         {

@@ -125,11 +125,11 @@ namespace Syrorix.Video.Base
             {
                 if (imageCount == 7)
                 {
-                    arg = "--input_dir_base \"" + Application.StartupPath + "\\Temp/\" --rig_spec 7pt4.xml --image_input 7pt3.xml --out_file Temp\\Project.jpg";
+                    arg = "--input_dir_base \"" + Application.StartupPath + "\\Temp/\" --rig_spec 7pt4.xml --image_input 7pt3.xml --out_file \"Temp\\Project.jpg\"";
                 }
                 else
                 {
-                    arg = "--input_dir_base \"" + Application.StartupPath + "\\Temp/\" --rig_spec 6pt4.xml --image_input 6pt3.xml --out_file Temp\\Project.jpg";
+                    arg = "--input_dir_base \"" + Application.StartupPath + "\\Temp/\" --rig_spec 6pt4.xml --image_input 6pt3.xml --out_file \"Temp\\Project.jpg\"";
                 }
             }
             else
@@ -267,7 +267,7 @@ namespace Syrorix.Video.Base
             string[] allPtsPath = str.Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
             foreach (string path in allPtsPath)
             {
-                string ptsPath = path.Replace("\"", "");
+                string ptsPath = path.Replace("\"", "").Trim();
                 if (!string.IsNullOrEmpty(ptsPath) && File.Exists(ptsPath))
                 {
                     string folderPath = ptsPath.Replace(@"\PTGuiTemplate.pts", "");

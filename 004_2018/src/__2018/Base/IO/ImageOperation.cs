@@ -21,8 +21,8 @@ namespace Syrorix.Video.Base.IO
         /// <returns></returns>
         public static bool ImgCombine(string oldPath, string fillPath, string savePath, decimal proportion)
         {
-            Image oldimg = Image.FromFile(oldPath);
-            Image fillimg = Image.FromFile(fillPath);
+            Image oldimg = Image.FromStream(new MemoryStream(File.ReadAllBytes(oldPath)));
+            Image fillimg = Image.FromStream(new MemoryStream(File.ReadAllBytes(fillPath)));
             Bitmap bmp = new Bitmap(oldimg.Width, oldimg.Height);
 
             try
@@ -32,7 +32,7 @@ namespace Syrorix.Video.Base.IO
                 g.DrawImage(oldimg, new Rectangle(0, 0, oldimg.Width, oldimg.Height), 0, 0, oldimg.Width, oldimg.Height, GraphicsUnit.Pixel);
                 g.DrawImage(fillimg, new Point(0, oldimg.Height - Convert.ToInt32(oldimg.Height * proportion)));
                 File.Delete(savePath);
-                bmp.Save(savePath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                using (FileStream fs = File.Create(savePath)) bmp.Save(fs, System.Drawing.Imaging.ImageFormat.Jpeg);
                 return true;
             }
             catch(Exception ex)

@@ -1,0 +1,101 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using ValnoLio.Frameworks.Communications.Sockets;
+using Xunit;
+
+namespace Syrorix.Tests.Frameworks
+{
+    public class SocketsTests
+    {
+        private const int Wait = 10000;
+
+        private static int FreeTcpPort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>连接、双向收发、服务端移除客户端，两端都收到断开事件。</summary>
+        private static void Exchange(ITcpServer server, ITcpClient client)
+        {
+            ITcpClient session = null;
+            byte[] fromClient = null, fromServer = null;
+            ManualResetEventSlim connected = new ManualResetEventSlim(), serverGot = new ManualResetEventSlim(), clientGot = new ManualResetEventSlim();
+            ManualResetEventSlim removed = new ManualResetEventSlim(), clientClosed = new ManualResetEventSlim();
+            server.OnClientConnected += (s, e) => { session = e.Client; connected.Set(); };
+            server.OnClientDataAvailable += (s, e) => { fromClient = e.Data; serverGot.Set(); };
+            server.OnClientDisconnected += (s, e) => removed.Set();
+            client.DataAvailable += (s, e) => { fromServer = e.Data; clientGot.Set(); };
+            client.OnDisconnected += (s, e) => clientClosed.Set();
+            try
+            {
+                server.Open();
+                client.Connect();
+                Assert.True(client.Connected);
+                Assert.True(connected.Wait(Wait), "connected");
+
+                client.Send(new byte[] { 1, 2, 3 });
+                Assert.True(serverGot.Wait(Wait), "serverGot");
+                Assert.Equal(new byte[] { 1, 2, 3 }, fromClient);
+
+                server.Broadcast(new byte[] { 4, 5 });
+                Assert.True(clientGot.Wait(Wait), "clientGot");
+                Assert.Equal(new byte[] { 4, 5 }, fromServer);
+
+                server.RemoveClient(session.RemoteEndPoint.ToString());
+                Assert.True(removed.Wait(Wait), "removed");
+                Assert.Empty(server.Clients);
+                Assert.True(clientClosed.Wait(Wait), "clientClosed");
+            }
+            finally
+            {
+                client.Dispose();
+                if (session != null)
+                    session.Dispose();
+                server.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AsyncServerAndClientExchangeBytes()
+        {
+            int port = FreeTcpPort();
+            Exchange(new AsyncTcpServer("127.0.0.1", port), new AsyncTcpClient("127.0.0.1", port));
+        }
+
+        [Fact]
+        public void SyncServerAndClientExchangeBytes()
+        {
+            int port = FreeTcpPort();
+            SyncTcpClient client = new SyncTcpClient("127.0.0.1", port);
+            client.ReceiveInterval = 20;
+            Exchange(new SyncTcpServer("127.0.0.1", port), client);
+            Assert.Equal(20, client.ReceiveInterval);
+        }
+
+        [Fact]
+        public void UdpClientReceivesDatagram()
+        {
+            int portA, portB;
+            using (UdpClient a = new UdpClient(0), b = new UdpClient(0))
+            {
+                portA = ((IPEndPoint)a.Client.LocalEndPoint).Port;
+                portB = ((IPEndPoint)b.Client.LocalEndPoint).Port;
+            }
+            byte[] received = null;
+            ManualResetEventSlim got = new ManualResetEventSlim();
+            using (SyncUdpClient sender = new SyncUdpClient(portA, portB, "127.0.0.1"))
+            using (SyncUdpClient receiver = new SyncUdpClient(portB, portA, "127.0.0.1"))
+            {
+                receiver.DataAvailable += (s, e) => { received = e.Data; got.Set(); };
+                sender.Send(new byte[] { 7, 8, 9 });
+                Assert.True(got.Wait(Wait), "got");
+                Assert.Equal(new byte[] { 7, 8, 9 }, received);
+            }
+        }
+    }
+}
