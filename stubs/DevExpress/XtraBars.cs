@@ -1,5 +1,5 @@
 // 替身：代替 DevExpress.XtraBars（BarManager、Bar、BarItem、BarSubItem、BarButtonItem、分类、快捷键），
-// 主菜单条做成 MenuStrip，其余工具条做成 ToolStrip，放在 BarDockControl（ToolStripPanel）里。
+// 主菜单条做成 MenuStrip，其余工具条做成 ToolStrip，按行排在 BarDockControl（Panel）里。
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -99,17 +99,13 @@ namespace DevExpress.XtraBars
     public class ItemClickEventArgs : EventArgs
     {
         /// <summary>构造</summary>
-        public ItemClickEventArgs(BarItem item, BarItemLink link)
+        public ItemClickEventArgs(BarItem item)
         {
             Item = item;
-            Link = link;
         }
 
         /// <summary>被单击的项</summary>
         public BarItem Item { get; private set; }
-
-        /// <summary>被单击的链接</summary>
-        public BarItemLink Link { get; private set; }
     }
 
     /// <summary>工具条选项</summary>
@@ -215,15 +211,9 @@ namespace DevExpress.XtraBars
         /// <summary>分类标识</summary>
         public Guid CategoryGuid { get; set; }
 
-        /// <summary>模拟单击</summary>
-        public void PerformClick()
+        internal virtual void OnClick()
         {
-            OnClick(null);
-        }
-
-        internal virtual void OnClick(BarItemLink link)
-        {
-            if (ItemClick != null) ItemClick(this, new ItemClickEventArgs(this, link));
+            if (ItemClick != null) ItemClick(this, new ItemClickEventArgs(this));
         }
 
         /// <summary>为一个链接造出显示用的条目</summary>
@@ -233,7 +223,7 @@ namespace DevExpress.XtraBars
         {
             ToolStripItem stripItem = CreateStripItem(inMenu);
             stripItem.Tag = link;
-            stripItem.Click += delegate { if (Enabled) OnClick(link); };
+            stripItem.Click += delegate { if (Enabled) OnClick(); };
             StripItems.Add(stripItem);
             Apply(stripItem);
             return stripItem;
@@ -289,15 +279,15 @@ namespace DevExpress.XtraBars
         /// <summary>开关按钮是否按下</summary>
         public bool Down { get { return down; } set { down = value; Refresh(); } }
 
-        internal override void OnClick(BarItemLink link)
+        internal override void OnClick()
         {
             if (ButtonStyle == BarButtonStyle.Check) Down = !Down;
-            base.OnClick(link);
+            base.OnClick();
         }
 
         internal override ToolStripItem CreateStripItem(bool inMenu)
         {
-            return inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
+            return inMenu ? (ToolStripItem)new ToolStripMenuItem() : new BarStripButton();
         }
 
         internal override void Apply(ToolStripItem stripItem)
@@ -305,6 +295,20 @@ namespace DevExpress.XtraBars
             base.Apply(stripItem);
             if (stripItem is ToolStripMenuItem) ((ToolStripMenuItem)stripItem).Checked = Down;
             if (stripItem is ToolStripButton) ((ToolStripButton)stripItem).Checked = Down;
+        }
+    }
+
+    /// <summary>工具条按钮（图标和文字并排时宽度包括两者）</summary>
+    internal class BarStripButton : ToolStripButton
+    {
+        public override Size GetPreferredSize(Size constrainingSize)
+        {
+            Size size = base.GetPreferredSize(constrainingSize);
+            if (DisplayStyle == ToolStripItemDisplayStyle.ImageAndText && Image != null)
+            {
+                size.Width = Math.Max(size.Width, TextRenderer.MeasureText(Text, Font).Width + Image.Width + Padding.Horizontal + 8);
+            }
+            return size;
         }
     }
 
@@ -347,23 +351,35 @@ namespace DevExpress.XtraBars
         }
     }
 
-    /// <summary>按链接重建条目</summary>
+    /// <summary>按链接重建条目（只换掉由链接造出的条目和分隔线）</summary>
     internal static class BarLinks
     {
+        private static readonly object separatorTag = new object();
+
         internal static void Fill(ToolStripItemCollection items, List<BarItemLink> links, bool inMenu)
         {
-            foreach (ToolStripItem old in items.Cast<ToolStripItem>().ToArray())
+            foreach (ToolStripItem old in items.Cast<ToolStripItem>().Where(i => i.Tag is BarItemLink || i.Tag == separatorTag).ToArray())
             {
-                BarItemLink oldLink = old.Tag as BarItemLink;
-                if (oldLink != null) oldLink.Item.Forget(old);
                 items.Remove(old);
-                old.Dispose();
+                Discard(old);
             }
             foreach (BarItemLink link in links)
             {
-                if (link.BeginGroup && items.Count > 0) items.Add(new ToolStripSeparator());
+                if (link.BeginGroup && items.Count > 0) items.Add(new ToolStripSeparator { Tag = separatorTag });
                 items.Add(link.Item.Realize(link, inMenu));
             }
+        }
+
+        private static void Discard(ToolStripItem old)
+        {
+            ToolStripDropDownItem dropDown = old as ToolStripDropDownItem;
+            if (dropDown != null)
+            {
+                foreach (ToolStripItem child in dropDown.DropDownItems.Cast<ToolStripItem>().ToArray()) Discard(child);
+            }
+            BarItemLink link = old.Tag as BarItemLink;
+            if (link != null) link.Item.Forget(old);
+            old.Dispose();
         }
     }
 
@@ -440,6 +456,12 @@ namespace DevExpress.XtraBars
 
         internal void RebuildLinks()
         {
+            FillStrip();
+            Update();
+        }
+
+        internal void FillStrip()
+        {
             if (Strip != null) BarLinks.Fill(Strip.Items, itemLinks, Strip is MenuStrip);
         }
 
@@ -475,9 +497,61 @@ namespace DevExpress.XtraBars
         }
     }
 
-    /// <summary>停靠区（装工具条的 ToolStripPanel）</summary>
-    public class BarDockControl : ToolStripPanel
+    /// <summary>停靠区：工具条按行排开（主菜单条和占满整行的工具条拉满一行）</summary>
+    public class BarDockControl : Panel
     {
+        internal void Arrange(List<List<Bar>> rows)
+        {
+            bool vertical = Dock == DockStyle.Left || Dock == DockStyle.Right;
+            List<ToolStrip> strips = rows.SelectMany(r => r).Select(b => b.Strip).ToList();
+            foreach (Control old in Controls.Cast<Control>().Where(c => !strips.Contains(c)).ToArray()) Controls.Remove(old);
+            Size proposal = vertical ? new Size(0, 10000) : new Size(10000, 0);
+            int offset = 0;
+            foreach (List<Bar> row in rows)
+            {
+                int thickness = 0;
+                foreach (Bar bar in row)
+                {
+                    bar.Strip.Dock = DockStyle.None;
+                    bar.Strip.AutoSize = false;
+                    if (vertical) bar.Strip.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
+                    if (bar.Strip.Parent != this) Controls.Add(bar.Strip);
+                    Size size = Preferred(bar.Strip, proposal);
+                    thickness = Math.Max(thickness, vertical ? size.Width : size.Height);
+                }
+                int position = 0;
+                foreach (Bar bar in row)
+                {
+                    Size size = Preferred(bar.Strip, proposal);
+                    bool whole = bar.OptionsBar.UseWholeRow || bar.Strip is MenuStrip;
+                    if (vertical)
+                    {
+                        bar.Strip.Bounds = new Rectangle(offset, position, thickness, whole ? Math.Max(ClientSize.Height - position, size.Height) : size.Height);
+                        bar.Strip.Anchor = whole ? AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Bottom : AnchorStyles.Left | AnchorStyles.Top;
+                        position += bar.Strip.Height;
+                    }
+                    else
+                    {
+                        bar.Strip.Bounds = new Rectangle(position, offset, whole ? Math.Max(ClientSize.Width - position, size.Width) : size.Width, thickness);
+                        bar.Strip.Anchor = whole ? AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right : AnchorStyles.Left | AnchorStyles.Top;
+                        position += bar.Strip.Width;
+                    }
+                }
+                offset += thickness;
+            }
+            if (vertical) Width = offset; else Height = offset;
+        }
+
+        /// <summary>工具条的合适大小（菜单条的高度按菜单项算，不随已拉伸的菜单项增长）</summary>
+        private static Size Preferred(ToolStrip strip, Size proposal)
+        {
+            Size size = strip.GetPreferredSize(proposal);
+            if (strip is MenuStrip && strip.Items.Count > 0)
+            {
+                size.Height = strip.Items.Cast<ToolStripItem>().Max(i => i.GetPreferredSize(Size.Empty).Height) + strip.Padding.Vertical;
+            }
+            return size;
+        }
     }
 
     /// <summary>停靠区集合：依次加入的是上、下、左、右</summary>
@@ -489,9 +563,8 @@ namespace DevExpress.XtraBars
         protected override void InsertItem(int index, BarDockControl item)
         {
             base.InsertItem(index, item);
-            DockStyle dock = order[Math.Min(Count - 1, order.Length - 1)];
-            item.Dock = dock;
-            item.Orientation = dock == DockStyle.Left || dock == DockStyle.Right ? Orientation.Vertical : Orientation.Horizontal;
+            item.Dock = order[Math.Min(Count - 1, order.Length - 1)];
+            if (item.Dock == DockStyle.Top || item.Dock == DockStyle.Bottom) item.Height = 0; else item.Width = 0;
         }
     }
 
@@ -505,16 +578,10 @@ namespace DevExpress.XtraBars
         private Bar mainMenu;
         private bool initializing;
 
-        /// <summary>构造</summary>
-        public BarManager()
-        {
-            bars = new BarCollection(this);
-        }
-
         /// <summary>构造并加入容器</summary>
         public BarManager(IContainer container)
-            : this()
         {
+            bars = new BarCollection(this);
             container.Add(this);
         }
 
@@ -590,7 +657,7 @@ namespace DevExpress.XtraBars
                 {
                     if (bar.Strip != null) bar.Strip.Dispose();
                     bar.Strip = isMenu ? new MenuStrip() : new ToolStrip();
-                    bar.RebuildLinks();
+                    bar.FillStrip();
                 }
                 bar.Strip.Name = bar.BarName;
                 bar.Strip.Text = bar.Text;
@@ -601,23 +668,10 @@ namespace DevExpress.XtraBars
             {
                 BarDockStyle style = dock.Dock == DockStyle.Top ? BarDockStyle.Top : dock.Dock == DockStyle.Bottom ? BarDockStyle.Bottom
                     : dock.Dock == DockStyle.Left ? BarDockStyle.Left : BarDockStyle.Right;
-                List<Bar> docked = bars.Where(b => b.Visible && b.DockStyle == style)
-                    .OrderBy(b => b == mainMenu ? -1 : b.DockRow).ThenBy(b => b.DockCol).ToList();
-                dock.SuspendLayout();
-                foreach (Bar bar in bars)
-                {
-                    if (bar.Strip.Parent == dock && !docked.Contains(bar)) dock.Controls.Remove(bar.Strip);
-                }
-                int row = -1;
-                int lastRow = int.MinValue;
-                foreach (Bar bar in docked)
-                {
-                    int barRow = bar == mainMenu ? -1 : bar.DockRow;
-                    if (barRow != lastRow) { row++; lastRow = barRow; }
-                    if (bar.Strip.Parent == dock) dock.Controls.Remove(bar.Strip);
-                    dock.Join(bar.Strip, row);
-                }
-                dock.ResumeLayout();
+                List<List<Bar>> rows = bars.Where(b => b.Visible && b.DockStyle == style)
+                    .OrderBy(b => b == mainMenu ? -1 : b.DockRow).ThenBy(b => b.DockCol)
+                    .GroupBy(b => b == mainMenu ? -1 : b.DockRow).Select(g => g.ToList()).ToList();
+                dock.Arrange(rows);
             }
         }
     }

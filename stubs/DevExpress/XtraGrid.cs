@@ -1,5 +1,5 @@
 // 替身：代替 DevExpress.XtraGrid（GridControl、GridView、GridColumn、自动筛选行、复制、导出、打印），
-// 表格建在 DataGridView 上（筛选时显示匹配行的列表）；导出按表格的可见行写成普通文件：xls/txt 为制表符分隔文本，html 为表格，pdf 为逐行文字。
+// 表格建在 DataGridView 上（筛选时显示匹配行的列表）；打印到默认打印机（没有打印机时在窗口中显示页面）；导出按表格的可见行写成普通文件：xls/txt 为制表符分隔文本，html 为表格，pdf 为逐行文字。
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -331,39 +331,67 @@ namespace DevExpress.XtraGrid
             return "<< /Length " + data.Length + " >>\nstream\n" + data + "endstream";
         }
 
+        /// <summary>打印：有打印机时打到默认打印机；没有时在窗口中显示各页</summary>
         internal static void Print(List<string[]> table, string title)
         {
             List<string> lines = table.Select(row => string.Join("    ", row)).ToList();
             int next = 0;
-            using (PrintDocument document = new PrintDocument())
             using (Font font = new Font(FontFamily.GenericSansSerif, 10f))
             {
-                document.DocumentName = title;
-                document.BeginPrint += delegate { next = 0; };
-                document.PrintPage += delegate (object sender, PrintPageEventArgs e)
-                {
-                    float y = e.MarginBounds.Top;
-                    float height = font.GetHeight(e.Graphics);
-                    while (next < lines.Count && y + height <= e.MarginBounds.Bottom)
-                    {
-                        e.Graphics.DrawString(lines[next++], font, Brushes.Black, e.MarginBounds.Left, y);
-                        y += height;
-                    }
-                    e.HasMorePages = next < lines.Count;
-                };
                 if (PrinterSettings.InstalledPrinters.Count > 0)
                 {
-                    document.Print();
-                }
-                else
-                {
-                    using (PrintPreviewDialog preview = new PrintPreviewDialog())
+                    using (PrintDocument document = new PrintDocument())
                     {
-                        preview.Document = document;
-                        preview.ShowDialog();
+                        document.DocumentName = title;
+                        document.PrintPage += delegate (object sender, PrintPageEventArgs e)
+                        {
+                            e.HasMorePages = DrawPage(e.Graphics, e.MarginBounds, lines, ref next, font);
+                        };
+                        document.Print();
                     }
+                    return;
+                }
+                using (Form preview = new Form())
+                {
+                    FlowLayoutPanel pages = new FlowLayoutPanel();
+                    pages.Dock = DockStyle.Fill;
+                    pages.AutoScroll = true;
+                    pages.BackColor = SystemColors.AppWorkspace;
+                    bool more = true;
+                    while (more)
+                    {
+                        Bitmap page = new Bitmap(827, 1169);
+                        using (Graphics graphics = Graphics.FromImage(page))
+                        {
+                            graphics.Clear(Color.White);
+                            more = DrawPage(graphics, new Rectangle(80, 80, 667, 1009), lines, ref next, font);
+                        }
+                        PictureBox box = new PictureBox();
+                        box.Image = page;
+                        box.SizeMode = PictureBoxSizeMode.AutoSize;
+                        pages.Controls.Add(box);
+                    }
+                    preview.Text = "打印预览（没有安装打印机）";
+                    preview.ClientSize = new Size(860, 700);
+                    preview.StartPosition = FormStartPosition.CenterScreen;
+                    preview.Controls.Add(pages);
+                    preview.ShowDialog();
+                    foreach (PictureBox box in pages.Controls) box.Image.Dispose();
                 }
             }
+        }
+
+        /// <summary>画一页，返回是否还有下一页</summary>
+        private static bool DrawPage(Graphics graphics, Rectangle bounds, List<string> lines, ref int next, Font font)
+        {
+            float y = bounds.Top;
+            float height = font.GetHeight(graphics);
+            while (next < lines.Count && y + height <= bounds.Bottom)
+            {
+                graphics.DrawString(lines[next++], font, Brushes.Black, bounds.Left, y);
+                y += height;
+            }
+            return next < lines.Count;
         }
     }
 }
@@ -496,7 +524,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>可见列（按显示顺序）</summary>
         public List<GridColumn> VisibleColumns
         {
-            get { return columns.Where(c => c.Column.Visible).OrderBy(c => c.Column.DisplayIndex).ToList(); }
+            get { return columns.Where(c => c.Column.Visible).OrderBy(c => c.Column.Index).ToList(); }
         }
 
         #endregion
@@ -531,7 +559,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>正在编辑单元格的编辑器</summary>
         public BaseEdit ActiveEditor
         {
-            get { return Grid.EditingControl as BaseEdit; }
+            get { return Grid.IsCurrentCellInEditMode ? Grid.EditingControl as BaseEdit : null; }
         }
 
         /// <summary>行号对应的数据行（超出为 null）</summary>
@@ -548,23 +576,34 @@ namespace DevExpress.XtraGrid.Views.Grid
             return VisibleColumns.Where(c => row.Selected || row.Cells[c.Column.Index].Selected).ToArray();
         }
 
-        /// <summary>在末尾加一行并设为当前行</summary>
+        /// <summary>在数据源末尾加一行并设为当前行</summary>
         public void AddNewRow()
         {
-            CurrencyManager manager = (CurrencyManager)Grid.BindingContext[source];
-            manager.AddNew();
-            object item = manager.Current;
-            manager.EndCurrentEdit();
+            IList list = ListBindingHelper.GetList(source) as IList;
+            object item;
+            DataView view = list as DataView;
+            if (view != null)
+            {
+                DataRow row = view.Table.NewRow();
+                view.Table.Rows.Add(row);
+                item = view.Cast<DataRowView>().First(r => r.Row == row);
+            }
+            else
+            {
+                item = ((IBindingList)list).AddNew();
+                IEditableObject editable = item as IEditableObject;
+                if (editable != null) editable.EndEdit();
+            }
             FilterList shown = Grid.DataSource as FilterList;
             if (shown != null) shown.Add(item);
-            FocusedRowHandle = shown != null ? shown.Count - 1 : manager.Position;
+            FocusedRowHandle = Grid.Rows.Cast<DataGridViewRow>().First(r => SameItem(r.DataBoundItem, item)).Index;
         }
 
-        /// <summary>行的某列的值</summary>
-        public object GetRowCellValue(int rowHandle, GridColumn column)
+        private static bool SameItem(object a, object b)
         {
-            object row = GetRow(rowHandle);
-            return row == null ? null : TypeDescriptor.GetProperties(row)[column.FieldName].GetValue(row);
+            DataRowView x = a as DataRowView;
+            DataRowView y = b as DataRowView;
+            return x != null && y != null ? x.Row == y.Row : a == b;
         }
 
         /// <summary>设置行的某列的值（转不成列的类型时引发 InvalidValueException）</summary>
@@ -657,6 +696,23 @@ namespace DevExpress.XtraGrid.Views.Grid
             column.Column = created;
         }
 
+        /// <summary>按给定顺序重建表格的列（列的顺序即显示顺序）</summary>
+        internal void Reorder(List<GridColumn> order)
+        {
+            List<DataGridViewColumn> olds = order.Select(c => c.Column).ToList();
+            Grid.Columns.Clear();
+            for (int i = 0; i < order.Count; i++)
+            {
+                order[i].Column = null;
+                CreateColumn(order[i], i);
+                order[i].Column.Visible = olds[i].Visible;
+                order[i].Column.Width = olds[i].Width;
+                order[i].Column.Frozen = olds[i].Frozen;
+                olds[i].Dispose();
+            }
+            LayoutFilterRow();
+        }
+
         internal void ApplySelectionOptions()
         {
             if (GridControl == null) return;
@@ -683,14 +739,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                 }
                 Grid.ColumnWidthChanged += Grid_LayoutChanged;
                 Grid.Scroll += Grid_LayoutChanged;
-                Grid.ColumnDisplayIndexChanged += Grid_LayoutChanged;
                 LayoutFilterRow();
             }
             else
             {
                 Grid.ColumnWidthChanged -= Grid_LayoutChanged;
                 Grid.Scroll -= Grid_LayoutChanged;
-                Grid.ColumnDisplayIndexChanged -= Grid_LayoutChanged;
             }
             ApplyFilter();
             panel.Visible = show;
@@ -843,36 +897,37 @@ namespace DevExpress.XtraGrid.Columns
             set { columnEdit = value; if (View != null) View.CreateColumn(this, 0); }
         }
 
-        /// <summary>可见序号（隐藏为 -1）</summary>
+        /// <summary>可见序号（隐藏为 -1；设置时把列移到该位置）</summary>
         public int VisibleIndex
         {
             get { return View.VisibleColumns.IndexOf(this); }
             set
             {
                 Column.Visible = value >= 0;
-                if (value >= 0) Column.DisplayIndex = Math.Min(value, Column.DataGridView.Columns.Count - 1);
+                if (value >= 0) MoveTo(value);
             }
         }
 
-        /// <summary>固定位置：左边的列冻结在最前，右边的列放到最后</summary>
+        /// <summary>固定位置：左边的列移到最前并冻结，右边的列移到最后</summary>
         public FixedStyle Fixed
         {
             get { return fixedStyle; }
             set
             {
                 fixedStyle = value;
-                DataGridView grid = Column.DataGridView;
-                if (value == FixedStyle.Left)
-                {
-                    Column.DisplayIndex = 0;
-                    Column.Frozen = true;
-                }
-                else
-                {
-                    Column.Frozen = false;
-                    if (value == FixedStyle.Right) Column.DisplayIndex = grid.Columns.Count - 1;
-                }
+                Column.Frozen = false;
+                if (value == FixedStyle.Left) MoveTo(0);
+                if (value == FixedStyle.Right) MoveTo(Column.DataGridView.Columns.Count - 1);
+                Column.Frozen = value == FixedStyle.Left;
             }
+        }
+
+        /// <summary>把列移到某显示位置</summary>
+        private void MoveTo(int displayIndex)
+        {
+            List<GridColumn> order = View.Columns.Where(c => c != this).OrderBy(c => c.Column.Index).ToList();
+            order.Insert(Math.Min(displayIndex, order.Count), this);
+            View.Reorder(order);
         }
 
         /// <summary>值的显示文本</summary>

@@ -12,17 +12,6 @@ namespace DevExpress.XtraTabbedMdi
         private TabControl tabs;
         private bool syncing;
 
-        /// <summary>构造</summary>
-        public XtraTabbedMdiManager()
-        {
-        }
-
-        /// <summary>构造并加入容器</summary>
-        public XtraTabbedMdiManager(IContainer container)
-        {
-            container.Add(this);
-        }
-
         /// <summary>选项卡所在的 MDI 主窗体</summary>
         public Form MdiParent
         {
@@ -43,7 +32,7 @@ namespace DevExpress.XtraTabbedMdi
             tabs.Height = 24;
             tabs.SelectedIndexChanged += delegate
             {
-                if (!syncing && tabs.SelectedTab != null) ((Form)tabs.SelectedTab.Tag).Activate();
+                if (!syncing && tabs.SelectedTab != null && !((Form)tabs.SelectedTab.Tag).IsDisposed) ((Form)tabs.SelectedTab.Tag).Activate();
             };
             mdiParent.Controls.Add(tabs);
             MdiClient client = mdiParent.Controls.OfType<MdiClient>().FirstOrDefault();
@@ -66,15 +55,23 @@ namespace DevExpress.XtraTabbedMdi
             Sync();
         }
 
+        private void Child_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (tabs != null) mdiParent.BeginInvoke((MethodInvoker)Sync);
+        }
+
         /// <summary>选项卡与子窗体对齐，当前子窗体最大化</summary>
         private void Sync()
         {
+            if (tabs == null) return;
             syncing = true;
             Form active = mdiParent.ActiveMdiChild;
             Form[] children = mdiParent.MdiChildren.Where(f => !f.IsDisposed && f.Visible).ToArray();
             tabs.TabPages.Clear();
             foreach (Form child in children)
             {
+                child.FormClosed -= Child_FormClosed;
+                child.FormClosed += Child_FormClosed;
                 TabPage page = new TabPage(child.Text);
                 page.Tag = child;
                 tabs.TabPages.Add(page);

@@ -266,7 +266,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms.DevForms
             {
                 if (!string.IsNullOrEmpty(iData.ToString()) && txt!=null)
                 {
-                    txt.SelectedText = txt.SelectedText + iData.ToString();
+                    txt.SelectedText = iData.ToString();
                 }
             }
         }

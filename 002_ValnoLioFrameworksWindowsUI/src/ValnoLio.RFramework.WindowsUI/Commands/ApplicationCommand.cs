@@ -108,7 +108,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Commands
             }
             bool isExce = false;
             //判断要启动的应用程序是否已经启动
-            Process[] excePs = Process.GetProcesses();
+            Process[] excePs = Process.GetProcessesByName(this.GetProcessName(ApplicationPath));
             foreach (Process eachPs in excePs)
             {
                 //如果存在，获取应用程序的句柄，并置顶窗口
