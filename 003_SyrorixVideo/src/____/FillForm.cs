@@ -50,7 +50,7 @@ namespace Syrorix.Video
             string previewImgPath = Application.StartupPath + "\\Temp\\Project.jpg";
             if (File.Exists(previewImgPath))
             {
-                picboxPreview.Image = Image.FromFile(previewImgPath);
+                picboxPreview.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(previewImgPath)));
             }
             else
             {
@@ -80,7 +80,7 @@ namespace Syrorix.Video
 
             if (PremiumOperation.GetFillImage(fillPath, targetPath, 760, fillHeight))
             {
-                fillImg = Image.FromFile(targetPath);
+                fillImg = Image.FromStream(new MemoryStream(File.ReadAllBytes(targetPath)));
                 this.BeginInvoke(new Action<Image, string>((img, path) =>
                 {
                     picboxFill.Image = fillImg;
@@ -168,6 +168,7 @@ namespace Syrorix.Video
                 }
                 else
                 {
+                    fillPath = txbFillPath.Text;
                     MessageBox.Show("补地图片比例错误无法使用!(正确宽高比例1:1)", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }

@@ -495,7 +495,7 @@ namespace Syrorix.Video.Base
         /// <param name="fps">帧率</param>
         public static string GetDatetime(int frame, double fps)
         {
-            TimeSpan time = TimeSpan.FromMilliseconds(Math.Round(frame * 1000 / fps));
+            TimeSpan time = TimeSpan.FromTicks((long)Math.Floor(frame * 1000 / fps) * TimeSpan.TicksPerMillisecond);
             return string.Format("{0:00}:{1:00}:{2:00}.{3:000}", (int)time.TotalHours, time.Minutes, time.Seconds, time.Milliseconds);
         }
 
