@@ -25,7 +25,7 @@ namespace Syrorix.Tests.Frameworks
         {
             string config = Path.GetTempFileName();
             File.WriteAllText(config, "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"IsBack\" value=\"0\"/><add key=\"Thread\" value=\"4\"/></appSettings></configuration>");
-            AppDomain domain = AppDomain.CreateDomain("config", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            AppDomain domain = AppDomain.CreateDomain("config", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(ConfigurationTests).Assembly.Location), ConfigurationFile = config });
             try
             {
                 domain.DoCallBack(ReadModifySave);

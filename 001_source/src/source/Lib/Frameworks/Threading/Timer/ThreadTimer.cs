@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 
 namespace ValnoLio.Frameworks.Threading.Timer
@@ -18,7 +19,7 @@ namespace ValnoLio.Frameworks.Threading.Timer
 
         private readonly object lockHelper = new object();
         private readonly AutoResetEvent wake = new AutoResetEvent(false);
-        private int generation;
+        private volatile int generation;
         private volatile bool isActive;
 
         #region ITimer 成员
@@ -78,8 +79,17 @@ namespace ValnoLio.Frameworks.Threading.Timer
             while (isActive && current == generation)
             {
                 TickEventHandler handler = Tick;
-                if (handler != null)
-                    handler(this, new TickEventEventArgs());
+                try
+                {
+                    if (handler != null)
+                        handler(this, new TickEventEventArgs());
+                }
+                catch (Exception)
+                {
+                    //停止过程中回调访问已释放的资源而引发的异常不再抛出
+                    if (isActive && current == generation)
+                        throw;
+                }
                 int interval = Interval;
                 if (interval > 0 && isActive && current == generation)
                     wake.WaitOne(interval);
