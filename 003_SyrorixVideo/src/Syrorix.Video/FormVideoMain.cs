@@ -291,7 +291,7 @@ namespace Syrorix.Video
 
                             setTemplate(true, Convert.ToInt32(RunRecordIni.CmbTemplate));
                             textBoxOutPath.Text = RunRecordIni.OutPath;
-                            cmbResolution.SelectedValue = RunRecordIni.Resolution;
+                            cmbResolution.SelectedValue = Convert.ToInt32(RunRecordIni.Resolution);
                             numericUpDownVideo1.Value =Convert.ToInt32(RunRecordIni.VideoStartFrame1);
                             numericUpDownVideo2.Value = Convert.ToInt32(RunRecordIni.VideoStartFrame2);
                             numericUpDownVideo3.Value = Convert.ToInt32(RunRecordIni.VideoStartFrame3);

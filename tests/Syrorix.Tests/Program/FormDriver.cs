@@ -43,6 +43,15 @@ namespace Syrorix.Tests.Program
             }
             thread = new Thread(() =>
             {
+                // Mono 的 WindowsFormsSynchronizationContext 经第一个界面线程上的静态控件投递（BackgroundWorker 的完成等）：改用本线程的控件
+                FieldInfo invoke = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
+                if (invoke != null)
+                {
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(WindowsFormsSynchronizationContext).TypeHandle);
+                    Control control = new Control();
+                    control.CreateControl();
+                    invoke.SetValue(null, control);
+                }
                 Form = create();
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
                 timer.Tick += (s, e) => Answer();

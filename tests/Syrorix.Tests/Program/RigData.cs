@@ -35,10 +35,13 @@ namespace Syrorix.Tests.Program
                 new[] { "TE-SE-6-0001" }.Concat(Enumerable.Range(1, cameras).Select(k => "SD" + k + ",0")));
             File.WriteAllLines(Path.Combine(InfoPath, "info.txt"),
                 Enumerable.Range(1, sections).Select(n => n + ",V," + string.Join(",", Enumerable.Repeat("1", cameras))));
+            // 相机卡不区分大小写：程序以 info.txt、Info.txt、INFO.TXT 读同一文件
+            MediaFixture.Run("ln", string.Format("-s info.txt \"{0}/Info.txt\"", InfoPath));
+            MediaFixture.Run("ln", string.Format("-s info.txt \"{0}/INFO.TXT\"", InfoPath));
             File.WriteAllText(Path.Combine(InfoPath, "CONT.TXT"), "V," + (int)(sections * seconds * 30) + "," + (int)(sections * seconds));
             StitchData.WriteEncryptedTemplate(Path.Combine(InfoPath, "VideoTemplate"), cameras);
             File.WriteAllText(Path.Combine(InfoPath, "VideoTemplate", "MinTemplate"), "");
-            File.WriteAllLines(Path.Combine(InfoPath, "VideoTemplate.txt"), new[] { "1,标准模板,Template.pts", "2,分段模版," });
+            File.WriteAllLines(Path.Combine(InfoPath, "VideoTemplate.txt"), new[] { "1,标准模板,Template.pts" });
 
             CameraPaths = new string[cameras];
             for (int k = 1; k <= cameras; k++)
@@ -50,11 +53,16 @@ namespace Syrorix.Tests.Program
                 {
                     string dir = Path.Combine(card, "VIDEO", n.ToString("0000"));
                     Directory.CreateDirectory(dir);
-                    MediaFixture.Run("ffmpeg", string.Format(CultureInfo.InvariantCulture,
-                        "-nostdin -v error -y -f lavfi -i testsrc=size=320x240:rate=30:duration={0} " +
-                        "-f lavfi -i \"aevalsrc='if(gte(t,{1}),0.8*sin(2*PI*1000*t),0)':s=48000:d={0}\" " +
-                        "-c:v libx264 -preset ultrafast -pix_fmt yuv420p -c:a aac -shortest \"{2}\"",
-                        seconds, 0.5 + k * 0.1, Path.Combine(dir, "clip.mp4")));
+                    string clip = Path.Combine(dir, "clip.mp4");
+                    // 其它窗体启动时会结束全部 ffmpeg：未写完的视频重新生成
+                    for (int tries = 0; tries < 3 && (!File.Exists(clip) || new FileInfo(clip).Length < 10000); tries++)
+                    {
+                        MediaFixture.Run("ffmpeg", string.Format(CultureInfo.InvariantCulture,
+                            "-nostdin -v error -y -f lavfi -i testsrc=size=320x240:rate=30:duration={0} " +
+                            "-f lavfi -i \"aevalsrc='if(gte(t,{1}),0.8*sin(2*PI*1000*t),0)':s=48000:d={0}\" " +
+                            "-c:v libx264 -preset ultrafast -pix_fmt yuv420p -c:a aac -shortest \"{2}\"",
+                            seconds, 0.5 + k * 0.1, clip));
+                    }
                 }
             }
         }

@@ -306,7 +306,7 @@ namespace Syrorix.Video
                             setTemplate(true, Convert.ToInt32(RunProRecordIni.CmbTemplate));
 
                             textBoxOutPath.Text = RunProRecordIni.OutPath;
-                            cmbResolution.SelectedValue = RunProRecordIni.Resolution;
+                            cmbResolution.SelectedValue = Convert.ToInt32(RunProRecordIni.Resolution);
                             numericUpDownVideo1.Value = Convert.ToInt32(RunProRecordIni.VideoStartFrame1);
                             numericUpDownVideo2.Value = Convert.ToInt32(RunProRecordIni.VideoStartFrame2);
                             numericUpDownVideo3.Value = Convert.ToInt32(RunProRecordIni.VideoStartFrame3);
@@ -2210,6 +2210,7 @@ namespace Syrorix.Video
                 }
 
                 TempPath = infoPath + "\\VideoTemplate\\" + plist[index < plist.Count ? index : 0].PanoramaTemplateFileName;
+                isEncrypt = true;
 
                 comboboxTemplate.DataSource = plist;
                 comboboxTemplate.DisplayMember = "PanoramaTemplateName";
