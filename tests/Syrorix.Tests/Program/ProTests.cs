@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Syrorix.Tests.Base.Media;
 using Syrorix.Video;
@@ -334,6 +336,81 @@ namespace Syrorix.Tests.Program
             }
             Assert.True(File.Exists(Path.Combine(outPath, "PanoramaVideo", "video.mp4")));
             Assert.Equal("-s -t 0", File.ReadAllText(Path.Combine(bin, "shutdown.log")).Trim());
+        }
+
+        private static void Set(Form form, string field, object value)
+        {
+            typeof(FormVideoProMain).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, value);
+        }
+
+        [Fact]
+        public void AutoDetectionLoadsTheSevenDeviceCameras()
+        {
+            // 信息盘只能从可移动盘列表中找到：按找到时的样子记下它；相机是便携设备（SYRORIX_WPD_ROOT 下的设备目录）
+            window.Close();
+            string[] version = new[] { "TE-SE-3-0001" }.Concat(Enumerable.Range(1, 7).Select(k => "SD" + k + ",0")).ToArray();
+            string temp = Path.Combine(Application.StartupPath, "temp");
+            if (Directory.Exists(temp) && !File.GetAttributes(temp).HasFlag(FileAttributes.ReparsePoint))
+            {
+                Directory.Delete(temp, true);
+            }
+            MediaFixture.Run("ln", string.Format("-sfn Temp \"{0}\"", temp));
+            using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 2))
+            {
+                File.WriteAllLines(Path.Combine(rig.InfoPath, "CameraVersion.txt"), version);
+                for (int k = 1; k <= 7; k++)
+                {
+                    string dcim = Directory.CreateDirectory(Path.Combine(rig.Root, "devices", "usb-SD" + k + "-0001", "DCIM")).FullName;
+                    File.Move(Path.Combine(rig.CameraPaths[k - 1], "VIDEO", "0001", "clip.mp4"), Path.Combine(dcim, "V001.mp4"));
+                }
+                Environment.SetEnvironmentVariable("SYRORIX_WPD_ROOT", Path.Combine(rig.Root, "devices"));
+                try
+                {
+                    using (FormDriver driver = new FormDriver(() =>
+                    {
+                        FormVideoProMain form = new FormVideoProMain();
+                        Set(form, "infoPath", rig.InfoPath + "\\");
+                        Set(form, "sn", version[0]);
+                        Set(form, "sdHashTable", new Hashtable(Enumerable.Range(1, 7).ToDictionary(k => "sd" + k, k => version[k])));
+                        return form;
+                    }))
+                    {
+                        Assert.True(driver.WaitUntil(() => new[] { 1, 2, 3, 4, 5, 6, 8 }.All(k => Find<PictureBox>(driver.Form, "pictureBox" + k).Image != null), 120000), string.Join("|", driver.Messages));
+                        Assert.Equal("1", driver.Invoke(() => Find<Label>(driver.Form, "labelAllCount").Text));
+                        Assert.True(File.Exists(Path.Combine(Application.StartupPath, "Temp", "7.mp4")));
+                    }
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("SYRORIX_WPD_ROOT", null);
+                }
+            }
+        }
+
+        [Fact]
+        public void AutoDetectedCamerasShowClearDataThatDeletesTheVideos()
+        {
+            window.Close();
+            using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 2))
+            using (FormDriver driver = new FormDriver(() =>
+            {
+                // 相机盘与信息盘只能从可移动盘列表中找到：按找到时的样子记下它们
+                FormVideoProMain form = new FormVideoProMain();
+                Set(form, "infoPath", rig.InfoPath + "\\");
+                Set(form, "sn", File.ReadLines(Path.Combine(rig.InfoPath, "CameraVersion.txt")).First());
+                for (int k = 1; k <= 7; k++)
+                {
+                    Set(form, "videoPath" + k, rig.CameraPaths[k - 1]);
+                }
+                return form;
+            }))
+            {
+                Assert.True(driver.WaitUntil(() => Find<Button>(driver.Form, "buttonDelete").Visible && Find<Button>(driver.Form, "buttonStart").Enabled, 120000), string.Join("|", driver.Messages));
+                driver.OnDialog = dialog => { if (dialog is DeleteOptionForm) dialog.BeginInvoke((Action)(() => Find<Button>(dialog, "btnDelVideo").PerformClick())); };
+                driver.Post(() => Find<Button>(driver.Form, "buttonDelete").PerformClick());
+                Assert.True(driver.WaitUntil(() => driver.Messages.Contains("清空相机数据成功！")), string.Join("|", driver.Messages));
+                Assert.All(rig.CameraPaths, card => Assert.Equal(new[] { "MISC" }, Directory.GetDirectories(card).Select(Path.GetFileName)));
+            }
         }
     }
 }

@@ -1462,6 +1462,10 @@ namespace Syrorix.Video
                                 {
                                     videoPath6 = WpdCommon.CheckPhoto(sdHashTable["sd6"].ToString());
                                 }
+                                if (sdHashTable["sd7"] != null && videoPath7 == "")
+                                {
+                                    videoPath7 = WpdCommon.CheckPhoto(sdHashTable["sd7"].ToString());
+                                }
                             }
                         }
                         else
@@ -1556,13 +1560,29 @@ namespace Syrorix.Video
 
                 setVideoOperate(false, false);
 
-                videoPath1 = CommonOperation.GetVideoPath(photoArrayPaths[0], index, sn, drive1_List, errorAr, 1);
-                videoPath2 = CommonOperation.GetVideoPath(photoArrayPaths[1], index, sn, drive2_List, errorAr, 2);
-                videoPath3 = CommonOperation.GetVideoPath(photoArrayPaths[2], index, sn, drive3_List, errorAr, 3);
-                videoPath4 = CommonOperation.GetVideoPath(photoArrayPaths[3], index, sn, drive4_List, errorAr, 4);
-                videoPath5 = CommonOperation.GetVideoPath(photoArrayPaths[4], index, sn, drive5_List, errorAr, 5);
-                videoPath6 = CommonOperation.GetVideoPath(photoArrayPaths[5], index, sn, drive6_List, errorAr, 6);
-                videoPath7 = CommonOperation.GetVideoPath(photoArrayPaths[6], index, sn, drive7_List, errorAr, 7);
+                if (sn.IndexOf("TE-SE-3") > -1 || sn.IndexOf("TEPCSE3") > -1)
+                {
+                    for (int i = 1; i < 8; i++) File.Delete(Application.StartupPath + "\\temp\\" + i + ".mp4");
+                    WpdCommon.CopyCache(index, sdHashTable);
+                    while (!Enumerable.Range(1, 7).All(i => File.Exists(Application.StartupPath + "\\temp\\" + i + ".mp4"))) Thread.Sleep(1000);
+                    drive1_List = GetWpdVideo(videoPath1 = Application.StartupPath + "\\temp\\1.mp4", index);
+                    drive2_List = GetWpdVideo(videoPath2 = Application.StartupPath + "\\temp\\2.mp4", index);
+                    drive3_List = GetWpdVideo(videoPath3 = Application.StartupPath + "\\temp\\3.mp4", index);
+                    drive4_List = GetWpdVideo(videoPath4 = Application.StartupPath + "\\temp\\4.mp4", index);
+                    drive5_List = GetWpdVideo(videoPath5 = Application.StartupPath + "\\temp\\5.mp4", index);
+                    drive6_List = GetWpdVideo(videoPath6 = Application.StartupPath + "\\temp\\6.mp4", index);
+                    drive7_List = GetWpdVideo(videoPath7 = Application.StartupPath + "\\temp\\7.mp4", index);
+                }
+                else
+                {
+                    videoPath1 = CommonOperation.GetVideoPath(photoArrayPaths[0], index, sn, drive1_List, errorAr, 1);
+                    videoPath2 = CommonOperation.GetVideoPath(photoArrayPaths[1], index, sn, drive2_List, errorAr, 2);
+                    videoPath3 = CommonOperation.GetVideoPath(photoArrayPaths[2], index, sn, drive3_List, errorAr, 3);
+                    videoPath4 = CommonOperation.GetVideoPath(photoArrayPaths[3], index, sn, drive4_List, errorAr, 4);
+                    videoPath5 = CommonOperation.GetVideoPath(photoArrayPaths[4], index, sn, drive5_List, errorAr, 5);
+                    videoPath6 = CommonOperation.GetVideoPath(photoArrayPaths[5], index, sn, drive6_List, errorAr, 6);
+                    videoPath7 = CommonOperation.GetVideoPath(photoArrayPaths[6], index, sn, drive7_List, errorAr, 7);
+                }
 
                 if (drive1_List.Count == 0)
                 {
@@ -1886,6 +1906,16 @@ namespace Syrorix.Video
             {
                 textBoxIndex.Text = "1";
             }
+        }
+
+        /// <summary>
+        /// 便携设备相机：复制到temp的视频作为第index段
+        /// </summary>
+        private List<VideoEntity> GetWpdVideo(string path, int index)
+        {
+            List<VideoEntity> list = Enumerable.Range(0, index + 1).Select(i => new VideoEntity()).ToList();
+            list[index].list.Add(path);
+            return list;
         }
 
         /// <summary>
@@ -2734,6 +2764,10 @@ namespace Syrorix.Video
                     if (sdHashTable["sd6"] != null && videoPath6 == "")
                     {
                         videoPath6 = WpdCommon.CheckPhoto(sdHashTable["sd6"].ToString());
+                    }
+                    if (sdHashTable["sd7"] != null && videoPath7 == "")
+                    {
+                        videoPath7 = WpdCommon.CheckPhoto(sdHashTable["sd7"].ToString());
                     }
                 }
             }

@@ -91,6 +91,11 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                 sds[0] = "6";
                 sds[1] = sdHt["sd6"].ToString().Substring(sdHt["sd6"].ToString().Length - 1, 1);
             }
+            else if (sdHt["sd7"] != null && MarkId.IndexOf(sdHt["sd7"].ToString().Substring(0, sdHt["sd7"].ToString().Length - 2)) > -1)
+            {
+                sds[0] = "7";
+                sds[1] = sdHt["sd7"].ToString().Substring(sdHt["sd7"].ToString().Length - 1, 1);
+            }
 
             return sds;
         }
