@@ -39,22 +39,9 @@ namespace Syrorix.Tests.Program
         [Fact]
         public void AutoDetectionLoadsTheDeviceCamerasAndResetsWhenTheInfoDiskGoes()
         {
-            // 程序把 StartupPath\temp 与 StartupPath\Temp 当作同一目录（Windows 不区分大小写）
-            string temp = Path.Combine(Application.StartupPath, "temp");
-            if (Directory.Exists(temp) && !File.GetAttributes(temp).HasFlag(FileAttributes.ReparsePoint))
-            {
-                Directory.Delete(temp, true);
-            }
-            MediaFixture.Run("ln", string.Format("-sfn Temp \"{0}\"", temp));
             using (RigData rig = new RigData(sections: 1, seconds: 2))
             {
-                File.WriteAllLines(Path.Combine(rig.InfoPath, "CameraVersion.txt"), Version);
-                for (int k = 1; k <= 6; k++)
-                {
-                    string dcim = Directory.CreateDirectory(Path.Combine(rig.Root, "devices", "usb-SD" + k + "-0001", "DCIM")).FullName;
-                    File.Move(Path.Combine(rig.CameraPaths[k - 1], "VIDEO", "0001", "clip.mp4"), Path.Combine(dcim, "V001.mp4"));
-                }
-                Environment.SetEnvironmentVariable("SYRORIX_WPD_ROOT", Path.Combine(rig.Root, "devices"));
+                rig.MoveClipsToDevices(Version);
                 try
                 {
                     // 信息盘只能从可移动盘列表中找到（这里不能挂载）：按找到时的样子记下它

@@ -349,21 +349,9 @@ namespace Syrorix.Tests.Program
             // 信息盘只能从可移动盘列表中找到：按找到时的样子记下它；相机是便携设备（SYRORIX_WPD_ROOT 下的设备目录）
             window.Close();
             string[] version = new[] { "TE-SE-3-0001" }.Concat(Enumerable.Range(1, 7).Select(k => "SD" + k + ",0")).ToArray();
-            string temp = Path.Combine(Application.StartupPath, "temp");
-            if (Directory.Exists(temp) && !File.GetAttributes(temp).HasFlag(FileAttributes.ReparsePoint))
-            {
-                Directory.Delete(temp, true);
-            }
-            MediaFixture.Run("ln", string.Format("-sfn Temp \"{0}\"", temp));
             using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 2))
             {
-                File.WriteAllLines(Path.Combine(rig.InfoPath, "CameraVersion.txt"), version);
-                for (int k = 1; k <= 7; k++)
-                {
-                    string dcim = Directory.CreateDirectory(Path.Combine(rig.Root, "devices", "usb-SD" + k + "-0001", "DCIM")).FullName;
-                    File.Move(Path.Combine(rig.CameraPaths[k - 1], "VIDEO", "0001", "clip.mp4"), Path.Combine(dcim, "V001.mp4"));
-                }
-                Environment.SetEnvironmentVariable("SYRORIX_WPD_ROOT", Path.Combine(rig.Root, "devices"));
+                rig.MoveClipsToDevices(version);
                 try
                 {
                     using (FormDriver driver = new FormDriver(() =>

@@ -67,6 +67,27 @@ namespace Syrorix.Tests.Program
             }
         }
 
+        /// <summary>
+        /// 把各相机第1段的视频移到便携设备目录（SYRORIX_WPD_ROOT 下的 usb-SDk-0001\DCIM），信息盘写上设备相机的序列号；
+        /// 程序的 StartupPath\temp 链接到 Temp（Windows 上是同一目录）
+        /// </summary>
+        public void MoveClipsToDevices(string[] version)
+        {
+            string temp = Path.Combine(System.Windows.Forms.Application.StartupPath, "temp");
+            if (Directory.Exists(temp) && !File.GetAttributes(temp).HasFlag(FileAttributes.ReparsePoint))
+            {
+                Directory.Delete(temp, true);
+            }
+            MediaFixture.Run("ln", string.Format("-sfn Temp \"{0}\"", temp));
+            File.WriteAllLines(Path.Combine(InfoPath, "CameraVersion.txt"), version);
+            for (int k = 1; k <= CameraPaths.Length; k++)
+            {
+                string dcim = Directory.CreateDirectory(Path.Combine(Root, "devices", "usb-SD" + k + "-0001", "DCIM")).FullName;
+                File.Move(Path.Combine(CameraPaths[k - 1], "VIDEO", "0001", "clip.mp4"), Path.Combine(dcim, "V001.mp4"));
+            }
+            Environment.SetEnvironmentVariable("SYRORIX_WPD_ROOT", Path.Combine(Root, "devices"));
+        }
+
         public void Dispose()
         {
             try { Directory.Delete(Root, true); } catch (IOException) { }
