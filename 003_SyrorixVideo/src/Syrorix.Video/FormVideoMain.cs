@@ -1460,12 +1460,12 @@ namespace Syrorix.Video
                     videoPath4 = Application.StartupPath + "\\\\temp\\\\4.mp4";
                     videoPath5 = Application.StartupPath + "\\\\temp\\\\5.mp4";
                     videoPath6 = Application.StartupPath + "\\\\temp\\\\6.mp4";
-                    drive1_List = GetWpdVideo(videoPath1, index);
-                    drive2_List = GetWpdVideo(videoPath2, index);
-                    drive3_List = GetWpdVideo(videoPath3, index);
-                    drive4_List = GetWpdVideo(videoPath4, index);
-                    drive5_List = GetWpdVideo(videoPath5, index);
-                    drive6_List = GetWpdVideo(videoPath6, index);
+                    drive1_List = CommonOperation.GetWpdVideo(videoPath1, index);
+                    drive2_List = CommonOperation.GetWpdVideo(videoPath2, index);
+                    drive3_List = CommonOperation.GetWpdVideo(videoPath3, index);
+                    drive4_List = CommonOperation.GetWpdVideo(videoPath4, index);
+                    drive5_List = CommonOperation.GetWpdVideo(videoPath5, index);
+                    drive6_List = CommonOperation.GetWpdVideo(videoPath6, index);
                 }
                 else
                 {
@@ -1750,16 +1750,6 @@ namespace Syrorix.Video
             {
                 textBoxIndex.Text = "1";
             }
-        }
-
-        /// <summary>
-        /// 便携设备相机：复制到temp的视频作为第index段
-        /// </summary>
-        private List<VideoEntity> GetWpdVideo(string path, int index)
-        {
-            List<VideoEntity> list = Enumerable.Range(0, index + 1).Select(i => new VideoEntity()).ToList();
-            list[index].list.Add(path);
-            return list;
         }
 
         private void buttonGo_Click(object sender, EventArgs e)

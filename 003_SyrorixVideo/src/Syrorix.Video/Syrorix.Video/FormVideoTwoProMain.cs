@@ -1565,13 +1565,13 @@ namespace Syrorix.Video
                     for (int i = 1; i < 8; i++) File.Delete(Application.StartupPath + "\\temp\\" + i + ".mp4");
                     WpdCommon.CopyCache(index, sdHashTable);
                     while (!Enumerable.Range(1, 7).All(i => File.Exists(Application.StartupPath + "\\temp\\" + i + ".mp4"))) Thread.Sleep(1000);
-                    drive1_List = GetWpdVideo(videoPath1 = Application.StartupPath + "\\temp\\1.mp4", index);
-                    drive2_List = GetWpdVideo(videoPath2 = Application.StartupPath + "\\temp\\2.mp4", index);
-                    drive3_List = GetWpdVideo(videoPath3 = Application.StartupPath + "\\temp\\3.mp4", index);
-                    drive4_List = GetWpdVideo(videoPath4 = Application.StartupPath + "\\temp\\4.mp4", index);
-                    drive5_List = GetWpdVideo(videoPath5 = Application.StartupPath + "\\temp\\5.mp4", index);
-                    drive6_List = GetWpdVideo(videoPath6 = Application.StartupPath + "\\temp\\6.mp4", index);
-                    drive7_List = GetWpdVideo(videoPath7 = Application.StartupPath + "\\temp\\7.mp4", index);
+                    drive1_List = CommonOperation.GetWpdVideo(videoPath1 = Application.StartupPath + "\\temp\\1.mp4", index);
+                    drive2_List = CommonOperation.GetWpdVideo(videoPath2 = Application.StartupPath + "\\temp\\2.mp4", index);
+                    drive3_List = CommonOperation.GetWpdVideo(videoPath3 = Application.StartupPath + "\\temp\\3.mp4", index);
+                    drive4_List = CommonOperation.GetWpdVideo(videoPath4 = Application.StartupPath + "\\temp\\4.mp4", index);
+                    drive5_List = CommonOperation.GetWpdVideo(videoPath5 = Application.StartupPath + "\\temp\\5.mp4", index);
+                    drive6_List = CommonOperation.GetWpdVideo(videoPath6 = Application.StartupPath + "\\temp\\6.mp4", index);
+                    drive7_List = CommonOperation.GetWpdVideo(videoPath7 = Application.StartupPath + "\\temp\\7.mp4", index);
                 }
                 else
                 {
@@ -1906,16 +1906,6 @@ namespace Syrorix.Video
             {
                 textBoxIndex.Text = "1";
             }
-        }
-
-        /// <summary>
-        /// 便携设备相机：复制到temp的视频作为第index段
-        /// </summary>
-        private List<VideoEntity> GetWpdVideo(string path, int index)
-        {
-            List<VideoEntity> list = Enumerable.Range(0, index + 1).Select(i => new VideoEntity()).ToList();
-            list[index].list.Add(path);
-            return list;
         }
 
         /// <summary>

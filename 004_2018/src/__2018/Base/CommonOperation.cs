@@ -147,6 +147,16 @@ namespace Syrorix.Video.Base
         }
 
         /// <summary>
+        /// 便携设备相机：复制到temp的视频作为第index段
+        /// </summary>
+        public static List<VideoEntity> GetWpdVideo(string path, int index)
+        {
+            List<VideoEntity> list = Enumerable.Range(0, index + 1).Select(i => new VideoEntity()).ToList();
+            list[index].list.Add(path);
+            return list;
+        }
+
+        /// <summary>
         /// 取存储卡上全部分段的视频，跳过INFO.TXT记录出错的分段
         /// </summary>
         /// <param name="drivePath">存储卡根目录</param>
