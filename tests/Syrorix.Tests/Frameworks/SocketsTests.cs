@@ -1,7 +1,9 @@
 using System.Net;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Threading;
 using ValnoLio.Frameworks.Communications.Sockets;
+using ValnoLio.Frameworks.Threading.Timer;
 using Xunit;
 
 namespace Syrorix.Tests.Frameworks
@@ -20,7 +22,7 @@ namespace Syrorix.Tests.Frameworks
         }
 
         /// <summary>连接、双向收发、服务端移除客户端，两端都收到断开事件。</summary>
-        private static void Exchange(ITcpServer server, ITcpClient client)
+        private static void Exchange(ITcpServer server, ITcpClient client, System.Action<ITcpClient> afterRemoval = null)
         {
             ITcpClient session = null;
             byte[] fromClient = null, fromServer = null;
@@ -50,6 +52,8 @@ namespace Syrorix.Tests.Frameworks
                 Assert.True(removed.Wait(Wait), "removed");
                 Assert.Empty(server.Clients);
                 Assert.True(clientClosed.Wait(Wait), "clientClosed");
+                if (afterRemoval != null)
+                    afterRemoval(session);
             }
             finally
             {
@@ -73,7 +77,14 @@ namespace Syrorix.Tests.Frameworks
             int port = FreeTcpPort();
             SyncTcpClient client = new SyncTcpClient("127.0.0.1", port);
             client.ReceiveInterval = 20;
-            Exchange(new SyncTcpServer("127.0.0.1", port), client);
+            SyncTcpServer server = new SyncTcpServer("127.0.0.1", port);
+            //被移除的会话收到过数据，断开后接收定时器回到接收间隔，不再以0间隔空转
+            Exchange(server, client, session =>
+            {
+                Thread.Sleep(200);
+                ITimer timer = (ITimer)typeof(SyncTcpClient).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(session);
+                Assert.Equal(server.ClientReceiveInterval, timer.Interval);
+            });
             Assert.Equal(20, client.ReceiveInterval);
         }
 

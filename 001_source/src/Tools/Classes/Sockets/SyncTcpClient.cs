@@ -382,6 +382,8 @@ namespace ValnoLio.Frameworks.Communications.Sockets
                     }
                 }
             }
+            else
+                timer.Interval = this.ReceiveInterval;
         }
 
         private QueuePlus<byte[]> GetSuitablePackets(byte[] paramPacket, int paramSendBufferSize)
