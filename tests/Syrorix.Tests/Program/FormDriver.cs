@@ -61,6 +61,7 @@ namespace Syrorix.Tests.Program
                 timer.Dispose();
             });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
             Assert(shown.WaitOne(60000), "窗体未显示");
         }

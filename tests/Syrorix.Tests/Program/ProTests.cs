@@ -63,7 +63,7 @@ namespace Syrorix.Tests.Program
         }
 
         /// <summary>经“视频浏览”（ClientMainProForm）选择七相机数据并确定，等待缩略图与效果图</summary>
-        private static void Browse(FormDriver driver, RigData rig)
+        private static void Browse(FormDriver driver, RigData rig, bool wait = true)
         {
             driver.OnDialog = dialog =>
             {
@@ -79,7 +79,10 @@ namespace Syrorix.Tests.Program
             };
             driver.Post(() => Find<CheckBox>(driver.Form, "checkBoxVideo").Checked = false);
             driver.Post(() => Find<Button>(driver.Form, "buttonVideo").PerformClick());
-            WaitLoaded(driver);
+            if (wait)
+            {
+                WaitLoaded(driver);
+            }
         }
 
         /// <summary>等待七路缩略图与效果图</summary>
@@ -336,6 +339,41 @@ namespace Syrorix.Tests.Program
             }
             Assert.True(File.Exists(Path.Combine(outPath, "PanoramaVideo", "video.mp4")));
             Assert.Equal("-s -t 0", File.ReadAllText(Path.Combine(bin, "shutdown.log")).Trim());
+        }
+
+        [Fact]
+        public void AFailedCameraTrimsTheSectionToItsFewestClips()
+        {
+            window.Close();
+            using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 2))
+            using (FormDriver driver = new FormDriver(() => new FormVideoProMain()))
+            {
+                // 第7台相机记为失败：它只有一个视频，其余相机各有三个
+                File.WriteAllText(Path.Combine(rig.InfoPath, "info.txt"), "1,V,1,1,1,1,1,1,0");
+                for (int k = 1; k <= 6; k++)
+                {
+                    string dir = Path.Combine(rig.CameraPaths[k - 1], "VIDEO", "0001");
+                    File.Copy(Path.Combine(dir, "clip.mp4"), Path.Combine(dir, "clip2.mp4"));
+                    File.Copy(Path.Combine(dir, "clip.mp4"), Path.Combine(dir, "clip3.mp4"));
+                }
+                Browse(driver, rig);
+                Assert.Equal("1", driver.Invoke(() => Find<Label>(driver.Form, "labelAllCount").Text));
+            }
+        }
+
+        [Fact]
+        public void ATepcse3RigBrowsedByHandWaitsForNoDeviceCopy()
+        {
+            window.Close();
+            using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 1))
+            using (FormDriver driver = new FormDriver(() => new FormVideoProMain()))
+            {
+                string version = Path.Combine(rig.InfoPath, "CameraVersion.txt");
+                File.WriteAllLines(version, new[] { "TEPCSE3-0001" }.Concat(File.ReadLines(version).Skip(1)).ToArray());
+                Browse(driver, rig, wait: false);
+                // 未勾选自动检测：与六相机窗口一样不走便携设备，界面线程不等待 temp 中的视频
+                Assert.True(System.Threading.Tasks.Task.Run(() => driver.WaitUntil(() => driver.Messages.Count > 0)).Wait(90000), "界面线程无响应");
+            }
         }
 
         private static void Set(Form form, string field, object value)

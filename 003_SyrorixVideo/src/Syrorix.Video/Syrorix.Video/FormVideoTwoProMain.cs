@@ -1560,7 +1560,7 @@ namespace Syrorix.Video
 
                 setVideoOperate(false, false);
 
-                if (sn.IndexOf("TE-SE-3") > -1 || sn.IndexOf("TEPCSE3") > -1)
+                if (sn.IndexOf("TE-SE-3") > -1 || (sn.IndexOf("TEPCSE3") > -1 && checkBoxVideo.Checked))
                 {
                     for (int i = 1; i < 8; i++) File.Delete(Application.StartupPath + "\\temp\\" + i + ".mp4");
                     WpdCommon.CopyCache(index, sdHashTable);
@@ -1889,7 +1889,7 @@ namespace Syrorix.Video
             {
                 for (int i = 0; i < fileNum; i++)
                 {
-                    videoEntity.list.RemoveAt(Num + i);
+                    videoEntity.list.RemoveAt(Num);
                 }
             }
         }
