@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using ValnoLio.Frameworks.Commons.Delegates;
 using ValnoLio.Frameworks.Commons.Interfaces;
@@ -58,7 +59,10 @@ namespace Syrorix.Tests.WindowsUI
     {
         private static NotifyIcon Tray(Form host)
         {
-            return (NotifyIcon)host.GetType().GetField("notifyIcon1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host);
+            Type type = host.GetType();
+            while (type.GetField("notifyIcon1", BindingFlags.NonPublic | BindingFlags.Instance) == null)
+                type = type.BaseType;
+            return (NotifyIcon)type.GetField("notifyIcon1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host);
         }
 
         private static ToolStripMenuItem TrayItem(Form host, string text)
@@ -102,6 +106,40 @@ namespace Syrorix.Tests.WindowsUI
                 }
             });
             Assert.Single(messages);
+        }
+
+        /// <summary>记下每次发送消息所在线程的宿主窗体</summary>
+        private class ThreadHost : FormServiceBase
+        {
+            public readonly List<Thread> Threads = new List<Thread>();
+            protected override void SendMessage(string paramMessage) { Threads.Add(Thread.CurrentThread); base.SendMessage(paramMessage); }
+        }
+
+        private class StateThreadHost : FormStateServiceBase
+        {
+            public readonly List<Thread> Threads = new List<Thread>();
+            protected override void SendMessage(string paramMessage) { Threads.Add(Thread.CurrentThread); base.SendMessage(paramMessage); }
+        }
+
+        [Fact]
+        public void AMessageRaisedOnAnotherThreadReachesTheBalloonOnTheFormsThread()
+        {
+            RecordingService service = new RecordingService();
+            Ui.Run(() =>
+            {
+                ThreadHost host = new ThreadHost();
+                StateThreadHost stateHost = new StateThreadHost();
+                host.Initialize(SystemIcons.Application, service, new ConsoleForm(), "123");
+                stateHost.Initialize(SystemIcons.Application, service, new ConsoleForm(), true);
+                host.Show();
+                stateHost.Show();
+                Thread worker = new Thread(() => service.Say("已拼接 20 帧"));
+                worker.Start();
+                worker.Join();
+                Assert.True(Ui.Until(() => host.Threads.Last() == Thread.CurrentThread && stateHost.Threads.Last() == Thread.CurrentThread));
+                Assert.StartsWith("已拼接 20 帧", Tray(host).Text);
+                Assert.StartsWith("已拼接 20 帧", Tray(stateHost).Text);
+            });
         }
 
         [Fact]

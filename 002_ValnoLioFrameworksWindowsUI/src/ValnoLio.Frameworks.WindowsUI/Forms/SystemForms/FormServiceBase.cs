@@ -32,6 +32,12 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms.SystemForms
         private delegate void SetVisibleHandler(bool isVisible);
 
         /// <summary>
+        /// 发送消息委托
+        /// </summary>
+        /// <param name="paramMessage"></param>
+        private delegate void SendMessageHandler(string paramMessage);
+
+        /// <summary>
         /// 释放资源
         /// </summary>
         /// <param name="disposing"></param>
@@ -207,6 +213,12 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms.SystemForms
         /// <param name="paramMessage"></param>
         protected virtual void SendMessage(string paramMessage)
         {
+            if (this.InvokeRequired)
+            {
+                SendMessageHandler handler = new SendMessageHandler(this.SendMessage);
+                this.BeginInvoke(handler, new object[] { paramMessage });
+                return;
+            }
             lock (this)
             {
                 if (paramMessage.Length > 240)

@@ -43,6 +43,12 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms.SystemForms
         private delegate void SetVisibleHandler(bool isVisible);
 
         /// <summary>
+        /// 发送消息委托
+        /// </summary>
+        /// <param name="paramMessage"></param>
+        private delegate void SendMessageHandler(string paramMessage);
+
+        /// <summary>
         /// 构造函数
         /// </summary>
         public FormStateServiceBase()
@@ -256,6 +262,12 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms.SystemForms
         /// <param name="paramMessage"></param>
         protected virtual void SendMessage(string paramMessage)
         {
+            if (this.InvokeRequired)
+            {
+                SendMessageHandler handler = new SendMessageHandler(this.SendMessage);
+                this.BeginInvoke(handler, new object[] { paramMessage });
+                return;
+            }
             lock (this)
             {
                 if (paramMessage.Length > 240)
