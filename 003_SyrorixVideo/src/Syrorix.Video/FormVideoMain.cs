@@ -1407,6 +1407,7 @@ namespace Syrorix.Video
             {
                 videoIndex = index;
                 maxSyncFrame = 0;
+                minSyncFrame = 0;
                 trackBarStart.Minimum = 0;
                 trackBarStart.Value = 0;
                 trackBarEnd.Maximum = 1000;
@@ -1512,7 +1513,7 @@ namespace Syrorix.Video
             try
             {
                 int allCount = 0;
-                if (sn.IndexOf("TE-SE-3") > -1 || sn.IndexOf("TEPCSE3") > -1)
+                if (sn.IndexOf("TE-SE-3") > -1 || (sn.IndexOf("TEPCSE3") > -1 && checkBoxVideo.Checked))
                 {
                     allCount = CommonOperation.GetVideoCount(photoArrayPaths[0]);
                     labelAllCount.Text = allCount.ToString();

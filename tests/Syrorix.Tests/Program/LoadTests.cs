@@ -140,6 +140,47 @@ namespace Syrorix.Tests.Program
         }
 
         [Fact]
+        public void ATepcse3RigBrowsedByHandLoadsItsSections()
+        {
+            using (RigData rig = new RigData(seconds: 2))
+            using (FormDriver driver = new FormDriver(() => new FormVideoMain()))
+            {
+                // 未勾选自动检测：不走便携设备，按信息盘的记录取各相机卡的视频
+                string version = Path.Combine(rig.InfoPath, "CameraVersion.txt");
+                File.WriteAllLines(version, new[] { "TEPCSE3-0006" }.Concat(File.ReadLines(version).Skip(1)).ToArray());
+                LoadRig(driver, rig);
+                Assert.Equal("2", driver.Invoke(() => Find<Label>(driver, "labelAllCount").Text));
+                Assert.Empty(driver.Messages);
+            }
+        }
+
+        [Fact]
+        public void AfterTheNextSectionThePreviewUsesThatSectionsSmallestSyncFrame()
+        {
+            using (RigData rig = new RigData())
+            using (FormDriver driver = new FormDriver(() => new FormVideoMain()))
+            {
+                LoadRig(driver, rig);
+                // 第1段相机1的起始帧调为 5（该段最小同步帧 5）；第2段由声音同步，最小同步帧 20
+                Image old = Preview(driver);
+                driver.Invoke(() => Find<NumericUpDown>(driver, "numericUpDownVideo1").Value = 5);
+                Click(driver, "buttonVideo1");
+                Assert.True(driver.WaitUntil(() => Preview(driver) != null && Preview(driver) != old));
+                Click(driver, "buttonNext");
+                WaitLoaded(driver);
+
+                TrackBar preview = null;
+                old = Preview(driver);
+                driver.Invoke(() => (preview = Find<TrackBar>(driver, "trackBarPreview")).Value = 50);
+                MouseUp(driver, preview);
+                Assert.True(driver.WaitUntil(() => Preview(driver) != null && Preview(driver) != old && preview.Enabled));
+                // 预览帧 50 + 相机2同步帧 23 − 最小同步帧 20 = 第53帧（沿用第1段的 5 则为第68帧）
+                byte[] thumbnail = File.ReadAllBytes(Path.Combine(Temp, "2.~!@#$.jpg"));
+                Assert.True(Difference(thumbnail, Frame(rig, 53)) < Difference(thumbnail, Frame(rig, 68)));
+            }
+        }
+
+        [Fact]
         public void AdjustRereadsOneCameraAtItsStartFrameAndResetSyncFindsItFromTheSound()
         {
             using (RigData rig = new RigData(sections: 1))

@@ -63,7 +63,7 @@ namespace Syrorix.Tests.Program
         }
 
         /// <summary>经“视频浏览”（ClientMainProForm）选择七相机数据并确定，等待缩略图与效果图</summary>
-        private static void Browse(FormDriver driver, RigData rig, bool wait = true)
+        private static void Browse(FormDriver driver, RigData rig)
         {
             driver.OnDialog = dialog =>
             {
@@ -79,10 +79,7 @@ namespace Syrorix.Tests.Program
             };
             driver.Post(() => Find<CheckBox>(driver.Form, "checkBoxVideo").Checked = false);
             driver.Post(() => Find<Button>(driver.Form, "buttonVideo").PerformClick());
-            if (wait)
-            {
-                WaitLoaded(driver);
-            }
+            WaitLoaded(driver);
         }
 
         /// <summary>等待七路缩略图与效果图</summary>
@@ -362,17 +359,35 @@ namespace Syrorix.Tests.Program
         }
 
         [Fact]
-        public void ATepcse3RigBrowsedByHandWaitsForNoDeviceCopy()
+        public void ATepcse3RigBrowsedByHandLoads()
         {
             window.Close();
-            using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 1))
+            using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 2))
             using (FormDriver driver = new FormDriver(() => new FormVideoProMain()))
             {
+                // 未勾选自动检测：与六相机窗口一样不走便携设备，按信息盘的记录取各相机卡的视频
                 string version = Path.Combine(rig.InfoPath, "CameraVersion.txt");
-                File.WriteAllLines(version, new[] { "TEPCSE3-0001" }.Concat(File.ReadLines(version).Skip(1)).ToArray());
-                Browse(driver, rig, wait: false);
-                // 未勾选自动检测：与六相机窗口一样不走便携设备，界面线程不等待 temp 中的视频
-                Assert.True(System.Threading.Tasks.Task.Run(() => driver.WaitUntil(() => driver.Messages.Count > 0)).Wait(90000), "界面线程无响应");
+                File.WriteAllLines(version, new[] { "TEPCSE3-0007" }.Concat(File.ReadLines(version).Skip(1)).ToArray());
+                Browse(driver, rig);
+                Assert.Equal("1", driver.Invoke(() => Find<Label>(driver.Form, "labelAllCount").Text));
+            }
+        }
+
+        [Fact]
+        public void TheRangeEndsAtTheShortestCamerasClip()
+        {
+            window.Close();
+            using (RigData rig = new RigData(cameras: 7, sections: 1))
+            using (FormDriver driver = new FormDriver(() => new FormVideoProMain()))
+            {
+                // 第3台相机的视频只有 2 秒，其余 3 秒
+                string clip = Path.Combine(rig.CameraPaths[2], "VIDEO", "0001", "clip.mp4"), cut = Path.Combine(rig.Root, "cut.mp4");
+                MediaFixture.Run("ffmpeg", string.Format("-nostdin -v error -y -i \"{0}\" -t 2 -c copy \"{1}\"", clip, cut));
+                File.Copy(cut, clip, true);
+                Browse(driver, rig);
+                int[] counts = driver.Invoke(() => new[] { "textBoxVideo3", "textBoxVideo1" }.Select(t => Convert.ToInt32(Find<TextBox>(driver.Form, t).Text)).ToArray());
+                Assert.True(counts[0] < counts[1]);
+                Assert.Equal(new[] { counts[0], counts[0] }, driver.Invoke(() => new[] { Find<TrackBar>(driver.Form, "trackBarEnd").Maximum, Find<TrackBar>(driver.Form, "trackBarEnd").Value }));
             }
         }
 

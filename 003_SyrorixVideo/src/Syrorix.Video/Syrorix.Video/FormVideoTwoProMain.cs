@@ -673,12 +673,12 @@ namespace Syrorix.Video
                     //七路视频全部加载后设置范围
                     if (showCount == 7)
                     {
-                        trackBarStart.Maximum = Convert.ToInt32(frameCount);
-                        trackBarStart.TickFrequency = Convert.ToInt32(frameCount / 20);
-                        trackBarPreview.Maximum = Convert.ToInt32(frameCount);
-                        trackBarEnd.Maximum = Convert.ToInt32(frameCount);
-                        progressBar2.Maximum = Convert.ToInt32(frameCount);
-                        progressBar2.Value = Convert.ToInt32(frameCount);
+                        trackBarStart.Maximum = videoFrameCount;
+                        trackBarStart.TickFrequency = videoFrameCount / 20;
+                        trackBarPreview.Maximum = videoFrameCount;
+                        trackBarEnd.Maximum = videoFrameCount;
+                        progressBar2.Maximum = videoFrameCount;
+                        progressBar2.Value = videoFrameCount;
 
                         if (RunProRecordIni.IsRun == "1")
                         {
@@ -687,7 +687,7 @@ namespace Syrorix.Video
                         }
                         else if (!isPreviewMouseUp)
                         {
-                            trackBarEnd.Value = Convert.ToInt32(frameCount);
+                            trackBarEnd.Value = videoFrameCount;
                         }
                         else
                         {
@@ -1532,6 +1532,7 @@ namespace Syrorix.Video
             {
                 videoIndex = index;
                 maxSyncFrame = 0;
+                minSyncFrame = 0;
                 trackBarStart.Minimum = 0;
                 trackBarStart.Value = 0;
                 trackBarEnd.Maximum = 1000;
@@ -1623,7 +1624,7 @@ namespace Syrorix.Video
             try
             {
                 int count;
-                if (sn.IndexOf("TE-SE-3") > -1 || sn.IndexOf("TEPCSE3") > -1)
+                if (sn.IndexOf("TE-SE-3") > -1 || (sn.IndexOf("TEPCSE3") > -1 && checkBoxVideo.Checked))
                 {
                     count = CommonOperation.GetVideoCount(photoArrayPaths[0]);
                     labelAllCount.Text = count.ToString();

@@ -1292,7 +1292,7 @@ namespace Syrorix.Video.Base
                 List<StitchPano> panoList2;
                 lock (panoList.SyncRoot)
                 {
-                    panoList2 = panoList.OfType<StitchPano>().Where(l => l.State == StitchState.COMPLETE).ToList();
+                    panoList2 = panoList.OfType<StitchPano>().TakeWhile(l => l.State == StitchState.COMPLETE).ToList();
                 }
                 foreach (StitchPano pano in panoList2)
                 {

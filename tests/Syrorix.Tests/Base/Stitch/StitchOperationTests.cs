@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Syrorix.Tests.Base.Media;
@@ -94,6 +97,31 @@ namespace Syrorix.Tests.Base.Stitch
 
             Assert.True(finished[1]);
             Assert.False(finished[2]);
+        }
+
+        /// <summary>自身拼合的帧完成先后不定：移入视频的帧仍按帧序编号（六相机与七相机的生成各一）</summary>
+        [Theory]
+        [InlineData(typeof(StitchVideoOperation))]
+        [InlineData(typeof(StitchVideoProOperation))]
+        public void FramesFinishedOutOfOrderAreNumberedInFrameOrder(Type type)
+        {
+            object operation = Activator.CreateInstance(type, "", 0);
+            type.GetField("outPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(operation, dir);
+            type.GetField("totalFrames", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(operation, 3);
+            MethodInfo movePano = type.GetMethod("MovePano", BindingFlags.NonPublic | BindingFlags.Instance);
+            ArrayList panoList = (ArrayList)type.GetField("panoList").GetValue(operation);
+            for (int id = 1; id <= 3; id++)
+            {
+                string folder = Directory.CreateDirectory(Path.Combine(dir, "Stitch" + id)).FullName;
+                File.WriteAllText(folder + "\\PTGuiTemplate.jpg", id.ToString());
+                panoList.Add(new StitchPano { Id = id, FilePath = folder, State = id == 1 ? StitchState.LOADING : StitchState.COMPLETE });
+            }
+
+            movePano.Invoke(operation, null);
+            ((StitchPano)panoList[0]).State = StitchState.COMPLETE;
+            movePano.Invoke(operation, null);
+
+            Assert.Equal(new[] { "1", "2", "3" }, Directory.GetFiles(Path.Combine(dir, "Video1")).OrderBy(f => f).Select(File.ReadAllText));
         }
 
         [Fact]

@@ -1153,7 +1153,7 @@ namespace Syrorix.Video.Base
                 List<StitchPano> list = new List<StitchPano>();
                 lock (this.panoList.SyncRoot)
                 {
-                    list = this.panoList.OfType<StitchPano>().Where(l => l.State == StitchState.Finish).ToList();
+                    list = this.panoList.OfType<StitchPano>().TakeWhile(l => l.State == StitchState.Finish).ToList();
                 }
                 foreach (StitchPano pano in list)
                 {
