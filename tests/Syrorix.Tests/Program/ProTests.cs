@@ -416,7 +416,7 @@ namespace Syrorix.Tests.Program
                         return form;
                     }))
                     {
-                        Assert.True(driver.WaitUntil(() => new[] { 1, 2, 3, 4, 5, 6, 8 }.All(k => Find<PictureBox>(driver.Form, "pictureBox" + k).Image != null), 120000), string.Join("|", driver.Messages));
+                        WaitLoaded(driver);
                         Assert.Equal("1", driver.Invoke(() => Find<Label>(driver.Form, "labelAllCount").Text));
                         Assert.True(File.Exists(Path.Combine(Application.StartupPath, "Temp", "7.mp4")));
                     }
