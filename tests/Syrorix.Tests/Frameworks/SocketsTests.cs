@@ -1,7 +1,9 @@
+using System.Diagnostics;
 using System.Net;
 using System.Reflection;
 using System.Net.Sockets;
 using System.Threading;
+using ValnoLio.Frameworks;
 using ValnoLio.Frameworks.Communications.Sockets;
 using ValnoLio.Frameworks.Threading.Timer;
 using Xunit;
@@ -21,7 +23,7 @@ namespace Syrorix.Tests.Frameworks
             return port;
         }
 
-        /// <summary>连接、双向收发、服务端移除客户端，两端都收到断开事件。</summary>
+        /// <summary>服务端未开时连接失败；开启后连接、双向收发、服务端移除客户端，两端都收到断开事件。</summary>
         private static void Exchange(ITcpServer server, ITcpClient client, System.Action<ITcpClient> afterRemoval = null)
         {
             ITcpClient session = null;
@@ -35,9 +37,12 @@ namespace Syrorix.Tests.Frameworks
             client.OnDisconnected += (s, e) => clientClosed.Set();
             try
             {
+                Assert.Throws<FrameworksException>(() => client.Connect());
                 server.Open();
+                Stopwatch watch = Stopwatch.StartNew();
                 client.Connect();
                 Assert.True(client.Connected);
+                Assert.True(watch.ElapsedMilliseconds < 2000, "connect took " + watch.ElapsedMilliseconds + " ms");
                 Assert.True(connected.Wait(Wait), "connected");
 
                 client.Send(new byte[] { 1, 2, 3 });
@@ -68,7 +73,9 @@ namespace Syrorix.Tests.Frameworks
         public void AsyncServerAndClientExchangeBytes()
         {
             int port = FreeTcpPort();
-            Exchange(new AsyncTcpServer("127.0.0.1", port), new AsyncTcpClient("127.0.0.1", port));
+            AsyncTcpServer server = new AsyncTcpServer("127.0.0.1", port);
+            //已无该终结点的客户端时，按名称移除什么也不做
+            Exchange(server, new AsyncTcpClient("127.0.0.1", port), session => server.RemoveClient(session.RemoteEndPoint.ToString()));
         }
 
         [Fact]

@@ -41,10 +41,9 @@ namespace ValnoLio.Frameworks.Communications.Sockets
         public AsyncTcpClient(Socket paramSocket, int paramSendBufferSize, int paramReceiveBufferSize, int paramReceiveInterval)
         {
             clientSocket = paramSocket;
-            string strIpAndPort = clientSocket.RemoteEndPoint.ToString();
-            string[] strIpAndPortArray = strIpAndPort.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-            IP = strIpAndPortArray[0];
-            Port = Convert.ToInt32(strIpAndPortArray[1]);
+            IPEndPoint remoteEndPoint = (IPEndPoint)clientSocket.RemoteEndPoint;
+            IP = remoteEndPoint.Address.ToString();
+            Port = remoteEndPoint.Port;
 
             SendBufferSize = paramSendBufferSize;
             ReceiveBufferSize = paramReceiveBufferSize;
@@ -67,7 +66,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
         private bool connected;                                      //是否已连接
         private Socket clientSocket;                                 //客户端连接所利用的Socket
         private byte[] tempBuffer;                                   //执行数据接收时的临时缓冲区
-        private EventWaitHandle mutex = new EventWaitHandle(false, EventResetMode.AutoReset);
+        private EventWaitHandle mutex = new EventWaitHandle(false, EventResetMode.AutoReset); //连接回调完成时置位
         private int sendBufferSize = 10240;                          //发送数据缓冲区大小
         private int receiveBufferSize = 10240;                       //接收数据缓冲区大小
         private int receiveInterval = 10;                            //连接空闲时等待下次接收数据的时间间隔（毫秒）
@@ -286,12 +285,15 @@ namespace ValnoLio.Frameworks.Communications.Sockets
                     else if (clientSocket != null && !clientSocket.Connected)
                     {
                         clientSocket.BeginConnect(new IPEndPoint(keyIPAddress, Port), new AsyncCallback(ConnectCallback), clientSocket);
-                        Thread.Sleep(5000);
+                        mutex.WaitOne();
                         if (OnConnected != null && Connected)
                             OnConnected(this, new EventArgs());
 
                         if (!connected)
+                        {
+                            Disconnect();
                             throw new FrameworksException("创建连接时发生错误,连接未成功！");
+                        }
                     }
 
                     freetime.Update();
@@ -423,6 +425,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
             {
                 connected = false;
             }
+            mutex.Set();
         }
 
         /// <summary>
@@ -515,6 +518,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
             freetime.Update();
             try
             {
+                ((Socket)ar.AsyncState).EndSend(ar);
                 if (OnSendEnd != null)
                     OnSendEnd(this, new EventArgs());
             }

@@ -321,7 +321,8 @@ namespace ValnoLio.Frameworks.Communications.Sockets
         public void RemoveClient(string remoteEndPointName)
         {
             ITcpClient client = GetClient(remoteEndPointName);
-            RemoveClient(client);
+            if (client != null)
+                RemoveClient(client);
         }
 
 

@@ -245,6 +245,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
                     catch (Exception ex)
                     {
                         this.connected = false;
+                        Disconnect();
                         throw new FrameworksException("创建连接时：", ex);
                     }
                 }
@@ -358,7 +359,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
             {
                 try
                 {
-                    if ((Connected == true) && clientSocket.Receive(new byte[1], SocketFlags.Peek) == 0)
+                    if ((Connected == true) && clientSocket.Poll(0, SelectMode.SelectRead) && clientSocket.Receive(new byte[1], SocketFlags.Peek) == 0)
                     {
                         Disconnect();
                     }

@@ -260,7 +260,8 @@ namespace ValnoLio.Frameworks.Communications.Sockets
         public void RemoveClient(string remoteEndPointName)
         {
             ITcpClient toRemove = this.GetClient(remoteEndPointName);
-            this.RemoveClient(toRemove);
+            if (toRemove != null)
+                this.RemoveClient(toRemove);
         }
 
         /// <summary>
