@@ -11,6 +11,7 @@ namespace Syrorix.Tests.Frameworks
     /// 串口收发：socat 建立一对虚拟串口（pty），ComPort 打开其中一端。
     /// Mono 的 SerialPort 打开串口时设置 DTR/RTS（TIOCMGET/TIOCMSET），Linux pty 对此返回 ENOTTY 而打开失败，且 Mono 从不激活 DataReceived，
     /// 因此由一个子进程在 LD_PRELOAD 垫片（pty 无调制解调线，这些调用按成功处理）下运行 ComPort，并在有数据时代为激活 DataReceived。
+    /// 子进程的第二个 DataAvailable 订阅者抛出异常，未释放的 ComPort 被回收时其 OnClosed 订阅者抛出异常，子进程仍须正常结束。
     /// </summary>
     public class SerialTests
     {
@@ -37,6 +38,7 @@ class Child { static void Main(string[] a) {
     ComPort port = new ComPort(a[0], 9600);
     ManualResetEvent got = new ManualResetEvent(false);
     port.DataAvailable += (s, e) => { Console.WriteLine(""DATA "" + string.Join("","", e.Data)); got.Set(); };
+    port.DataAvailable += (s, e) => { throw new InvalidOperationException(""listener""); };
     port.Open();
     using (FileStream peer = new FileStream(a[1], FileMode.Open, FileAccess.Read, FileShare.ReadWrite), peerOut = new FileStream(a[1], FileMode.Open, FileAccess.Write, FileShare.ReadWrite)) {
         port.Send(new byte[] { 1, 2, 3 });
@@ -51,6 +53,9 @@ class Child { static void Main(string[] a) {
                     .Invoke(sp, new object[] { Activator.CreateInstance(typeof(SerialDataReceivedEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { SerialData.Chars }, null) });
     }
     port.Dispose();
+    Thread opener = new Thread(() => { ComPort forgotten = new ComPort(a[0], 9600); forgotten.OnClosed += (s, e) => { throw new InvalidOperationException(""closed""); }; forgotten.Open(); });
+    opener.Start(); opener.Join();
+    GC.Collect(); GC.WaitForPendingFinalizers();
 } }";
 
         private static string Run(string file, string args, string preload = null)

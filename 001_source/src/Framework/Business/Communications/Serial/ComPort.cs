@@ -26,14 +26,17 @@ namespace ValnoLio.Frameworks.Communications.Serial
             serialPort.DataReceived += new SerialDataReceivedEventHandler(this.SerialPort_DataReceived);
         }
         public ComPort(string portName, int baudRate)
-            : this(portName, baudRate, Parity.None, 8, StopBits.One)
         {
             serialPort = new SerialPort(portName, baudRate);
             serialPort.DataReceived += new SerialDataReceivedEventHandler(this.SerialPort_DataReceived);
         }
         ~ComPort()
         {
-            this.Dispose();
+            try
+            {
+                this.Dispose();
+            }
+            catch { }
         }
         #endregion
 
@@ -204,14 +207,15 @@ namespace ValnoLio.Frameworks.Communications.Serial
                         byte[] buf = new byte[n];
                         lock (this)
                         {
-                            sp.Read(buf, 0, buf.Length);
+                            n = sp.Read(buf, 0, buf.Length);
                         }
+                        Array.Resize(ref buf, n);
                         freetime.Update();
                         if (DataAvailable != null) DataAvailable(this, new DataEventArgs<byte[]>(buf));
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        throw new FrameworksException("读取数据时：", ex);
+                        //在串口的事件线程上，异常无人接住，会终止进程
                     }
                 }
             }
