@@ -29,6 +29,7 @@ namespace Syrorix.Tests.Frameworks
             Sample xml = SerializeHelper.DataContractDeSerialize<Sample>(SerializeHelper.DataContractSerialize(sample));
             Sample json = SerializeHelper.DataContractJsonDeSerialize<Sample>(SerializeHelper.DataContractJsonSerialize(sample));
             Sample text = SerializeHelper.JsonDeserialize<Sample>(SerializeHelper.JsonSerializer(sample));
+            Assert.Equal("全景", SerializeHelper.DeserializeBytes(SerializeHelper.SerializeObject("全景", FormatterType.Binary)));
             foreach (Sample copy in new[] { binary, soap, xml, json, text })
             {
                 Assert.Equal("全景", copy.Name);
@@ -41,6 +42,7 @@ namespace Syrorix.Tests.Frameworks
                 SerializeHelper.DataContractSerialize(sample, xmlFile);
                 SerializeHelper.DataContractJsonSerialize(sample, jsonFile);
                 Assert.Equal(7, SerializeHelper.DataContractDeSerialize<Sample>(xmlFile).Count);
+                Assert.StartsWith("{", File.ReadAllText(jsonFile).Trim());
                 Assert.Equal("全景", SerializeHelper.DataContractJsonDeSerialize<Sample>(jsonFile).Name);
             }
             finally

@@ -49,9 +49,6 @@ namespace ValnoLio.Frameworks.Commons.Utility
             if (obj == null)
                 return null;
 
-            if (obj is string)
-                return Convert.FromBase64String(obj as string);
-
             IFormatter formatter = null;
             if (formatter_type == FormatterType.Binary)
                 formatter = new BinaryFormatter();
@@ -166,7 +163,7 @@ namespace ValnoLio.Frameworks.Commons.Utility
             try
             {
                 sourcefile = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-                XmlDictionaryReader reader = XmlDictionaryReader.CreateTextReader(sourcefile, new XmlDictionaryReaderQuotas());
+                XmlDictionaryReader reader = XmlDictionaryReader.CreateTextReader(sourcefile, XmlDictionaryReaderQuotas.Max);
                 DataContractSerializer serializer = new DataContractSerializer(typeof(T));
                 target = serializer.ReadObject(reader, true) as T;
                 reader.Close();
@@ -198,11 +195,13 @@ namespace ValnoLio.Frameworks.Commons.Utility
             try
             {
 
-                XmlTextWriter xmlWriter = new XmlTextWriter(filePath, Encoding.UTF8);
-                xmlWriter.Formatting = Formatting.Indented;
-                DataContractSerializer serializer = new DataContractSerializer(typeof(T));
-                serializer.WriteObject(xmlWriter, target);
-                xmlWriter.Close();
+                using (XmlTextWriter xmlWriter = new XmlTextWriter(filePath, Encoding.UTF8))
+                {
+                    xmlWriter.Formatting = Formatting.Indented;
+                    DataContractSerializer serializer = new DataContractSerializer(typeof(T));
+                    serializer.WriteObject(xmlWriter, target);
+                    xmlWriter.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -276,11 +275,12 @@ namespace ValnoLio.Frameworks.Commons.Utility
             try
             {
 
-                XmlTextWriter xmlWriter = new XmlTextWriter(filePath, Encoding.UTF8);
-                xmlWriter.Formatting = Formatting.Indented;
-                System.Runtime.Serialization.Json.DataContractJsonSerializer serializer = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(T));
-                serializer.WriteObject(xmlWriter, target);
-                xmlWriter.Close();
+                using (XmlDictionaryWriter xmlWriter = System.Runtime.Serialization.Json.JsonReaderWriterFactory.CreateJsonWriter(File.Create(filePath), Encoding.UTF8, true, true))
+                {
+                    System.Runtime.Serialization.Json.DataContractJsonSerializer serializer = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(T));
+                    serializer.WriteObject(xmlWriter, target);
+                    xmlWriter.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -304,7 +304,7 @@ namespace ValnoLio.Frameworks.Commons.Utility
             try
             {
                 sourcefile = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-                XmlDictionaryReader reader = XmlDictionaryReader.CreateTextReader(sourcefile, new XmlDictionaryReaderQuotas());
+                XmlDictionaryReader reader = System.Runtime.Serialization.Json.JsonReaderWriterFactory.CreateJsonReader(sourcefile, XmlDictionaryReaderQuotas.Max);
                 System.Runtime.Serialization.Json.DataContractJsonSerializer serializer = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(T));
                 target = serializer.ReadObject(reader, true) as T;
                 reader.Close();
