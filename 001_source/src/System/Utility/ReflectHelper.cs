@@ -108,7 +108,7 @@ namespace ValnoLio.Frameworks.Commons.Utility
             catch
             {
             }
-            if (type != null && baseType.IsAssignableFrom(type))
+            if (type != null && !type.IsAbstract && baseType.IsAssignableFrom(type))
                 return type;
             foreach (Assembly assembly in assemblies)
             {

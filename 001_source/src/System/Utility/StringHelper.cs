@@ -15,7 +15,7 @@ namespace ValnoLio.Frameworks.Commons.Utility
         public static string GetMiddleString(string oldString, string leftString, string rightString)
         {
             string newString = null;
-            if (oldString.IndexOf(leftString) != -1 && oldString.IndexOf(rightString) != -1)
+            if (oldString.IndexOf(leftString) != -1 && oldString.LastIndexOf(rightString) >= oldString.IndexOf(leftString) + leftString.Length)
             {
                 newString = oldString.Substring(oldString.IndexOf(leftString) + leftString.Length, oldString.LastIndexOf(rightString) - (oldString.IndexOf(leftString) + leftString.Length));
             }
@@ -30,8 +30,8 @@ namespace ValnoLio.Frameworks.Commons.Utility
         /// <param name="endString">结束子字符串</param>
         public static String GetSubstirng(String oldString, String beginString, String endString)
         {
-            if (oldString.IndexOf(beginString) == -1 || oldString.IndexOf(endString) == -1) return null;
-            return oldString.Substring(oldString.IndexOf(beginString) + beginString.Length, oldString.IndexOf(endString) - (oldString.IndexOf(beginString) + beginString.Length));
+            if (oldString.IndexOf(beginString) == -1 || oldString.IndexOf(endString, oldString.IndexOf(beginString) + beginString.Length) == -1) return null;
+            return oldString.Substring(oldString.IndexOf(beginString) + beginString.Length, oldString.IndexOf(endString, oldString.IndexOf(beginString) + beginString.Length) - (oldString.IndexOf(beginString) + beginString.Length));
         }
 
         /// <summary>
@@ -42,9 +42,10 @@ namespace ValnoLio.Frameworks.Commons.Utility
         /// <param name="endString">结束子字符串</param>
          public static String ReplaceSubstirng(String oldString, String beginString, String endString,String newString)
         {
-            if (oldString.IndexOf(beginString) == -1 || oldString.IndexOf(endString) == -1) return null;
+            if (oldString.IndexOf(beginString) == -1 || oldString.IndexOf(endString, oldString.IndexOf(beginString) + beginString.Length) == -1) return null;
             String left = oldString.Substring(0, oldString.IndexOf(beginString));
-            String right = oldString.Substring(oldString.IndexOf(endString) + endString.Length, oldString.Length - (oldString.IndexOf(endString) + endString.Length));
+            int end = oldString.IndexOf(endString, oldString.IndexOf(beginString) + beginString.Length);
+            String right = oldString.Substring(end + endString.Length, oldString.Length - (end + endString.Length));
 
             return left + newString + right;
         }

@@ -81,7 +81,7 @@ namespace ValnoLio.Frameworks.Configuration
         ///<param name="paramConfigItems">配置项</param>
         public static bool SaveConfig(string paramPath, Dictionary<string, string> paramConfigItems)
         {
-            return SaveConfig(paramPath,paramPath, paramConfigItems);
+            return SaveConfig(System.IO.File.Exists(paramPath) ? GetConfigName(paramPath) : System.IO.Path.GetFileNameWithoutExtension(paramPath), paramPath, paramConfigItems);
         }
         ///<summary>
         ///获取配置Xml文档

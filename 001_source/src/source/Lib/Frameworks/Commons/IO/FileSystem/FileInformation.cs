@@ -32,8 +32,8 @@ namespace ValnoLio.Frameworks.IO.FileSystem
             vArray = FullName.Split(Convert.ToChar("\\"));
             this.Name = vArray[vArray.Length - 1];
             vArray = Name.Split('.');
-            this.Extension = "." + vArray[vArray.Length - 1];
-            this.DirectoryName = fullName.Replace(Name, string.Empty);
+            this.Extension = vArray.Length > 1 ? "." + vArray[vArray.Length - 1] : string.Empty;
+            this.DirectoryName = fullName.Substring(0, fullName.Length - Name.Length);
             this.FileBytes = paramFileBytes;
         }
 
