@@ -157,16 +157,20 @@ namespace Syrorix.Tests.WindowsUI
         public void ApplicationCommandStartsTheTargetProgramWithItsArguments()
         {
             string output = Path.Combine(Path.GetTempPath(), "windowsui-" + Guid.NewGuid().ToString("N") + ".txt");
+            string verbose = Path.Combine(Path.GetTempPath(), "windowsui-" + Guid.NewGuid().ToString("N") + ".txt");
             string path = Ui.MenuFile("<menuroot><menu id=\"Tools\" text=\"工具\">"
                 + Item("Run", "运行", Commands + "ApplicationCommand", "target=\"/bin/sh,-c &quot;echo started &gt; " + output + "&quot;\"")
+                + Item("Verbose", "运行并输出", Commands + "ApplicationCommand", "target=\"/bin/sh,-c &quot;seq 100000; seq 100000 &gt;&amp;2; echo started &gt; " + verbose + "&quot;\"")
                 + "</menu></menuroot>");
             Ui.Run(() =>
             {
                 FormBase form = new FormBase();
                 form.InitMenus(path);
                 Ui.Item(form.MainMenuStrip, "运行").PerformClick();
+                Ui.Item(form.MainMenuStrip, "运行并输出").PerformClick();
             });
             Assert.True(Ui.Until(() => File.Exists(output) && File.ReadAllText(output).Trim() == "started"));
+            Assert.True(Ui.Until(() => File.Exists(verbose) && File.ReadAllText(verbose).Trim() == "started"));
         }
 
         [Fact]

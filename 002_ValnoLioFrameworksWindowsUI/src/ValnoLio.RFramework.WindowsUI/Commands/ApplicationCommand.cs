@@ -123,19 +123,20 @@ namespace ValnoLio.Frameworks.WindowsUI.Commands
                         ShowWindowAsync(pHandle, SW_SHOWNORMAL);
                     }
                 }
+                eachPs.Dispose();
             }
             //如果未启动
             if (!isExce)
             {
                 //则启动应用程序
-                Process.Start(new ProcessStartInfo { 
+                using (Process.Start(new ProcessStartInfo { 
                     FileName = ApplicationPath,Arguments=Args,
                     UseShellExecute = false,
                     RedirectStandardInput = true, //接受来自调用程序的输入信息
-                    RedirectStandardOutput = true,//由调用程序获取输出信息
-                    RedirectStandardError = true,//重定向标准错误输出
+                    RedirectStandardOutput = false,//输出留在程序自己的窗口（无人读取的重定向管道写满后程序会阻塞）
+                    RedirectStandardError = false,//标准错误输出同上，不重定向
                     CreateNoWindow = false ,//显示程序窗口
-                });
+                })) { }
             }
         }
 
