@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using ValnoLio.Frameworks.Permissions;
 using ValnoLio.Frameworks.WindowsUI.Forms;
 
 namespace WindowsUIExample
@@ -17,6 +18,7 @@ namespace WindowsUIExample
         {
             Application.EnableVisualStyles();
             ExceptionLogger.Instance.RegisterExceptionHandler();
+            DefaultSecurityService.Instance.AddUser("admin", "123456");//示例账号：用户名 admin，密码 123456
             if (args.Length > 0 && args[0] == "dev")
                 Application.Run(new DevMainForm());
             else

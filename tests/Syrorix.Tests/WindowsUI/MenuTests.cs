@@ -134,11 +134,20 @@ namespace Syrorix.Tests.WindowsUI
             string path = Ui.MenuFile("<menuroot><menu id=\"User\" text=\"用户\">"
                 + Item("Login", "登录", Commands + "Security.LoginCommand") + Item("Logout", "退出登录", Commands + "Security.LogoutCommand")
                 + "</menu></menuroot>");
+            DefaultSecurityService.Instance.AddUser("admin", "123456");
+            string password = "654321";
+            List<string> messages = new List<string>();
             Ui.Run(() =>
             {
                 SavingMainForm form = new SavingMainForm();
                 form.InitMenus(path);
                 form.Show();
+                Ui.Item(form.MainMenuStrip, "登录").PerformClick();
+                Assert.False(DefaultSecurityService.Instance.IsAuthorizated);
+                Assert.Equal(0, form.Status);
+                Assert.Single(messages);
+
+                password = "123456";
                 Ui.Item(form.MainMenuStrip, "登录").PerformClick();
                 Assert.Equal("admin", DefaultSecurityService.Instance.UserName);
                 Assert.Equal(1, form.Status);
@@ -148,8 +157,18 @@ namespace Syrorix.Tests.WindowsUI
                 Assert.Equal(2, form.Status);
             }, dialog =>
             {
-                Ui.Controls(dialog).OfType<TextBox>().First().Text = "admin";
-                Ui.Press(dialog, "登录");
+                if (dialog is LoginDlg)
+                {
+                    TextBox[] boxes = Ui.Controls(dialog).OfType<TextBox>().ToArray();
+                    boxes[0].Text = "admin";
+                    boxes[1].Text = password;
+                    Ui.Press(dialog, "登录");
+                }
+                else
+                {
+                    messages.Add(dialog.Text);
+                    dialog.DialogResult = DialogResult.OK;
+                }
             });
         }
 

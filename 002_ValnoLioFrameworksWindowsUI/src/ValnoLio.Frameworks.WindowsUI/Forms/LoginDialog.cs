@@ -4,7 +4,7 @@ using ValnoLio.Frameworks.Permissions;
 namespace ValnoLio.Frameworks.WindowsUI.Forms
 {
     /// <summary>
-    /// 登录对话框：显示登录窗体，登录后记入 DefaultSecurityService 并刷新主窗体状态
+    /// 登录对话框：显示登录窗体，由 DefaultSecurityService 核对用户名和密码，登录后刷新主窗体状态
     /// </summary>
     public class LoginDialog
     {
@@ -29,7 +29,11 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms
             {
                 return false;
             }
-            DefaultSecurityService.Instance.Authorizate(loginDlg.UserName);
+            if (!DefaultSecurityService.Instance.Authorizate(loginDlg.UserName, loginDlg.Password))
+            {
+                MessageBox.Show("用户名或密码错误！");
+                return false;
+            }
             if (loginDlg.FrmMain != null)
             {
                 loginDlg.FrmMain.ChangeStatus();

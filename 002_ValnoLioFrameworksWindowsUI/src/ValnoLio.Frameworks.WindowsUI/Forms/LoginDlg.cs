@@ -126,6 +126,14 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms
             set { this.textBoxUser.Text = value; this.textBoxPassword.Text = string.Empty; }
         }
 
+        /// <summary>
+        /// 密码
+        /// </summary>
+        public string Password
+        {
+            get { return this.textBoxPassword.Text; }
+        }
+
         #endregion
 
         #region 事件

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
+
 namespace ValnoLio.Frameworks.Permissions
 {
     /// <summary>
-    /// 默认安全服务：记住经登录对话框登录的用户，退出登录时忘掉
+    /// 默认安全服务：核对经登录对话框登录的用户名和密码，记住登录的用户，退出登录时忘掉
     /// </summary>
     public class DefaultSecurityService
     {
@@ -27,6 +29,8 @@ namespace ValnoLio.Frameworks.Permissions
 
         private string userName;
 
+        private readonly Dictionary<string, string> users = new Dictionary<string, string>();
+
         /// <summary>
         /// 已登录的用户名（未登录为null）
         /// </summary>
@@ -44,12 +48,30 @@ namespace ValnoLio.Frameworks.Permissions
         }
 
         /// <summary>
-        /// 登录
+        /// 添加可登录的用户
         /// </summary>
         /// <param name="paramUserName">用户名</param>
-        public void Authorizate(string paramUserName)
+        /// <param name="paramPassword">密码</param>
+        public void AddUser(string paramUserName, string paramPassword)
         {
+            users[paramUserName] = paramPassword;
+        }
+
+        /// <summary>
+        /// 登录：用户名和密码相符才记住用户
+        /// </summary>
+        /// <param name="paramUserName">用户名</param>
+        /// <param name="paramPassword">密码</param>
+        /// <returns>是否登录成功</returns>
+        public bool Authorizate(string paramUserName, string paramPassword)
+        {
+            string password;
+            if (!users.TryGetValue(paramUserName, out password) || password != paramPassword)
+            {
+                return false;
+            }
             userName = paramUserName;
+            return true;
         }
 
         /// <summary>
