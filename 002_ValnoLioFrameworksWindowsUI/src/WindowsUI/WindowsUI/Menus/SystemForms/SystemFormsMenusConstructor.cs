@@ -40,6 +40,10 @@ namespace ValnoLio.Frameworks.WindowsUI.Menus.SystemForms
                     }
                     toolStripMenuItem = CreateToolStripItem(formPlugin, pluginsDirectory, mainMenu);
                     toolStripMenuItem.Name = "ToolStripMenuItem_" + toolStripMenuItem.Name;
+                    if (mainMenu.Childs == null || mainMenu.Childs.Count == 0)
+                    {
+                        toolStripMenuItem.Click += new EventHandler(toolStripMenuItem_Click);
+                    }
                     mainMenuList.Add(toolStripMenuItem);
                 }
                 menuStrip.Items.AddRange(mainMenuList.ToArray());
@@ -76,7 +80,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Menus.SystemForms
                         {
                             if (child.BeginGroup)
                             {
-                                toolStripMenuItemList.Add(new ToolStripSeparator() { Name = "ToolStripSeparator_" + main.Id });
+                                toolStripMenuItemList.Add(new ToolStripSeparator() { Name = "ToolStripSeparator_" + child.Id });
                             }
 
                             toolStripMenuItem = new ToolStripButton();
