@@ -9,7 +9,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Commands.MdiLayout
         public override void Execute()
         {
             var cf = this.ParentForm as DevFormMainBase;
-            if (this.ParentForm != null)
+            if (cf != null)
             {
                 var barButton=this.CurrentMenuItem as BarButtonItem;
                 if(barButton!=null)
