@@ -4,6 +4,7 @@ using DevExpress.XtraGrid;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors.Controls;
+using ValnoLio.Frameworks.WindowsUI.MessageDialog.DevForms;
 
 namespace ValnoLio.Frameworks.WindowsUI.Commands.DevFormCommands
 {
@@ -73,8 +74,9 @@ namespace ValnoLio.Frameworks.WindowsUI.Commands.DevFormCommands
                         rowHandle++;//下一行
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    DevMessageDialog.ShowDialog("粘贴失败：" + ex.Message);
                 }
                 finally
                 {
