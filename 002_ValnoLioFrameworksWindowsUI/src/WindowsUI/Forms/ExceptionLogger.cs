@@ -78,7 +78,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms
                 DialogResult result = DialogResult.Ignore;
                 try
                 {
-                    this.logger.Error(ex);
+                    this.logger.Error(e.ExceptionObject);
                     result = MessageDialog.ShowException(string.Format("非CLS异常：{0}", e.ExceptionObject.ToString()), null);
                     switch (result)
                     {
