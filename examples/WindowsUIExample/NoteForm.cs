@@ -83,7 +83,19 @@ namespace WindowsUIExample
         /// <summary>打印预览</summary>
         public void PrintPerviewCommandExecuted()
         {
-            PrintCommandExecuted();
+            if (PrinterSettings.InstalledPrinters.Count == 0)
+            {
+                MessageDialog.ShowDialog("没有安装打印机，无法预览" + noteName + "。", "打印预览", MessageDialogType.Warning);
+                return;
+            }
+            using (PrintDocument document = new PrintDocument())
+            using (PrintPreviewDialog preview = new PrintPreviewDialog())
+            {
+                document.DocumentName = noteName;
+                document.PrintPage += (sender, e) => e.Graphics.DrawString(textBox.Text, textBox.Font, Brushes.Black, e.MarginBounds);
+                preview.Document = document;
+                preview.ShowDialog(this);
+            }
         }
 
         /// <summary>打印到默认打印机</summary>
