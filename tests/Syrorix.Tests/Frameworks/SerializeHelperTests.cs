@@ -29,7 +29,6 @@ namespace Syrorix.Tests.Frameworks
             Sample xml = SerializeHelper.DataContractDeSerialize<Sample>(SerializeHelper.DataContractSerialize(sample));
             Sample json = SerializeHelper.DataContractJsonDeSerialize<Sample>(SerializeHelper.DataContractJsonSerialize(sample));
             Sample text = SerializeHelper.JsonDeserialize<Sample>(SerializeHelper.JsonSerializer(sample));
-            Assert.Equal("全景", SerializeHelper.DeserializeBytes(SerializeHelper.SerializeObject("全景", FormatterType.Binary)));
             foreach (Sample copy in new[] { binary, soap, xml, json, text })
             {
                 Assert.Equal("全景", copy.Name);

@@ -49,6 +49,9 @@ namespace ValnoLio.Frameworks.Commons.Utility
             if (obj == null)
                 return null;
 
+            if (obj is string)
+                return Convert.FromBase64String(obj as string);
+
             IFormatter formatter = null;
             if (formatter_type == FormatterType.Binary)
                 formatter = new BinaryFormatter();
