@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Syrorix.Tests.Base.Media;
 using Syrorix.Video.Base;
@@ -59,6 +60,18 @@ namespace Syrorix.Tests.Base.Stitch
             {
                 Environment.CurrentDirectory = cwd;
             }
+        }
+
+        /// <summary>模板无法读取时预览拼合失败（返回空），不一直重试</summary>
+        [Theory]
+        [InlineData(StitchType.PTGui)]
+        [InlineData(StitchType.FastPanorama)]
+        public void PreviewOfAMissingTemplateFails(StitchType type)
+        {
+            Task<string> preview = Task.Run(() => new StitchOperation().StitchImage(dir + "\\none.pts", true, false, type, 6));
+
+            Assert.True(preview.Wait(30000));
+            Assert.Equal("", preview.Result);
         }
 
         [Fact]

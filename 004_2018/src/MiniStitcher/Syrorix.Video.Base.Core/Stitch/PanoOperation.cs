@@ -105,6 +105,8 @@ namespace Syrorix.Video.Base
                     {
                         break;
                     }
+                    //模板无法读取时预览拼合失败
+                    return "";
                 }
             }
             return PreviewStitch(tempPtoPath, stitchType, imageCount);
