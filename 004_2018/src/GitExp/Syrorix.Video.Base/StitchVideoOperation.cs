@@ -785,6 +785,10 @@ namespace Syrorix.Video.Base
                             thread = new Thread(new ParameterizedThreadStart(videoOper.ApartVideoFrame));
                             thread.IsBackground = true;
                             thread.Start(obj);
+                            lock (thread_List)
+                            {
+                                thread_List[index] = thread;
+                            }
                         }
                         else
                         {

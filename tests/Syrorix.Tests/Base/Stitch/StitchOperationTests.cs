@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -135,6 +136,45 @@ namespace Syrorix.Tests.Base.Stitch
             movePano.Invoke(operation, null);
 
             Assert.Equal(new[] { "1", "2", "3" }, Directory.GetFiles(Path.Combine(dir, "Video1")).OrderBy(f => f).Select(File.ReadAllText));
+        }
+
+        /// <summary>第二批拆帧开始后停止生成：各相机的拆帧线程随之结束，不再向拼接文件夹放入帧图（六相机与七相机的生成各一）</summary>
+        [Theory]
+        [InlineData(typeof(StitchVideoOperation), 6)]
+        [InlineData(typeof(StitchVideoProOperation), 7)]
+        public void StopDuringTheSecondSplitBatchEndsItsThreads(Type type, int cameras)
+        {
+            using (MediaFixture media = new MediaFixture())
+            {
+                object operation = Activator.CreateInstance(type, "", 0);
+                string clip = media.MakeClip("c.mp4", 1);
+                for (int k = 0; k < cameras; k++)
+                {
+                    VideoEntity entity = new VideoEntity();
+                    entity.list.Add(clip);
+                    type.GetMethod("AddVideo").Invoke(operation, new object[] { entity, (k + 1) + ".~!@#$.jpg", k });
+                }
+                type.GetMethod("InitVideo").Invoke(operation, new object[] { false });
+                Action<string, object> set = (name, value) => type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(operation, value);
+                set("outPath", dir);
+                set("totalFrames", 20);
+                set("TakeFrameStep", 5);
+                set("worker_SplitVideoFrame", new BackgroundWorker());
+                MethodInfo split = type.GetMethod("SplitVideoFrame", BindingFlags.NonPublic | BindingFlags.Instance);
+                Func<int, int> images = batch => Enumerable.Range(batch * 5 - 4, 5).Sum(id => Directory.GetFiles(Path.Combine(dir, "Stitch" + id.ToString().PadLeft(6, '0'))).Length);
+
+                split.Invoke(operation, null);
+                for (int wait = 0; wait < 300 && images(1) < cameras * 5; wait++)
+                {
+                    Thread.Sleep(100);
+                }
+                split.Invoke(operation, null);
+                type.GetMethod("StopPanoramaVideo").Invoke(operation, null);
+                Thread.Sleep(5000);
+
+                Assert.Equal(cameras * 5, images(1));
+                Assert.Equal(0, images(2));
+            }
         }
 
         [Fact]

@@ -650,6 +650,10 @@ namespace Syrorix.Video.Base
                             t2 = new Thread(operation.ApartVideoFrame);
                             t2.IsBackground = true;
                             t2.Start(para);
+                            lock (this.thread_List)
+                            {
+                                this.thread_List[i] = t2;
+                            }
                         }
                         else
                         {
