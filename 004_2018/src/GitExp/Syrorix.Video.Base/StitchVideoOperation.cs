@@ -662,10 +662,7 @@ namespace Syrorix.Video.Base
                 Image image = null;
                 if (!string.IsNullOrEmpty(imageFile))
                 {
-                    FileStream fs = new FileStream(imageFile, FileMode.Open, FileAccess.Read);
-                    image = Image.FromStream(fs);
-                    fs.Close();
-                    fs.Dispose();
+                    image = Image.FromStream(new MemoryStream(File.ReadAllBytes(imageFile)));
                 }
                 if (ShowStitchImgEvent != null)
                 {

@@ -530,10 +530,7 @@ namespace Syrorix.Video.Base
                 Image image = null;
                 if (!String.IsNullOrEmpty(name))
                 {
-                    var fs = new FileStream(name, FileMode.Open, FileAccess.Read);
-                    image = Image.FromStream(fs);
-                    fs.Close();
-                    fs.Dispose();
+                    image = Image.FromStream(new MemoryStream(File.ReadAllBytes(name)));
                 }
                 if (this.ShowStitchImgEvent != null)
                 {
