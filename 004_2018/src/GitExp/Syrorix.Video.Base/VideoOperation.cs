@@ -289,6 +289,7 @@ namespace Syrorix.Video.Base
             catch (Exception ex)
             {
                 CommonOperation.panoramaLogger.Error(ex);
+                OnError(ex.Message);
             }
         }
 
@@ -308,8 +309,14 @@ namespace Syrorix.Video.Base
                 int clip = GetClip(ref start);
                 string outFile = parameters[2].ToString() + "\\" + (videoIndex + 1) + ".mp4";
                 //切出的视频从同步起始帧开始
-                ffmpegOperation.SplitCopyVideo(videoEntity.list[clip], outFile, start, 0, length / fps);
-                SetComplete();
+                if (ffmpegOperation.SplitCopyVideo(videoEntity.list[clip], outFile, start, 0, length / fps))
+                {
+                    SetComplete();
+                }
+                else
+                {
+                    OnError(string.Format("视频{0}切割失败", videoIndex + 1));
+                }
             }
             catch (ThreadAbortException)
             {
@@ -317,6 +324,7 @@ namespace Syrorix.Video.Base
             catch (Exception ex)
             {
                 CommonOperation.panoramaLogger.Error(ex);
+                OnError(ex.Message);
             }
         }
 
