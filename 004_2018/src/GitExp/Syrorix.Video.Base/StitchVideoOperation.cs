@@ -397,10 +397,10 @@ namespace Syrorix.Video.Base
                 worker_StitchVideoFrame.DoWork += new DoWorkEventHandler(worker_StitchHsVideo_DoWork);
                 worker_StitchVideoFrame.RunWorkerAsync();
                 //透明视频制作工作线程
-                worker_StitchVideoFrame = new BackgroundWorker();
-                worker_StitchVideoFrame.WorkerSupportsCancellation = true;
-                worker_StitchVideoFrame.DoWork += new DoWorkEventHandler(worker_StitchHsFillVideo_DoWork);
-                worker_StitchVideoFrame.RunWorkerAsync();
+                worker_CreateVideo = new BackgroundWorker();
+                worker_CreateVideo.WorkerSupportsCancellation = true;
+                worker_CreateVideo.DoWork += new DoWorkEventHandler(worker_StitchHsFillVideo_DoWork);
+                worker_CreateVideo.RunWorkerAsync();
                 //拼接进度工作线程
                 worker_MoveFrame = new BackgroundWorker();
                 worker_MoveFrame.WorkerSupportsCancellation = true;
