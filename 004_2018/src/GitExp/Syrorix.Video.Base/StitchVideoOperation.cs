@@ -1032,6 +1032,10 @@ namespace Syrorix.Video.Base
             {
                 try
                 {
+                    if (!isFill || worker_CreateVideo.CancellationPending)
+                    {
+                        break;
+                    }
                     if (isFill)
                     {
                         if (CommonOperation.isStitch)
@@ -1062,6 +1066,10 @@ namespace Syrorix.Video.Base
             {
                 try
                 {
+                    if (worker_StitchVideoFrame.CancellationPending)
+                    {
+                        break;
+                    }
                     if (CommonOperation.splitVideo.isVideoComplete1 && CommonOperation.splitVideo.isVideoComplete2 && CommonOperation.splitVideo.isVideoComplete3 && CommonOperation.splitVideo.isVideoComplete4 && CommonOperation.splitVideo.isVideoComplete5 && CommonOperation.splitVideo.isVideoComplete6)
                     {
                         stitchOper.StitchHsVideo(outPath, 6);
@@ -1086,6 +1094,10 @@ namespace Syrorix.Video.Base
             {
                 try
                 {
+                    if (worker_StitchVideoFrame.CancellationPending || worker_CreateVideo.CancellationPending)
+                    {
+                        break;
+                    }
                     if (ProgressEvent != null && !worker_StitchVideoFrame.CancellationPending)
                     {
                         int length;

@@ -880,6 +880,10 @@ namespace Syrorix.Video.Base
             {
                 try
                 {
+                    if (!this.isFill || this.worker_CreateVideo.CancellationPending)
+                    {
+                        return;
+                    }
                     if (this.isFill && CommonOperation.isStitch)
                     {
                         ffmpegOperation.FillVideo(this.outRealPath, this.fillImgPath);
@@ -907,6 +911,10 @@ namespace Syrorix.Video.Base
             {
                 try
                 {
+                    if (this.worker_StitchVideoFrame.CancellationPending)
+                    {
+                        break;
+                    }
                     if (CommonOperation.splitVideo.isVideoComplete1 &&
                         CommonOperation.splitVideo.isVideoComplete2 &&
                         CommonOperation.splitVideo.isVideoComplete3 &&
@@ -945,6 +953,10 @@ namespace Syrorix.Video.Base
             {
                 try
                 {
+                    if (this.worker_StitchVideoFrame.CancellationPending || this.worker_CreateVideo.CancellationPending)
+                    {
+                        break;
+                    }
                     if (this.ProgressEvent != null && !this.worker_StitchVideoFrame.CancellationPending)
                     {
                         if (this.isFill && CommonOperation.isStitch && CommonOperation.isFill)
