@@ -693,10 +693,11 @@ namespace Syrorix.Video.Base
                     if (CommonOperation.GetFileLength(fillImgPath) > 0)
                         break;
                 }
-                else
+                if (worker_SplitVideoFrame.CancellationPending)
                 {
-                    Thread.Sleep(1000);
+                    break;
                 }
+                Thread.Sleep(1000);
             }
         }
 

@@ -563,10 +563,11 @@ namespace Syrorix.Video.Base
                         break;
                     }
                 }
-                else
+                if (this.worker_SplitVideoFrame.CancellationPending)
                 {
-                    Thread.Sleep(1000);
+                    break;
                 }
+                Thread.Sleep(1000);
             }
         }
 
