@@ -1335,9 +1335,12 @@ namespace Syrorix.Video.Base
             {
                 pano.State = StitchState.Finish;
                 Interlocked.Increment(ref this.stitchFrame);
-                if (!this.worker_MoveFrame.IsBusy)
+                lock (this.worker_MoveFrame)
                 {
-                    this.worker_MoveFrame.RunWorkerAsync();
+                    if (!this.worker_MoveFrame.IsBusy)
+                    {
+                        this.worker_MoveFrame.RunWorkerAsync();
+                    }
                 }
                 if (this.ProgressEvent != null && this.worker_StitchVideoFrame.IsBusy && !this.worker_StitchVideoFrame.CancellationPending)
                 {
