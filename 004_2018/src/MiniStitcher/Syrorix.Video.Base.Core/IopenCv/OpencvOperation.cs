@@ -19,12 +19,11 @@ namespace Syrorix.Video.Base
         /// <param name="VideoPath">视频路径</param>
         /// <param name="fileName">保存名称</param>
         /// <param name="seconds">采集第N帧的一张图片</param>
-        /// <returns></returns>
+        /// <returns>截图路径，截图失败时为空</returns>
         public string GetVideoImage(string videoPath, string fileName, int seconds)
         {
             string picPath = Application.StartupPath + "\\Temp\\" + fileName;
-            GetVideoFrame(videoPath, picPath, seconds);
-            return picPath;
+            return GetVideoFrame(videoPath, picPath, seconds) ? picPath : "";
         }
         /// <summary>
         /// 得到视频后一帧（通过OpenCV实现）
@@ -38,6 +37,7 @@ namespace Syrorix.Video.Base
             {
                 using (Capture capture = new Capture(videoPath))
                 {
+                    capture.SetCaptureProperty(CapProp.PosFrames, (double)frame);//定位要截取的帧数
                     using (Mat mat = capture.QueryFrame())
                     {
                         if (mat != null)
