@@ -147,11 +147,13 @@ namespace Syrorix.Video.Base
             if (!proc.WaitForExit(20000))
             {
                 proc.Kill();
+                proc.Close();
                 CommonOperation.panoramaLogger.Debug("预览图拼合超时并强制退出！");
                 return "";
             }
             else
             {
+                proc.Close();
                 return panoTemplate.Replace("pts", "jpg");
             }
             
@@ -178,6 +180,7 @@ namespace Syrorix.Video.Base
             };
             proc.Start();
             proc.WaitForExit();
+            proc.Close();
         }
 
         #region 测试来用拼合一张图
@@ -198,6 +201,7 @@ namespace Syrorix.Video.Base
                 proc.Kill();
                 CommonOperation.panoramaLogger.Debug("   拼合超时系统强制结束进程并重新启动！");
             }
+            proc.Close();
             string unfinishedStitch = UnfinishedStitch(str.ToString(), resolution);
             if (!string.IsNullOrEmpty(unfinishedStitch))
             {
@@ -231,6 +235,7 @@ namespace Syrorix.Video.Base
                 proc.Kill();
                 CommonOperation.panoramaLogger.Debug("   拼合超时系统强制结束进程并重新启动！" + stitchPano.FilePath);
             }
+            proc.Close();
             bool isStitchFinish = true;
             string picPath = string.Format(@"{0}\PTGuiTemplate.jpg", stitchPano.FilePath);
             if (!File.Exists(picPath) || CommonOperation.GetFileLength(picPath) < 51200)
