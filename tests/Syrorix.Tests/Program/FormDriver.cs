@@ -59,6 +59,8 @@ namespace Syrorix.Tests.Program
                 Form.Shown += (s, e) => shown.Set();
                 Application.Run(Form);
                 timer.Dispose();
+                // 在 Load 中就关闭的窗体不显示
+                shown.Set();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;

@@ -134,12 +134,34 @@ namespace Syrorix.Tests.Program
                 Assert.True(driver.WaitUntil(() => picture.Image != null && picture.Image != first));
                 Assert.Equal(0.8m, TempOperation.LoadTempInfo(preview).Brightness);
 
+                // 数值框里不是数字：提示，不预览也不应用
+                System.Drawing.Image second = driver.Invoke(() => picture.Image);
+                driver.Invoke(() =>
+                {
+                    Find<TextBox>(driver, "txbBrightness").Text = "abc";
+                    Find<Button>(driver, "btnPreview").PerformClick();
+                    Find<Button>(driver, "btnApply").PerformClick();
+                    return 0;
+                });
+                Assert.Equal(new[] { "参数格式错误!请输入数字", "参数格式错误!请输入数字" }, driver.Messages);
+                Assert.False(driver.Exited);
+                Assert.Same(second, driver.Invoke(() => picture.Image));
+                Assert.Equal(0.8m, TempOperation.LoadTempInfo(preview).Brightness);
+
+                driver.Invoke(() => Find<TextBox>(driver, "txbBrightness").Text = "0.8");
                 driver.Post(() => Find<Button>(driver, "btnApply").PerformClick());
                 Assert.True(driver.WaitExit());
                 Assert.Equal(DialogResult.OK, driver.Form.DialogResult);
                 Assert.Equal(0.8m, TempOperation.LoadTempInfo(project).Brightness);
                 Assert.Equal(0.2m, TempOperation.LoadTempInfo(project).Contrast);
                 Assert.Contains("p w1000 h500 ", File.ReadAllText(project));
+            }
+
+            // 预览模板写不出（目录不在）：提示后关闭，而不是卡住
+            using (FormDriver driver = new FormDriver(() => new FormTempAdjust(project, Path.Combine(temp, "missing", "Project2.pts"), StitchType.PTGui)))
+            {
+                Assert.True(driver.WaitExit());
+                Assert.Equal(new[] { "模板加载失败!请关闭窗口尝试重新加载" }, driver.Messages);
             }
         }
 

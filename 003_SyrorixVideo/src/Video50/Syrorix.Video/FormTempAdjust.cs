@@ -52,13 +52,11 @@ namespace Syrorix.Video
             chbAuto.Checked = tonalEntity.IsAuto;
             checkBox1.Checked = tonalEntity.IsStart;
 
-            while (true)
+            if (!CommonOperation.ChangePtSize(tempPath, previewTempPath, 1000, 400, true, false))
             {
-                bool result = CommonOperation.ChangePtSize(tempPath, previewTempPath, 1000, 400, true, false);
-                if (result)
-                {
-                    break;
-                }
+                MessageBox.Show("模板加载失败!请关闭窗口尝试重新加载", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.Close();
+                return;
             }
 
             previewWorker = new BackgroundWorker();
@@ -86,7 +84,9 @@ namespace Syrorix.Video
                 {
                     using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                     {
-                        img = Image.FromStream(fs);
+                        MemoryStream ms = new MemoryStream();
+                        fs.CopyTo(ms);
+                        img = Image.FromStream(ms);
                         fs.Close();
                         fs.Dispose();
                     }
@@ -101,20 +101,26 @@ namespace Syrorix.Video
             }
             catch (Exception ex)
             {
-                MessageBox.Show("预览图加载失败!请关闭窗口尝试重新加载", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                btnPreview.Enabled = false;
-                btnApply.Enabled = false;
+                this.BeginInvoke(new Action(() =>
+                {
+                    MessageBox.Show("预览图加载失败!请关闭窗口尝试重新加载", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    btnPreview.Enabled = false;
+                    btnApply.Enabled = false;
+                }));
             }
         }
 
         private void btnPreview_Click(object sender, EventArgs e)
         {
-            if (!previewWorker.IsBusy)
+            if (!previewWorker.IsBusy && SaveTemp())
             {
                 btnApply.Enabled = false;
+                if (picboxPreview.Image != null)
+                {
+                    picboxPreview.Image.Dispose();
+                }
                 picboxPreview.Image = null;
                 lblLoading.Visible = true;
-                SaveTemp();
                 previewWorker.RunWorkerAsync();
             }
         }
@@ -159,30 +165,41 @@ namespace Syrorix.Video
 
         private void btnApply_Click(object sender, EventArgs e)
         {
-            SaveTemp();
+            if (!SaveTemp())
+            {
+                this.DialogResult = DialogResult.None;
+                return;
+            }
 
             File.Delete(tempPath);
-            while (true)
+            if (!CommonOperation.ChangePtSize(previewTempPath, tempPath, 400, 1000, true, false))
             {
-                bool result = CommonOperation.ChangePtSize(previewTempPath, tempPath, 400, 1000, true, false);
-                if (result)
-                {
-                    break;
-                }
+                MessageBox.Show("模板保存失败!请重试", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.DialogResult = DialogResult.None;
+                return;
             }
             this.Close();
         }
 
-        private void SaveTemp()
+        private bool SaveTemp()
         {
-            tonalEntity.Brightness = decimal.Parse(txbBrightness.Text);
-            tonalEntity.Contrast = decimal.Parse(txbContrast.Text);
-            tonalEntity.Highlight = decimal.Parse(txbHighlight.Text);
-            tonalEntity.IsAuto = chbAuto.Checked;
-            tonalEntity.Saturation = decimal.Parse(txbSaturation.Text);
-            tonalEntity.Shadow = decimal.Parse(txbShadow.Text);
-            tonalEntity.IsStart = checkBox1.Checked;
+            try
+            {
+                tonalEntity.Brightness = decimal.Parse(txbBrightness.Text);
+                tonalEntity.Contrast = decimal.Parse(txbContrast.Text);
+                tonalEntity.Highlight = decimal.Parse(txbHighlight.Text);
+                tonalEntity.IsAuto = chbAuto.Checked;
+                tonalEntity.Saturation = decimal.Parse(txbSaturation.Text);
+                tonalEntity.Shadow = decimal.Parse(txbShadow.Text);
+                tonalEntity.IsStart = checkBox1.Checked;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("参数格式错误!请输入数字", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
+            }
             TempOperation.SaveTemp(previewTempPath, tonalEntity);
+            return true;
         }
 
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
