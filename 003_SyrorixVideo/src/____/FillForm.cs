@@ -31,7 +31,7 @@ namespace Syrorix.Video
                 picboxFillImg.Image = Image.FromFile(path);
                 fillHeight = Convert.ToInt32(picboxPreview.Height * proportion);
 
-                worker.RunWorkerAsync();
+                this.Load += (s, e) => worker.RunWorkerAsync();
             }
             else
             {
@@ -73,7 +73,7 @@ namespace Syrorix.Video
 
             if (fillImg != null)
             {
-                picboxFill.Image = null;
+                this.Invoke(new Action(() => picboxFill.Image = null));
                 fillImg.Dispose();
                 File.Delete(targetPath);
             }
@@ -153,7 +153,7 @@ namespace Syrorix.Video
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.Filter = "图片(*.png)|*.png";
 
-            if (ofd.ShowDialog() == DialogResult.OK)
+            if (!worker.IsBusy && ofd.ShowDialog() == DialogResult.OK)
             {
                 fillPath = ofd.FileName;
 

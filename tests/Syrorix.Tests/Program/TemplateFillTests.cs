@@ -174,7 +174,7 @@ namespace Syrorix.Tests.Program
             string square = Path.Combine(dir, "square.png"), wide = Path.Combine(dir, "wide.png");
             MediaFixture.Run("ffmpeg", "-nostdin -v error -y -f lavfi -i testsrc=size=200x200 -frames:v 1 \"" + square + "\"");
             MediaFixture.Run("ffmpeg", "-nostdin -v error -y -f lavfi -i testsrc=size=200x100 -frames:v 1 \"" + wide + "\"");
-            Queue<string> choices = new Queue<string>(new[] { wide, square });
+            Queue<string> choices = new Queue<string>(new[] { wide, square, square, square });
             List<object[]> applied = new List<object[]>();
 
             using (FormDriver driver = new FormDriver(() =>
@@ -185,6 +185,21 @@ namespace Syrorix.Tests.Program
             }))
             {
                 driver.OnDialog = dialog => ChooseFile(dialog, choices.Dequeue());
+                bool again = false;
+                driver.Invoke(() =>
+                {
+                    // 补地图还在处理时再点选图：不再打开选择框
+                    PictureBox chooser = Find<PictureBox>(driver, "picboxFillImg");
+                    chooser.Click += (s, e) =>
+                    {
+                        if (choices.Count == 1 && !again)
+                        {
+                            again = true;
+                            Click(chooser);
+                        }
+                    };
+                    return 0;
+                });
                 Action pick = () => driver.Post(() => Click(Find<PictureBox>(driver, "picboxFillImg")));
 
                 pick();
@@ -195,6 +210,15 @@ namespace Syrorix.Tests.Program
                 PictureBox fill = driver.Invoke(() => Find<PictureBox>(driver, "picboxFill"));
                 Assert.True(driver.WaitUntil(() => fill.Image != null && fill.Height == 80));
                 Assert.Equal(new System.Drawing.Size(760, 80), StitchData.ImageSize(Path.Combine(temp, "FillPreview.png")));
+
+                // 换一张补地图：旧图在界面线程上撤下
+                bool offThread = false;
+                System.Drawing.Image old = driver.Invoke(() => fill.Image);
+                fill.Invalidated += (s, e) => offThread |= fill.InvokeRequired;
+                pick();
+                Assert.True(driver.WaitUntil(() => fill.Image != null && fill.Image != old));
+                Assert.False(offThread);
+                Assert.Single(choices);
 
                 driver.Invoke(() =>
                 {
