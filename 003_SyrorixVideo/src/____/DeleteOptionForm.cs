@@ -49,6 +49,7 @@ namespace Syrorix.Video
                 isSave = true;
                 Close();
             }
+            form.Dispose();
         }
 
     }

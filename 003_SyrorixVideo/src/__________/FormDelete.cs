@@ -20,6 +20,7 @@ namespace Syrorix.Video
     {
         private IContainer components = null;
         private int index = 0;
+        private bool isFail = false;
         private ArrayList pathArray;
         private DelType delType;
         private ProgressBar progressBar1;
@@ -58,8 +59,11 @@ namespace Syrorix.Video
                 deletePhoto(pathArray[i].ToString()); 
             }
             deleteInfo(pathArray[pathArray.Count - 1].ToString());//删除.txt文件
-            this.DialogResult = DialogResult.OK;
-            this.Close();
+            this.BeginInvoke(new Action(() =>
+            {
+                this.DialogResult = isFail ? DialogResult.Cancel : DialogResult.OK;
+                this.Close();
+            }));
         }
 
         //delete picture
@@ -82,6 +86,8 @@ namespace Syrorix.Video
                             }
                             catch (Exception ex)
                             {
+                                isFail = true;
+                                MessageBox.Show(string.Format("删除数据失败,路径:{0},异常信息:{1}", p.FullName, ex.Message), "异常提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
                         }
                     }
@@ -95,6 +101,8 @@ namespace Syrorix.Video
                             }
                             catch (Exception ex)
                             {
+                                isFail = true;
+                                MessageBox.Show(string.Format("删除数据失败,路径:{0},异常信息:{1}", p.FullName, ex.Message), "异常提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
                         }
                     }
@@ -129,6 +137,7 @@ namespace Syrorix.Video
                         }
                         else
                         {
+                            isFail = true;
                             MessageBox.Show("修改CONT文件失败,请重试删除操作", "异常提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
@@ -141,6 +150,7 @@ namespace Syrorix.Video
             }
             catch (Exception ex)
             {
+                isFail = true;
                 MessageBox.Show(string.Format("清空信息数据失败,路径:{0},异常信息:{1}", path, ex.Message), "异常提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Syrorix.Tests.Base.Media;
 using Syrorix.Video;
 using Syrorix.Video.Base.IO;
+using Syrorix.Video.DataEntity;
 using Xunit;
 
 namespace Syrorix.Tests.Program
@@ -149,6 +150,27 @@ namespace Syrorix.Tests.Program
                 Assert.All(rig.CameraPaths, card => Assert.Equal(new[] { "MISC" }, Directory.GetDirectories(card).Select(Path.GetFileName)));
                 Assert.Equal(new[] { "CameraVersion.txt", "VideoTemplate.txt" }, Directory.GetFiles(rig.InfoPath).Select(Path.GetFileName).OrderBy(n => n));
                 Assert.Equal("0", RunRecordIni.IsDel);
+            }
+        }
+
+        [Fact]
+        public void TheDeleteProgressClosesOnItsWindowThread()
+        {
+            using (RigData rig = new RigData(sections: 1, seconds: 1))
+            using (FormDriver driver = new FormDriver(() => new Form()))
+            {
+                ArrayList paths = new ArrayList(rig.CameraPaths.Concat(new[] { rig.InfoPath }).ToArray());
+                bool? onWindowThread = null;
+                DialogResult result = DialogResult.None;
+                driver.Post(() =>
+                {
+                    FormDelete form = new FormDelete(paths, DelType.AllData);
+                    form.FormClosed += (s, e) => onWindowThread = !form.InvokeRequired;
+                    result = form.ShowDialog();
+                });
+                Assert.True(driver.WaitUntil(() => result != DialogResult.None));
+                Assert.Equal(DialogResult.OK, result);
+                Assert.True(onWindowThread);
             }
         }
     }
