@@ -27,7 +27,10 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                 pars[2] = index;
                 if (sds[0] != null)
                 {
-                    ParameterizedThreadStart tPart = new ParameterizedThreadStart(CopyCacheSinglePhoto);
+                    ParameterizedThreadStart tPart = new ParameterizedThreadStart(p =>
+                    {
+                        try { CopyCacheSinglePhoto(p); } catch (Exception ex) { CommonOperation.panoramaLogger.Error(ex); }
+                    });
                     Thread task = new Thread(tPart);
                     task.Priority = ThreadPriority.Highest;
                     task.Start(pars);
@@ -114,7 +117,10 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                 par[2] = pars;
                 if (sds[0] != null)
                 {
-                    ParameterizedThreadStart tPart = new ParameterizedThreadStart(CopyCachePhoto);
+                    ParameterizedThreadStart tPart = new ParameterizedThreadStart(p =>
+                    {
+                        try { CopyCachePhoto(p); } catch (Exception ex) { CommonOperation.panoramaLogger.Error(ex); }
+                    });
                     Thread task = new Thread(tPart);
                     task.Start(par);
                 }
@@ -135,7 +141,10 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                 par[2] = path;
                 if (sds[0] != null)
                 {
-                    ParameterizedThreadStart tPart = new ParameterizedThreadStart(CopyBatchCachePhoto);
+                    ParameterizedThreadStart tPart = new ParameterizedThreadStart(p =>
+                    {
+                        try { CopyBatchCachePhoto(p); } catch (Exception ex) { CommonOperation.panoramaLogger.Error(ex); }
+                    });
                     Thread task = new Thread(tPart);
                     task.Start(par);
                 }
@@ -300,6 +309,7 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
             int index = Convert.ToInt32(obj[2]);
 
             string savePath = Application.StartupPath + "\\temp\\" + sds[0];
+            string cachePath = obj[3] == null ? Application.StartupPath + "\\\\temp\\\\" : obj[3] + "\\";
             if (Directory.Exists(savePath))
             {
                 Directory.Delete(savePath, true);
@@ -321,7 +331,7 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                         {
                             device.GetFile(file, savePath);
 
-                            File.Copy(savePath + "\\" + file.Name, Application.StartupPath + "\\\\temp\\\\" + markId + ".mp4", true);
+                            File.Copy(savePath + "\\" + file.Name, cachePath + markId + ".mp4", true);
                             Directory.Delete(savePath, true);
                             return;
                         }
@@ -339,10 +349,11 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                 foreach (PortableDeviceFolder folder in workFolder.Files)
                 {
                     PortableDeviceFolder tempFolder = device.GetContents(folder);
+                    int videoCount = tempFolder.Files.OfType<PortableDeviceFile>().Count(f => f.Name.ToLower().Contains("mp4"));
 
-                    if (index > k + tempFolder.Files.Count)
+                    if (index > k + videoCount)
                     {
-                        k += tempFolder.Files.Count;
+                        k += videoCount;
                         continue;
                     }
                     else
@@ -356,7 +367,7 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                                 {
                                     device.GetFile(file, savePath);
 
-                                    File.Copy(savePath + "\\" + file.Name, Application.StartupPath + "\\\\temp\\\\" + markId + ".mp4", true);
+                                    File.Copy(savePath + "\\" + file.Name, cachePath + markId + ".mp4", true);
                                     Directory.Delete(savePath, true);
                                     return;
                                 }

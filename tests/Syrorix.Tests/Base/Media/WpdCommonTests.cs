@@ -103,12 +103,18 @@ namespace Syrorix.Tests.Base.Media
         }
 
         [Fact]
-        public void CopySingleCache_CopiesTheIndexedVideo()
+        public void CopySingleCache_CopiesTheIndexedVideoToThePath()
         {
-            WpdCommon.CopySingleCache(media.Root, 0, sdHt);
+            string root = Path.Combine(media.Root, "devices");
+            Put(root, "usb-CAM3C-01/DCIM/100MEDIA/F1", "e.jpg", "e.mp4");
+            Put(root, "usb-CAM3C-01/DCIM/100MEDIA/F2", "f.mp4", "g.mp4", "h.mp4");
 
-            Assert.Equal("a.mp4", File.ReadAllText(CachePath("1.mp4")));
-            Assert.Equal("c.mp4", File.ReadAllText(CachePath("2.mp4")));
+            WpdCommon.CopySingleCache(media.Root, 0, sdHt);
+            WpdCommon.CopySingleCache(media.Root, 3, new Hashtable { { "sd3", "CAM3C,1" } });
+
+            Assert.Equal("a.mp4", File.ReadAllText(Path.Combine(media.Root, "1.mp4")));
+            Assert.Equal("c.mp4", File.ReadAllText(Path.Combine(media.Root, "2.mp4")));
+            Assert.Equal("h.mp4", File.ReadAllText(Path.Combine(media.Root, "3.mp4")));
         }
 
         [Fact]
