@@ -116,5 +116,23 @@ namespace Syrorix.Tests.Base.Media
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void Read_ValueLongerThanTheBuffer_ReturnsWhatTheBufferHolds()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "syrorix-long-" + System.Guid.NewGuid().ToString("N") + ".ini");
+            try
+            {
+                IniReadWriter ini = new IniReadWriter(path);
+                string value = new string('a', 40000);
+                ini.Write("Notes", "Long", value);
+
+                Assert.Equal(value.Substring(0, 32766), ini.Read("Notes", "Long"));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -64,7 +64,7 @@ namespace Syrorix.Video.Base.IO
         public string Read(string section,string key)
         {
             byte[] ByteTemp = new byte[65535];
-            int ReturnLength = NTKernel32.GetPrivateProfileString(section, key, "", ByteTemp, ByteTemp.Length, inipath);            
+            int ReturnLength = NTKernel32.GetPrivateProfileString(section, key, "", ByteTemp, ByteTemp.Length / 2, inipath);            
             string getString = System.Text.Encoding.Unicode.GetString(ByteTemp, 0, ReturnLength * 2).TrimEnd('\0');
             return getString;
         }
