@@ -26,7 +26,7 @@ namespace Syrorix.Video.Base
         {
             string result = fileName;
             string arguments = string.Format("-ss {0} -t {1} -i \"{2}\" -sameq \"{3}\\Image%6d_" + section + ".jpg\"", CommonOperation.GetDatetime(startFrame, fps), CommonOperation.GetDatetime(frameNumber + 30, fps), videoPath, result);
-            Process myProcess = new Process
+            using Process myProcess = new Process
             {
                 StartInfo =
                 {
@@ -67,7 +67,7 @@ namespace Syrorix.Video.Base
                 {
                     arguments = "-ss " + startTime + " -accurate_seek -i \"" + videoPath + "\" -ss " + framestarttime + " -t " + videoTimeLength + " -vcodec copy  -avoid_negative_ts 1 \"" + result + "\"";
                 }
-                Process myProcess = new Process
+                using Process myProcess = new Process
                 {
                     StartInfo =
                     {
@@ -80,7 +80,7 @@ namespace Syrorix.Video.Base
                 };
                 myProcess.Start();
                 myProcess.WaitForExit();
-                return true;
+                return myProcess.ExitCode == 0;
             }
             catch
             { return false; }
@@ -118,7 +118,7 @@ namespace Syrorix.Video.Base
                     createCommand += " -vb " + rate + "K";
                 }
                 createCommand += " -s " + resolution + "*" + resolution / 2 + " -pix_fmt yuv420p -vcodec libx264 \"" + imgPath + "\\video.mp4\"";
-                Process myProcess = new Process
+                using Process myProcess = new Process
                 {
                     StartInfo =
                     {
@@ -164,7 +164,7 @@ namespace Syrorix.Video.Base
                 string createCommand = "-i \"" + imgPath + "\\video.mp4\"";
                 createCommand += " -i \"" + fillPath + "\"";
                 createCommand += " -filter_complex  [0:v]overlay=0:main_h-overlay_h -y -vb 48000k \"" + imgPath + "\\FillVideo.mp4\"";
-                Process myProcess = new Process
+                using Process myProcess = new Process
                 {
                     StartInfo =
                     {
@@ -205,7 +205,7 @@ namespace Syrorix.Video.Base
             {
                 string createCommand = " -y -i \"" + imgPath + "\\video.mp4\"";
                 createCommand += " -vcodec copy \"" + imgPath + "\\TempVideo.mp4\"";
-                Process myProcess = new Process
+                using Process myProcess = new Process
                 {
                     StartInfo =
                     {
@@ -252,7 +252,7 @@ namespace Syrorix.Video.Base
                 saveFileName = "project_" + section + ".wav";
             }
             string arguments = "-y -i \"" + videoPath + "\" -ss " + CommonOperation.GetDatetime(startFrame, fps) + " -t " + CommonOperation.fpsConvertSecond(fps, endFrame - startFrame).ToString() + " -vn \"" + wavFileName + "\\" + saveFileName + "\"";
-            Process myProcess = new Process
+            using Process myProcess = new Process
             {
                 StartInfo =
                 {
@@ -274,9 +274,9 @@ namespace Syrorix.Video.Base
         /// <returns></returns>
         public static void GetVideoWav(string videoPath, string wavFileName, string second)
         {
-            string toolPath = System.Windows.Forms.Application.StartupPath + "\\Tools\\ffplay.exe";
+            string toolPath = System.Windows.Forms.Application.StartupPath + "\\Tools\\ffmpeg.exe";
             string arguments = "-y -i \"" + videoPath + "\" -ss 0 -t " + second + " -vn \"" + wavFileName + "\"";
-            Process myProcess = new Process();
+            using Process myProcess = new Process();
             myProcess.StartInfo.FileName = toolPath;
             myProcess.StartInfo.Arguments = arguments;
             myProcess.StartInfo.UseShellExecute = false;
@@ -320,18 +320,19 @@ namespace Syrorix.Video.Base
         //合并音频
         public static void JoinAudioWav(string audioPath)
         {
-            string[] rankFiles = Directory.GetFiles(audioPath, "project_*.wav", SearchOption.TopDirectoryOnly);
+            //按分段序号排序（project_2在project_10之前）
+            string[] rankFiles = Directory.GetFiles(audioPath, "project_*.wav", SearchOption.TopDirectoryOnly).OrderBy(f => f.Length).ThenBy(f => f, StringComparer.Ordinal).ToArray();
             if (rankFiles.Length > 0)
             {
                 string wavList = "";
                 foreach (string f in rankFiles)
                 {
-                    wavList += ("file " + f.Replace("\\", "\\\\"));
+                    wavList += ("file '" + f.Replace("\\", "\\\\") + "'");
                     wavList += "\r\n";
                 }
                 File.WriteAllText(audioPath + "\\audiolist.txt", wavList);
                 string arguments = "-safe 0 -f concat -i \"" + audioPath + "\\audiolist.txt\" -c copy \"" + audioPath + "\\project.wav\"";
-                Process myProcess = new Process
+                using Process myProcess = new Process
                 {
                     StartInfo =
                     {
@@ -372,7 +373,7 @@ namespace Syrorix.Video.Base
                 File.WriteAllText(videoPath + "\\videolist.txt", videoList);
                 string saveFileName = string.Format("video_{0}.mp4", DateTime.Now.ToString("yyyyMMddHHmmssfff"));
                 string arguments = String.Format("-safe 0 -f concat -i \"{0}\\videolist.txt\" -c copy \"{0}\\{1}\"", videoPath, saveFileName);
-                Process myProcess = new Process
+                using Process myProcess = new Process
                 {
                     StartInfo =
                     {
@@ -410,7 +411,7 @@ namespace Syrorix.Video.Base
                 string videoPath = rankFiles[0];
                 string audioPath = outPath + "\\project.wav";
                 string arguments = String.Format("-i \"{0}\" -i \"{1}\" -ab 1500k -vcodec copy \"{2}\"", videoPath, audioPath, saveFileName);                
-                Process myProcess = new Process
+                using Process myProcess = new Process
                 {
                     StartInfo =
                     {

@@ -105,7 +105,7 @@ namespace Syrorix.Tests.Base.Media
         [Fact]
         public void GetVideoWav_PartsJoinedByJoinAudioWav()
         {
-            string dir = NewDir("Wav");
+            string dir = NewDir("Wav files");
             string clip = media.MakeClip("wav.mp4", 2);
 
             ffmpegOperation.GetVideoWav(clip, dir, 0, 30, 30, 1);
@@ -114,6 +114,7 @@ namespace Syrorix.Tests.Base.Media
 
             Assert.Equal(new[] { "project.wav" }, Directory.GetFiles(dir).Select(Path.GetFileName).ToArray());
             Assert.InRange(MediaFixture.Duration(Path.Combine(dir, "project.wav")), 1.45, 1.55);
+            Assert.EndsWith("Peak_level=-inf", MediaFixture.Run("ffmpeg", string.Format("-nostdin -v error -i \"{0}\" -t 0.4 -af astats=metadata=1:reset=0,ametadata=print:key=lavfi.astats.Overall.Peak_level:file=- -f null -", Path.Combine(dir, "project.wav"))).Trim());
         }
 
         [Fact]
