@@ -593,6 +593,7 @@ namespace Syrorix.Video.Base
                 {
                     panoramaLogger.Error(ex);
                 }
+                process.Dispose();
             }
         }
 
@@ -658,12 +659,12 @@ namespace Syrorix.Video.Base
         }
 
         /// <summary>
-        /// 存储卡VIDEO下的分段文件夹（按名称排序）
+        /// 存储卡VIDEO下的分段文件夹（按序号排序，序号相同时按名称）
         /// </summary>
         private static List<string> GetSectionFolders(string drivePath)
         {
             string videoPath = Path.Combine(drivePath, "VIDEO");
-            return Directory.Exists(videoPath) ? Directory.GetDirectories(videoPath).OrderBy(d => d, StringComparer.Ordinal).ToList() : new List<string>();
+            return Directory.Exists(videoPath) ? Directory.GetDirectories(videoPath).OrderBy(GetSectionNo).ThenBy(d => d, StringComparer.Ordinal).ToList() : new List<string>();
         }
 
         /// <summary>

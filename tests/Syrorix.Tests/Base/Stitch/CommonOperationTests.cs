@@ -58,6 +58,13 @@ namespace Syrorix.Tests.Base.Stitch
             Assert.Equal("", CommonOperation.GetVideoPath(card, 3, version[0], videos, errors, 1));
             Assert.Equal(new[] { 1, 2 }, CommonOperation.GetVideoSubsection(card, errors).Select(v => v.list.Count));
             Assert.Equal(4, CommonOperation.GetVideoCount(card));
+
+            foreach (string clip in new[] { "2/a.mp4", "10/a.mp4", "10/b.mp4" })
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(dir + "/card2/VIDEO/" + clip));
+                File.WriteAllText(dir + "/card2/VIDEO/" + clip, "");
+            }
+            Assert.Equal(new[] { 1, 2 }, CommonOperation.GetVideoSubsection(dir + "/card2", new ArrayList()).Select(v => v.list.Count));
         }
 
         [Fact]
