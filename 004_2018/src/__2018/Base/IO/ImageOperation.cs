@@ -21,13 +21,13 @@ namespace Syrorix.Video.Base.IO
         /// <returns></returns>
         public static bool ImgCombine(string oldPath, string fillPath, string savePath, decimal proportion)
         {
-            Image oldimg = Image.FromStream(new MemoryStream(File.ReadAllBytes(oldPath)));
-            Image fillimg = Image.FromStream(new MemoryStream(File.ReadAllBytes(fillPath)));
+            using Image oldimg = Image.FromStream(new MemoryStream(File.ReadAllBytes(oldPath)));
+            using Image fillimg = Image.FromStream(new MemoryStream(File.ReadAllBytes(fillPath)));
             Bitmap bmp = new Bitmap(oldimg.Width, oldimg.Height);
 
             try
             {
-                Graphics g = System.Drawing.Graphics.FromImage(bmp);
+                using Graphics g = System.Drawing.Graphics.FromImage(bmp);
                 g.Clear(Color.White);
                 g.DrawImage(oldimg, new Rectangle(0, 0, oldimg.Width, oldimg.Height), 0, 0, oldimg.Width, oldimg.Height, GraphicsUnit.Pixel);
                 g.DrawImage(fillimg, new Point(0, oldimg.Height - Convert.ToInt32(oldimg.Height * proportion)));
