@@ -29,15 +29,16 @@ namespace Syrorix.Video.Base
         /// <returns>密文</returns>
         public static string DESEncrypt(string pToEncrypt, string sKey)
         {
-            DESCryptoServiceProvider des = new DESCryptoServiceProvider();
+            using DESCryptoServiceProvider des = new DESCryptoServiceProvider();
 
             //把字符串放到byte数组中
             byte[] inputByteArray = System.Text.Encoding.Default.GetBytes(pToEncrypt);
             //建立加密对象的密钥和偏移量
             des.Key = System.Text.ASCIIEncoding.ASCII.GetBytes(sKey);
             des.IV = System.Text.ASCIIEncoding.ASCII.GetBytes(sKey);
-            MemoryStream ms = new MemoryStream();
-            CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(), CryptoStreamMode.Write);
+            using MemoryStream ms = new MemoryStream();
+            using ICryptoTransform transform = des.CreateEncryptor();
+            using CryptoStream cs = new CryptoStream(ms, transform, CryptoStreamMode.Write);
 
             cs.Write(inputByteArray, 0, inputByteArray.Length);
             cs.FlushFinalBlock();
@@ -57,7 +58,7 @@ namespace Syrorix.Video.Base
         /// <returns></returns>
         public static string DESDecrypt(string pToDecrypt, string sKey)
         {
-            DESCryptoServiceProvider des = new DESCryptoServiceProvider();
+            using DESCryptoServiceProvider des = new DESCryptoServiceProvider();
 
             byte[] inputByteArray = new byte[pToDecrypt.Length / 2];
 
@@ -69,8 +70,9 @@ namespace Syrorix.Video.Base
 
             des.Key = System.Text.ASCIIEncoding.ASCII.GetBytes(sKey);
             des.IV = System.Text.ASCIIEncoding.ASCII.GetBytes(sKey);
-            MemoryStream ms = new MemoryStream();
-            CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(), CryptoStreamMode.Write);
+            using MemoryStream ms = new MemoryStream();
+            using ICryptoTransform transform = des.CreateDecryptor();
+            using CryptoStream cs = new CryptoStream(ms, transform, CryptoStreamMode.Write);
 
             cs.Write(inputByteArray, 0, inputByteArray.Length);
             cs.FlushFinalBlock();
