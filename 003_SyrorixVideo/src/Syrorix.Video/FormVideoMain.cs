@@ -1655,47 +1655,45 @@ namespace Syrorix.Video
                 }
                 else if (count > 1)
                 {
-                    if (n == drive2_List[errorIndex].list.Count && n == drive3_List[errorIndex].list.Count && n == drive4_List[errorIndex].list.Count && n == drive5_List[errorIndex].list.Count && n == drive6_List[errorIndex].list.Count)
+                    if ((errorIndex >= drive2_List.Count || n == drive2_List[errorIndex].list.Count) && (errorIndex >= drive3_List.Count || n == drive3_List[errorIndex].list.Count) && (errorIndex >= drive4_List.Count || n == drive4_List[errorIndex].list.Count) && (errorIndex >= drive5_List.Count || n == drive5_List[errorIndex].list.Count) && (errorIndex >= drive6_List.Count || n == drive6_List[errorIndex].list.Count))
                     {
                         n--;
                     }
                     else
                     {
-                        if (drive2_List[errorIndex].list.Count < n)
+                        if (errorIndex < drive2_List.Count && drive2_List[errorIndex].list.Count < n)
                         {
                             n = drive2_List[errorIndex].list.Count;
                         }
-                        if (drive3_List[errorIndex].list.Count < n)
+                        if (errorIndex < drive3_List.Count && drive3_List[errorIndex].list.Count < n)
                         {
                             n = drive3_List[errorIndex].list.Count;
                         }
-                        if (drive4_List[errorIndex].list.Count < n)
+                        if (errorIndex < drive4_List.Count && drive4_List[errorIndex].list.Count < n)
                         {
                             n = drive4_List[errorIndex].list.Count;
                         }
-                        if (drive5_List[errorIndex].list.Count < n)
+                        if (errorIndex < drive5_List.Count && drive5_List[errorIndex].list.Count < n)
                         {
                             n = drive5_List[errorIndex].list.Count;
                         }
-                        if (drive6_List[errorIndex].list.Count < n)
+                        if (errorIndex < drive6_List.Count && drive6_List[errorIndex].list.Count < n)
                         {
                             n = drive6_List[errorIndex].list.Count;
                         }
                     }
 
-                    RemoveSectionVideo(drive1_List[errorIndex], n);
-                    RemoveSectionVideo(drive2_List[errorIndex], n);
-                    RemoveSectionVideo(drive3_List[errorIndex], n);
-                    RemoveSectionVideo(drive4_List[errorIndex], n);
-                    RemoveSectionVideo(drive5_List[errorIndex], n);
-                    RemoveSectionVideo(drive6_List[errorIndex], n);
+                    RemoveSectionVideo(drive1_List.ElementAtOrDefault(errorIndex), n);
+                    RemoveSectionVideo(drive2_List.ElementAtOrDefault(errorIndex), n);
+                    RemoveSectionVideo(drive3_List.ElementAtOrDefault(errorIndex), n);
+                    RemoveSectionVideo(drive4_List.ElementAtOrDefault(errorIndex), n);
+                    RemoveSectionVideo(drive5_List.ElementAtOrDefault(errorIndex), n);
+                    RemoveSectionVideo(drive6_List.ElementAtOrDefault(errorIndex), n);
                 }
             }
-            int errorKeysCount = 0;
-            foreach (KeyValuePair<int, string[]> kv in errors)
+            foreach (KeyValuePair<int, string[]> kv in errors.OrderByDescending(e => e.Key))
             {
-                RemoveVideo(kv.Key - errorKeysCount, kv.Value);
-                errorKeysCount++;
+                RemoveVideo(kv.Key, kv.Value);
             }
         }
 
@@ -1735,7 +1733,7 @@ namespace Syrorix.Video
 
         private void RemoveSectionVideo(VideoEntity videoEntity, int Num)
         {
-            int cou = videoEntity.list.Count - Num;
+            int cou = videoEntity == null ? 0 : videoEntity.list.Count - Num;
             if (cou > 0)
             {
                 for (int i = 0; i < cou; i++)

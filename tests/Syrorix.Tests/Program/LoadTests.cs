@@ -140,6 +140,24 @@ namespace Syrorix.Tests.Program
         }
 
         [Fact]
+        public void ACameraFailedInAnEarlierSectionLeavesTheOtherCamerasSectionsInPlace()
+        {
+            using (RigData rig = new RigData(sections: 3, seconds: 2))
+            using (FormDriver driver = new FormDriver(() => new FormVideoMain()))
+            {
+                // 第2段相机2失败、第3段相机3失败：卡上没有该段
+                File.WriteAllLines(Path.Combine(rig.InfoPath, "info.txt"), new[] { "1,V,1,1,1,1,1,1", "2,V,1,0,1,1,1,1", "3,V,1,1,0,1,1,1" });
+                Directory.Delete(Path.Combine(rig.CameraPaths[1], "VIDEO", "0002"), true);
+                Directory.Delete(Path.Combine(rig.CameraPaths[2], "VIDEO", "0003"), true);
+                LoadRig(driver, rig);
+                Assert.Equal("2", driver.Invoke(() => Find<Label>(driver, "labelAllCount").Text));
+                Click(driver, "buttonNext");
+                WaitLoaded(driver);
+                Assert.Equal(Clip(rig, 3, 2), Videos(driver)[2].videoEntity.list.Single());
+            }
+        }
+
+        [Fact]
         public void ATepcse3RigBrowsedByHandLoadsItsSections()
         {
             using (RigData rig = new RigData(seconds: 2))

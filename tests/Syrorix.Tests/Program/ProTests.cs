@@ -342,11 +342,12 @@ namespace Syrorix.Tests.Program
         public void AFailedCameraTrimsTheSectionToItsFewestClips()
         {
             window.Close();
-            using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 2))
+            using (RigData rig = new RigData(cameras: 7, sections: 2, seconds: 2))
             using (FormDriver driver = new FormDriver(() => new FormVideoProMain()))
             {
-                // 第7台相机记为失败：它只有一个视频，其余相机各有三个
-                File.WriteAllText(Path.Combine(rig.InfoPath, "info.txt"), "1,V,1,1,1,1,1,1,0");
+                // 第7台相机记为失败：第1段它只有一个视频，其余相机各有三个；第2段它的卡上没有，该段不能拼合
+                File.WriteAllLines(Path.Combine(rig.InfoPath, "info.txt"), new[] { "1,V,1,1,1,1,1,1,0", "2,V,1,1,1,1,1,1,0" });
+                Directory.Delete(Path.Combine(rig.CameraPaths[6], "VIDEO", "0002"), true);
                 for (int k = 1; k <= 6; k++)
                 {
                     string dir = Path.Combine(rig.CameraPaths[k - 1], "VIDEO", "0001");

@@ -1787,55 +1787,52 @@ namespace Syrorix.Video
                 else if (num > 1)
                 {
                     //最多的的视频和默认相同
-                    if (num1 == drive2_List[errorIndex].list.Count && num1 == drive3_List[errorIndex].list.Count && num1 == drive4_List[errorIndex].list.Count && num1 == drive5_List[errorIndex].list.Count && num1 == drive6_List[errorIndex].list.Count && num1 == drive7_List[errorIndex].list.Count)
+                    if ((errorIndex >= drive2_List.Count || num1 == drive2_List[errorIndex].list.Count) && (errorIndex >= drive3_List.Count || num1 == drive3_List[errorIndex].list.Count) && (errorIndex >= drive4_List.Count || num1 == drive4_List[errorIndex].list.Count) && (errorIndex >= drive5_List.Count || num1 == drive5_List[errorIndex].list.Count) && (errorIndex >= drive6_List.Count || num1 == drive6_List[errorIndex].list.Count) && (errorIndex >= drive7_List.Count || num1 == drive7_List[errorIndex].list.Count))
                     {
                         num1--;
                     }
                     else   //最多的段数为其他盘
                     {
-                        if (drive2_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive2_List.Count && drive2_List[errorIndex].list.Count < num1)
                         {
                             num1 = drive2_List[errorIndex].list.Count;
                         }
-                        if (drive3_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive3_List.Count && drive3_List[errorIndex].list.Count < num1)
                         {
                             num1 = drive3_List[errorIndex].list.Count;
                         }
-                        if (drive4_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive4_List.Count && drive4_List[errorIndex].list.Count < num1)
                         {
                             num1 = drive4_List[errorIndex].list.Count;
                         }
-                        if (drive5_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive5_List.Count && drive5_List[errorIndex].list.Count < num1)
                         {
                             num1 = drive5_List[errorIndex].list.Count;
                         }
-                        if (drive6_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive6_List.Count && drive6_List[errorIndex].list.Count < num1)
                         {
                             num1 = drive6_List[errorIndex].list.Count;
                         }
-                        if (drive7_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive7_List.Count && drive7_List[errorIndex].list.Count < num1)
                         {
                             num1 = drive7_List[errorIndex].list.Count;
                         }
                     }
 
 
-                    RemoveSectionVideo(drive1_List[errorIndex], num1);
-                    RemoveSectionVideo(drive2_List[errorIndex], num1);
-                    RemoveSectionVideo(drive3_List[errorIndex], num1);
-                    RemoveSectionVideo(drive4_List[errorIndex], num1);
-                    RemoveSectionVideo(drive5_List[errorIndex], num1);
-                    RemoveSectionVideo(drive6_List[errorIndex], num1);
-                    RemoveSectionVideo(drive7_List[errorIndex], num1);
+                    RemoveSectionVideo(drive1_List.ElementAtOrDefault(errorIndex), num1);
+                    RemoveSectionVideo(drive2_List.ElementAtOrDefault(errorIndex), num1);
+                    RemoveSectionVideo(drive3_List.ElementAtOrDefault(errorIndex), num1);
+                    RemoveSectionVideo(drive4_List.ElementAtOrDefault(errorIndex), num1);
+                    RemoveSectionVideo(drive5_List.ElementAtOrDefault(errorIndex), num1);
+                    RemoveSectionVideo(drive6_List.ElementAtOrDefault(errorIndex), num1);
+                    RemoveSectionVideo(drive7_List.ElementAtOrDefault(errorIndex), num1);
                 }
             }
 
-            var removeCount = 0;
-
-            foreach (var item in dicErrorIndex)
+            foreach (var item in dicErrorIndex.OrderByDescending(e => e.Key))
             {
-                RemoveVideo(item.Key - removeCount, item.Value);
-                removeCount++;
+                RemoveVideo(item.Key, item.Value);
             }
         }
 
@@ -1874,6 +1871,10 @@ namespace Syrorix.Video
                     {
                         drive6_List.RemoveAt(errorIndex);
                     }
+                    else if (i == 8)
+                    {
+                        drive7_List.RemoveAt(errorIndex);
+                    }
                 }
             }
         }
@@ -1885,7 +1886,7 @@ namespace Syrorix.Video
         /// <param name="Num"></param>
         private void RemoveSectionVideo(VideoEntity videoEntity, int Num)
         {
-            int fileNum = videoEntity.list.Count - Num;
+            int fileNum = videoEntity == null ? 0 : videoEntity.list.Count - Num;
             if (fileNum > 0)
             {
                 for (int i = 0; i < fileNum; i++)
