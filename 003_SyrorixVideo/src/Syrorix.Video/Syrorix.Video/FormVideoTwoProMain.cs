@@ -759,7 +759,7 @@ namespace Syrorix.Video
                     maxSyncFrame = frameCount;
                 }
 
-                if (minSyncFrame == 0)
+                if (index == 0)
                 {
                     minSyncFrame = frameCount;
 
