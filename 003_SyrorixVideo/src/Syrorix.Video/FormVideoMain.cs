@@ -1033,10 +1033,9 @@ namespace Syrorix.Video
                         return;
                     }
                     int max = 0;
-                    int.TryParse(cmbBitRate.Text, out max);
-                    if (max > 24000)
+                    if (!int.TryParse(cmbBitRate.Text, out max) || max > 24000)
                     {
-                        MessageBox.Show("码率最大不能超过24000", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(max > 24000 ? "码率最大不能超过24000" : "请输入码率", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         setVideoOperate(true);
                         return;
                     }

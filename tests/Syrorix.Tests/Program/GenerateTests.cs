@@ -47,12 +47,13 @@ namespace Syrorix.Tests.Program
                 Start(driver, Path.Combine(rig.Root, "输出"));
                 Start(driver, Path.Combine(rig.Root, "used"));
                 Start(driver, outPath, "30000");
+                Start(driver, outPath, "");
                 TempInfo.tempList.Add(new TempInfoEntity { Frame = 60, TimePoint = "00:00:02" });
                 driver.Invoke(() => Find<ComboBox>(driver, "comboboxTemplate").SelectedIndex = 1);
                 Start(driver, outPath, "3000");
                 Assert.Equal(new[] { "全景输出位置不存在!请重新选择!", "全景输出位置不允许包含中文路径!请重新选择!",
                     "全景输出位置下已存在PanoramaVideo文件夹，请重新选择输出目录或删除PanoramaVideo文件夹!", "码率最大不能超过24000",
-                    "请设置起始帧使用的模版" }, driver.Messages);
+                    "请输入码率", "请设置起始帧使用的模版" }, driver.Messages);
                 Assert.False(Directory.Exists(Path.Combine(outPath, "PanoramaVideo")));
 
                 TempInfo.tempList.Clear();
@@ -66,7 +67,7 @@ namespace Syrorix.Tests.Program
                 Assert.Equal("35", RunRecordIni.MaxSyncFrame);
                 Assert.Equal("生成中...", driver.Invoke(() => Find<Button>(driver, "buttonStart").Text));
                 Assert.True(driver.WaitUntil(() => driver.Messages.Contains(Done), 180000), string.Join("|", driver.Messages));
-                Assert.Equal(6, driver.Messages.Count);
+                Assert.Equal(7, driver.Messages.Count);
                 Assert.Equal("0", RunRecordIni.IsRun);
                 AssertVideo(Path.Combine(outPath, "PanoramaVideo", "video.mp4"), "1000", 45);
             }

@@ -281,6 +281,16 @@ namespace Syrorix.Tests.Program
             FormDriver driver = window.Loaded();
             string outPath = NewOutPath();
             TempInfo.tempList.Clear();
+            // 额定码率而码率框为空：提示后界面可再次生成，运行未记下
+            int messages = driver.Messages.Count;
+            driver.Invoke(() => Find<ComboBox>("cmbCode").SelectedIndex = 1);
+            driver.Invoke(() => Find<ComboBox>("cmbBitRate").Text = "");
+            Start(outPath);
+            Assert.True(driver.WaitUntil(() => driver.Messages.Count > messages && Find<Button>("buttonStart").Enabled), string.Join("|", driver.Messages));
+            Assert.Equal(new[] { "请输入码率" }, driver.Messages.Skip(messages));
+            Assert.Equal("0", RunProRecordIni.IsRun);
+            driver.Invoke(() => Find<ComboBox>("cmbBitRate").Text = "24000");
+            driver.Invoke(() => Find<ComboBox>("cmbCode").SelectedIndex = 0);
             Start(outPath);
             string video = Path.Combine(outPath, "PanoramaVideo", "video.mp4");
             Assert.True(driver.WaitUntil(() => File.Exists(video) && Find<Button>("buttonStart").Text == "开始生成", 240000), string.Join("|", driver.Messages));

@@ -1148,10 +1148,9 @@ namespace Syrorix.Video
                     }
 
                     int rate;
-                    int.TryParse(cmbBitRate.Text, out rate);
-                    if (rate > 24000)
+                    if (!int.TryParse(cmbBitRate.Text, out rate) || rate > 24000)
                     {
-                        MessageBox.Show("码率最大不能超过24000", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(rate > 24000 ? "码率最大不能超过24000" : "请输入码率", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         setVideoOperate(true, false);
                         return;
                     }
