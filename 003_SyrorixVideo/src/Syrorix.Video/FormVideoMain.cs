@@ -1441,6 +1441,9 @@ namespace Syrorix.Video
                     //cache mp4 file
                     WpdCommon.CopyCache(index, sdHashTable);
 
+                    //复制20秒没有进展时（相机上没有该段视频）不再等待
+                    long copied = 0;
+                    int idle = 0;
                     while (true)
                     {
                         bool isDown = CheckVideo();
@@ -1450,6 +1453,15 @@ namespace Syrorix.Video
                         }
                         else
                         {
+                            long length = Directory.GetFiles(Application.StartupPath + "\\temp", "*", SearchOption.AllDirectories).Sum(f => CommonOperation.GetFileLength(f));
+                            idle = length == copied ? idle + 1 : 0;
+                            copied = length;
+                            if (idle == 20)
+                            {
+                                MessageBox.Show("未能找视频文件,请检查相机型号是否正确", "错误信息", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                buttonVideo.Enabled = true;
+                                return;
+                            }
                             Thread.Sleep(1000);
                         }
                     }

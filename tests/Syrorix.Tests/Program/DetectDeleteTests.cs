@@ -75,6 +75,36 @@ namespace Syrorix.Tests.Program
         }
 
         [Fact]
+        public void ADeviceCameraWithoutTheSectionsClipIsReportedWithoutFreezingTheWindow()
+        {
+            using (RigData rig = new RigData(sections: 1, seconds: 2))
+            {
+                rig.MoveClipsToDevices(Version);
+                File.Delete(Path.Combine(rig.Root, "devices", "usb-SD6-0001", "DCIM", "V001.mp4"));
+                try
+                {
+                    using (FormDriver driver = new FormDriver(() =>
+                    {
+                        FormVideoMain form = new FormVideoMain();
+                        Set(form, "infoPath", rig.InfoPath + "\\");
+                        Set(form, "sn", Version[0]);
+                        Set(form, "sdHashTable", new Hashtable(Enumerable.Range(1, 6).ToDictionary(k => "sd" + k, k => Version[k])));
+                        return form;
+                    }))
+                    {
+                        // 相机6没有这一段：复制不会完成，界面线程不能一直等下去
+                        Assert.True(System.Threading.Tasks.Task.Run(() => driver.WaitUntil(() => driver.Messages.Count > 0, 90000)).Wait(100000), "界面线程无响应");
+                        Assert.Equal(new[] { "未能找视频文件,请检查相机型号是否正确" }, driver.Messages);
+                    }
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("SYRORIX_WPD_ROOT", null);
+                }
+            }
+        }
+
+        [Fact]
         public void ContinuingAnAutoDetectedRunWithoutCamerasRefusesAndEnds()
         {
             string dir = Path.Combine(Path.GetTempPath(), "syrorix-run-" + Guid.NewGuid().ToString("N"));

@@ -440,6 +440,38 @@ namespace Syrorix.Tests.Program
         }
 
         [Fact]
+        public void ADeviceCameraWithoutTheSectionsClipIsReportedWithoutFreezingTheWindow()
+        {
+            window.Close();
+            string[] version = new[] { "TE-SE-3-0001" }.Concat(Enumerable.Range(1, 7).Select(k => "SD" + k + ",0")).ToArray();
+            using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 2))
+            {
+                rig.MoveClipsToDevices(version);
+                File.Delete(Path.Combine(rig.Root, "devices", "usb-SD7-0001", "DCIM", "V001.mp4"));
+                try
+                {
+                    using (FormDriver driver = new FormDriver(() =>
+                    {
+                        FormVideoProMain form = new FormVideoProMain();
+                        Set(form, "infoPath", rig.InfoPath + "\\");
+                        Set(form, "sn", version[0]);
+                        Set(form, "sdHashTable", new Hashtable(Enumerable.Range(1, 7).ToDictionary(k => "sd" + k, k => version[k])));
+                        return form;
+                    }))
+                    {
+                        // 相机7没有这一段：复制不会完成，界面线程不能一直等下去
+                        Assert.True(System.Threading.Tasks.Task.Run(() => driver.WaitUntil(() => driver.Messages.Count > 0, 90000)).Wait(100000), "界面线程无响应");
+                        Assert.Equal(new[] { "未能找视频文件,请检查相机型号是否正确" }, driver.Messages);
+                    }
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("SYRORIX_WPD_ROOT", null);
+                }
+            }
+        }
+
+        [Fact]
         public void AutoDetectedCamerasShowClearDataThatDeletesTheVideos()
         {
             window.Close();

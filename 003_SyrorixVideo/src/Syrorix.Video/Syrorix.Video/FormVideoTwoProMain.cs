@@ -1564,7 +1564,22 @@ namespace Syrorix.Video
                 {
                     for (int i = 1; i < 8; i++) File.Delete(Application.StartupPath + "\\temp\\" + i + ".mp4");
                     WpdCommon.CopyCache(index, sdHashTable);
-                    while (!Enumerable.Range(1, 7).All(i => File.Exists(Application.StartupPath + "\\temp\\" + i + ".mp4"))) Thread.Sleep(1000);
+                    //复制20秒没有进展时（相机上没有该段视频）不再等待
+                    long copied = 0;
+                    int idle = 0;
+                    while (!Enumerable.Range(1, 7).All(i => File.Exists(Application.StartupPath + "\\temp\\" + i + ".mp4")))
+                    {
+                        long length = Directory.GetFiles(Application.StartupPath + "\\temp", "*", SearchOption.AllDirectories).Sum(f => CommonOperation.GetFileLength(f));
+                        idle = length == copied ? idle + 1 : 0;
+                        copied = length;
+                        if (idle == 20)
+                        {
+                            MessageBox.Show("未能找视频文件,请检查相机型号是否正确", "错误信息", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            buttonVideo.Enabled = true;
+                            return;
+                        }
+                        Thread.Sleep(1000);
+                    }
                     drive1_List = CommonOperation.GetWpdVideo(videoPath1 = Application.StartupPath + "\\temp\\1.mp4", index);
                     drive2_List = CommonOperation.GetWpdVideo(videoPath2 = Application.StartupPath + "\\temp\\2.mp4", index);
                     drive3_List = CommonOperation.GetWpdVideo(videoPath3 = Application.StartupPath + "\\temp\\3.mp4", index);
