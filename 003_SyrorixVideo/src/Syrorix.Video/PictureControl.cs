@@ -50,10 +50,8 @@ namespace Syrorix.Video
                 imagePath = value;
                 if (!string.IsNullOrEmpty(value))
                 {
-                    using (MemoryStream stream = new MemoryStream(File.ReadAllBytes(value)))
-                    {
-                        Image = new Bitmap(stream);
-                    }
+                    //GDI+需要图片的流在图片使用期间一直打开
+                    Image = new Bitmap(new MemoryStream(File.ReadAllBytes(value)));
                 }
             }
         }
