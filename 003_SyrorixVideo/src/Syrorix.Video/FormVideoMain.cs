@@ -274,6 +274,7 @@ namespace Syrorix.Video
                             stitchOper.ProgressEvent += new Action<int>(stitchOper_ProgressEvent);
                             stitchOper.StopStitchEvent += new Action(stitchOper_StopStitchEvent);
                             stitchOper.ErrorMessageEvent += new Action<string>(stitchOper_ErrorMessageEvent);
+                            stitchOper.InitVideoInfoTimeOut += new Action<bool>(stitchOper_InitVideoInfoTimeOut);
                             stitchOper.StitchFillCompleteEvent += new Action<string>(stitchOper_StitchFillCompleteEvent);
 
 
@@ -1371,8 +1372,9 @@ namespace Syrorix.Video
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    CommonOperation.panoramaLogger.Error(ex);
                 }
             }
         }

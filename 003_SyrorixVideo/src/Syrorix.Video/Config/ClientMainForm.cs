@@ -58,6 +58,7 @@ namespace Syrorix.Video
                 string path = fb.SelectedPath;
                 this.photoPathText1.Text = path;
             }
+            fb.Dispose();
         }
         /// <summary>
         /// 选择照片路径
@@ -73,6 +74,7 @@ namespace Syrorix.Video
                 string path = fb.SelectedPath;
                 this.photoPathText2.Text = path;
             }
+            fb.Dispose();
         }
         /// <summary>
         /// 选择照片路径
@@ -88,6 +90,7 @@ namespace Syrorix.Video
                 string path = fb.SelectedPath;
                 this.photoPathText3.Text = path;
             }
+            fb.Dispose();
         }
         /// <summary>
         /// 选择照片路径
@@ -103,6 +106,7 @@ namespace Syrorix.Video
                 string path = fb.SelectedPath;
                 this.photoPathText4.Text = path;
             }
+            fb.Dispose();
         }
         /// <summary>
         /// 选择照片路径
@@ -118,6 +122,7 @@ namespace Syrorix.Video
                 string path = fb.SelectedPath;
                 this.photoPathText5.Text = path;
             }
+            fb.Dispose();
         }
         /// <summary>
         /// 选择照片路径
@@ -133,6 +138,7 @@ namespace Syrorix.Video
                 string path = fb.SelectedPath;
                 this.photoPathText6.Text = path;
             }
+            fb.Dispose();
         }
         /// <summary>
         /// 选择信息文件
@@ -148,6 +154,7 @@ namespace Syrorix.Video
                 string path = fb.SelectedPath;
                 this.photoInfoPathText.Text = path;
             }
+            fb.Dispose();
         }
         /// <summary>
         /// 取消按钮

@@ -286,6 +286,7 @@ namespace Syrorix.Video
                             stitchOper.ProgressEvent += stitchOper_ProgressEvent;
                             stitchOper.StopStitchEvent += stitchOper_StopStitchEvent;
                             stitchOper.ErrorMessageEvent += stitchOper_ErrorMessageEvent;
+                            stitchOper.InitVideoInfoTimeOut += stitchOper_InitVideoInfoTimeOut;
                             stitchOper.StitchFillCompleteEvent += stitchOper_StitchFillCompleteEvent;
 
                             string txtPath = infoPath + "\\CameraVersion.txt";
@@ -1515,8 +1516,10 @@ namespace Syrorix.Video
                         }
                     }
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    CommonOperation.panoramaLogger.Error(ex);
+                }
 
             }
         }
