@@ -37,6 +37,19 @@ namespace Syrorix.Tests.Program
             typeof(FormVideoMain).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, value);
         }
 
+        /// <summary>打开相机在便携设备上的窗体：信息盘只能从可移动盘列表中找到（这里不能挂载），按找到时的样子记下它</summary>
+        private static FormDriver OpenOnDevices(RigData rig)
+        {
+            return new FormDriver(() =>
+            {
+                FormVideoMain form = new FormVideoMain();
+                Set(form, "infoPath", rig.InfoPath + "\\");
+                Set(form, "sn", Version[0]);
+                Set(form, "sdHashTable", new Hashtable(Enumerable.Range(1, 6).ToDictionary(k => "sd" + k, k => Version[k])));
+                return form;
+            });
+        }
+
         [Fact]
         public void AutoDetectionLoadsTheDeviceCamerasAndResetsWhenTheInfoDiskGoes()
         {
@@ -45,15 +58,7 @@ namespace Syrorix.Tests.Program
                 rig.MoveClipsToDevices(Version);
                 try
                 {
-                    // 信息盘只能从可移动盘列表中找到（这里不能挂载）：按找到时的样子记下它
-                    using (FormDriver driver = new FormDriver(() =>
-                    {
-                        FormVideoMain form = new FormVideoMain();
-                        Set(form, "infoPath", rig.InfoPath + "\\");
-                        Set(form, "sn", Version[0]);
-                        Set(form, "sdHashTable", new Hashtable(Enumerable.Range(1, 6).ToDictionary(k => "sd" + k, k => Version[k])));
-                        return form;
-                    }))
+                    using (FormDriver driver = OpenOnDevices(rig))
                     {
                         Func<bool> loaded = () => Enumerable.Range(1, 6).All(k => Find<PictureBox>(driver, "pictureBox" + k).Image != null);
                         Assert.True(driver.WaitUntil(loaded, 120000), string.Join("|", driver.Messages));
@@ -83,14 +88,7 @@ namespace Syrorix.Tests.Program
                 File.Delete(Path.Combine(rig.Root, "devices", "usb-SD6-0001", "DCIM", "V001.mp4"));
                 try
                 {
-                    using (FormDriver driver = new FormDriver(() =>
-                    {
-                        FormVideoMain form = new FormVideoMain();
-                        Set(form, "infoPath", rig.InfoPath + "\\");
-                        Set(form, "sn", Version[0]);
-                        Set(form, "sdHashTable", new Hashtable(Enumerable.Range(1, 6).ToDictionary(k => "sd" + k, k => Version[k])));
-                        return form;
-                    }))
+                    using (FormDriver driver = OpenOnDevices(rig))
                     {
                         // 相机6没有这一段：复制不会完成，界面线程不能一直等下去
                         Assert.True(System.Threading.Tasks.Task.Run(() => driver.WaitUntil(() => driver.Messages.Count > 0, 90000)).Wait(100000), "界面线程无响应");

@@ -407,25 +407,31 @@ namespace Syrorix.Tests.Program
             typeof(FormVideoProMain).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, value);
         }
 
+        private static readonly string[] DeviceVersion = new[] { "TE-SE-3-0001" }.Concat(Enumerable.Range(1, 7).Select(k => "SD" + k + ",0")).ToArray();
+
+        /// <summary>打开相机在便携设备（SYRORIX_WPD_ROOT 下的设备目录）上的窗体：信息盘只能从可移动盘列表中找到，按找到时的样子记下它</summary>
+        private static FormDriver OpenOnDevices(RigData rig)
+        {
+            return new FormDriver(() =>
+            {
+                FormVideoProMain form = new FormVideoProMain();
+                Set(form, "infoPath", rig.InfoPath + "\\");
+                Set(form, "sn", DeviceVersion[0]);
+                Set(form, "sdHashTable", new Hashtable(Enumerable.Range(1, 7).ToDictionary(k => "sd" + k, k => DeviceVersion[k])));
+                return form;
+            });
+        }
+
         [Fact]
         public void AutoDetectionLoadsTheSevenDeviceCameras()
         {
-            // 信息盘只能从可移动盘列表中找到：按找到时的样子记下它；相机是便携设备（SYRORIX_WPD_ROOT 下的设备目录）
             window.Close();
-            string[] version = new[] { "TE-SE-3-0001" }.Concat(Enumerable.Range(1, 7).Select(k => "SD" + k + ",0")).ToArray();
             using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 2))
             {
-                rig.MoveClipsToDevices(version);
+                rig.MoveClipsToDevices(DeviceVersion);
                 try
                 {
-                    using (FormDriver driver = new FormDriver(() =>
-                    {
-                        FormVideoProMain form = new FormVideoProMain();
-                        Set(form, "infoPath", rig.InfoPath + "\\");
-                        Set(form, "sn", version[0]);
-                        Set(form, "sdHashTable", new Hashtable(Enumerable.Range(1, 7).ToDictionary(k => "sd" + k, k => version[k])));
-                        return form;
-                    }))
+                    using (FormDriver driver = OpenOnDevices(rig))
                     {
                         WaitLoaded(driver);
                         Assert.Equal("1", driver.Invoke(() => Find<Label>(driver.Form, "labelAllCount").Text));
@@ -443,21 +449,13 @@ namespace Syrorix.Tests.Program
         public void ADeviceCameraWithoutTheSectionsClipIsReportedWithoutFreezingTheWindow()
         {
             window.Close();
-            string[] version = new[] { "TE-SE-3-0001" }.Concat(Enumerable.Range(1, 7).Select(k => "SD" + k + ",0")).ToArray();
             using (RigData rig = new RigData(cameras: 7, sections: 1, seconds: 2))
             {
-                rig.MoveClipsToDevices(version);
+                rig.MoveClipsToDevices(DeviceVersion);
                 File.Delete(Path.Combine(rig.Root, "devices", "usb-SD7-0001", "DCIM", "V001.mp4"));
                 try
                 {
-                    using (FormDriver driver = new FormDriver(() =>
-                    {
-                        FormVideoProMain form = new FormVideoProMain();
-                        Set(form, "infoPath", rig.InfoPath + "\\");
-                        Set(form, "sn", version[0]);
-                        Set(form, "sdHashTable", new Hashtable(Enumerable.Range(1, 7).ToDictionary(k => "sd" + k, k => version[k])));
-                        return form;
-                    }))
+                    using (FormDriver driver = OpenOnDevices(rig))
                     {
                         // 相机7没有这一段：复制不会完成，界面线程不能一直等下去
                         Assert.True(System.Threading.Tasks.Task.Run(() => driver.WaitUntil(() => driver.Messages.Count > 0, 90000)).Wait(100000), "界面线程无响应");
