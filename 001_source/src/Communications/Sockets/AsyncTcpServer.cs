@@ -1,4 +1,4 @@
-using additional = ValnoLio.Frameworks.Threading.Timer;
+using ValnoLio.Frameworks.Threading.Timer;
 using ValnoLio.Frameworks.Commons.Delegates;
 using ValnoLio.Frameworks.Commons.Utility;
 using System;
@@ -34,7 +34,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
         /// </summary>
         public AsyncTcpServer()
         {
-            acceptTimer = new additional.ThreadTimer(0);
+            acceptTimer = new ThreadTimer(0);
             acceptTimer.Interval = 0;
             acceptTimer.Tick += Timer_Tick;
         }
@@ -63,7 +63,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
         private IPAddress ip;                                       //服务端监听IP地址
         private int port;                                           //服务端监听端口
         private TcpListener listener;                               //监听者
-        private additional.ITimer acceptTimer;                               //监听定时器
+        private ITimer acceptTimer;                               //监听定时器
         private List<ITcpClient> clientCollection = new List<ITcpClient>();  //已接受的客户端会话集合
         private int clientReceiveBufferSize = 10240;                //客户端会话接收数据缓冲区大小
         private int clientSendBufferSize = 10240;                   //客户端会话发送数据缓冲区大小
@@ -443,7 +443,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
         /// </summary>
         /// <param name="sender">对象</param>
         /// <param name="e">TickEventEventArgs</param>
-        private void Timer_Tick(object sender, additional.TickEventEventArgs e)
+        private void Timer_Tick(object sender, TickEventEventArgs e)
         {
             try
             {
