@@ -366,7 +366,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
                         byte[] source = buffer;
                         if (source.Length > SendBufferSize)
                         {
-                            QueuePlus<byte[]> sendPackets = GetrecievePackets(source, SendBufferSize);
+                            QueuePlus<byte[]> sendPackets = GetSuitablePackets(source, SendBufferSize);
                             while (sendPackets.Count > 0)
                             {
                                 byte[] temp = sendPackets.Dequeue();
@@ -488,7 +488,7 @@ namespace ValnoLio.Frameworks.Communications.Sockets
             return outputBuffer;
         }
 
-        private QueuePlus<byte[]> GetrecievePackets(byte[] paramPacket, int paramSendBufferSize)
+        private QueuePlus<byte[]> GetSuitablePackets(byte[] paramPacket, int paramSendBufferSize)
         {
             QueuePlus<byte[]> resultPackets = new QueuePlus<byte[]>();
             if (paramPacket.Length <= paramSendBufferSize)
