@@ -412,10 +412,10 @@ namespace ValnoLio.Frameworks.Communications.Sockets
                         tempClient.Dispose();
                         return;
                     }
-                    var OldClient = this.Clients.Where(oldClient => oldClient.RemoteEndPoint.ToString() == tempClient.RemoteEndPoint.ToString());
-                    if (OldClient != null && OldClient.Count() > 0)
+                    var oldClients = this.Clients.Where(oldClient => oldClient.RemoteEndPoint.ToString() == tempClient.RemoteEndPoint.ToString());
+                    if (oldClients != null && oldClients.Count() > 0)
                     {
-                        this.RemoveClient(OldClient.First());
+                        this.RemoveClient(oldClients.First());
                     }
                     this.Clients.Add(tempClient);
                 }
