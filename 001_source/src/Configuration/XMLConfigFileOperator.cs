@@ -118,9 +118,9 @@ namespace ValnoLio.Frameworks.Configuration
             lock (lockHelper)
             {
                 Coefficients.Clear();
-                foreach (ConfigItem j in paramCoefficients)
+                foreach (ConfigItem item in paramCoefficients)
                 {
-                    Coefficients.Add(j.Key, j.Value);
+                    Coefficients.Add(item.Key, item.Value);
                 }
             }
         }
