@@ -349,8 +349,7 @@ namespace ValnoLio.Frameworks.Commons.Utility
         {
             System.Runtime.Serialization.Json.DataContractJsonSerializer ser = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(T));
             MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(jsonString));
-            T obj = (T)ser.ReadObject(ms);
-            return obj;
+            return (T)ser.ReadObject(ms);
         }
     }
 }
