@@ -119,7 +119,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms.SystemForms
             this.Text = "FormServiceBase";
             this.WindowState = System.Windows.Forms.FormWindowState.Minimized;
             this.Load += new System.EventHandler(this.FormServiceBase_Load);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormStateServiceBase_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormServiceBase_FormClosing);
             this.contextMenuStrip1.ResumeLayout(false);
             this.ResumeLayout(false);
 
@@ -292,7 +292,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Forms.SystemForms
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FormStateServiceBase_FormClosing(object sender, FormClosingEventArgs e)
+        private void FormServiceBase_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (e.CloseReason.Equals(CloseReason.UserClosing))
             {
