@@ -25,7 +25,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Commands.DevFormCommands
                 if (currentView.OptionsSelection.MultiSelectMode == GridMultiSelectMode.RowSelect) { colIndex = 0; }//整行选择模式下，粘贴时从第一列开始
                 if (srcColumns.Length > 0 && srcColumns.Length == currentView.VisibleColumns.Count) colIndex = 0;
                 srcColumns = null;
-                if (rowHandle == Int32.MinValue) { return; }
+                if (rowHandle == GridControl.InvalidRowHandle) { return; }
                 try
                 {
                     currentView.InvalidValueException += new DevExpress.XtraEditors.Controls.InvalidValueExceptionEventHandler(currentGrid_InvalidValueException);
@@ -56,13 +56,13 @@ namespace ValnoLio.Frameworks.WindowsUI.Commands.DevFormCommands
                                             if (currentValue.ToString() == CheckState.Checked.ToString()) currentValue = CheckState.Checked;
                                             if (currentValue.ToString() == CheckState.Indeterminate.ToString()) currentValue = CheckState.Indeterminate;
                                             if (currentValue.ToString() == CheckState.Unchecked.ToString()) currentValue = CheckState.Unchecked;
-                                            currentValue = (temCol.ColumnEdit as DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit).GetValueByState((CheckState)(CheckState)currentValue);
+                                            currentValue = (temCol.ColumnEdit as DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit).GetValueByState((CheckState)currentValue);
                                         }
                                         if (temCol.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit)
                                             currentValue = (temCol.ColumnEdit as DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit).GetKeyValueByDisplayText(srcColumnText);
                                     }
                                     catch (Exception ex) { string theEx = ex.Message; }
-                                    (currentView).SetRowCellValue(rowHandle, temCol, currentValue);
+                                    currentView.SetRowCellValue(rowHandle, temCol, currentValue);
                                     colTempIndex++;
                                 }
                             }
