@@ -48,7 +48,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Menus
                     item.CheckStyle = (int?)config.Attribute("checkstyle") != null ? (int)config.Attribute("checkstyle") : 0;
                     item.Enabled = (bool?)config.Attribute("enabled") != null ? (bool)config.Attribute("enabled") : true;
                     item.BeginGroup = (bool?)config.Attribute("begingroup") != null ? (bool)config.Attribute("begingroup") : false;
-                    item.DockStyle = (int?)config.Attribute("dockstyle") != null ? (int)config.Attribute("dockstyle") : 0x2;
+                    item.DockStyle = (int?)config.Attribute("dockstyle") != null ? (int)config.Attribute("dockstyle") : (int)BarDockStyle.Top;
                     item.DockRow = (int?)config.Attribute("dockrow") != null ? (int)config.Attribute("dockrow") : 0;
                     item.DockColumn = (int?)config.Attribute("dockcolumn") != null ? (int)config.Attribute("dockcolumn") : 0;
 
