@@ -10,8 +10,7 @@ namespace ValnoLio.Frameworks.WindowsUI.Commands.DevFormCommands
             var gridView = GetGridView();
             if (gridView != null&&gridView.GridControl.IsPrintingAvailable)
             {
-                GridView view = gridView.GridControl.MainView as GridView;
-                view.OptionsPrint.PrintDetails = true;
+                gridView.OptionsPrint.PrintDetails = true;
                 gridView.GridControl.Print();
             }
         }
