@@ -620,11 +620,11 @@ namespace Syrorix.Video.Base
         /// <summary>
         /// 显示单个视频截图
         /// </summary>
-        /// <param name="vodeoIndex"></param>
-        public void SingleShowVideo(int vodeoIndex, int frame, int frameIndex)
+        /// <param name="videoIndex"></param>
+        public void SingleShowVideo(int videoIndex, int frame, int frameIndex)
         {
             loadVideoCounter = 5;
-            videoList[vodeoIndex].SingleShowVideo(frame, frameIndex);
+            videoList[videoIndex].SingleShowVideo(frame, frameIndex);
         }
 
         /// <summary>
@@ -838,7 +838,7 @@ namespace Syrorix.Video.Base
                     object[] obj = new object[] { startFrame, endFrame, outPath, videoOper.currentFrame - minSyncFrame, maxSyncFrame };
                     if (IsCopy)
                     {
-                        Thread thread = new Thread(new ParameterizedThreadStart(videoOper.CoypHsVideoFrame));
+                        Thread thread = new Thread(new ParameterizedThreadStart(videoOper.CopyHsVideoFrame));
                         thread.IsBackground = true;
                         thread.Start(obj);
                         thread_List.Add(thread);

@@ -479,13 +479,13 @@ namespace Syrorix.Video.Base
         /// <summary>
         /// 显示单个视频
         /// </summary>
-        /// <param name="vodeoIndex"></param>
+        /// <param name="videoIndex"></param>
         /// <param name="frame"></param>
         /// <param name="frameIndex"></param>
-        public void SingleShowVideo(int vodeoIndex, int frame, int frameIndex)
+        public void SingleShowVideo(int videoIndex, int frame, int frameIndex)
         {
             this.loadVideoCounter = 6;
-            this.videoList[vodeoIndex].SingleShowVideo(frame, frameIndex);
+            this.videoList[videoIndex].SingleShowVideo(frame, frameIndex);
         }
 
         /// <summary>
@@ -692,7 +692,7 @@ namespace Syrorix.Video.Base
                     object[] para = { startFrame, endFrame,  outPath, operation.currentFrame - minSyncFrame, maxSyncFrame };
                     if (IsCopy)
                     {
-                        Thread t = new Thread(operation.CoypHsVideoFrame);
+                        Thread t = new Thread(operation.CopyHsVideoFrame);
                         t.IsBackground = true;
                         t.Start(para);
                         thread_List.Add(t);

@@ -297,7 +297,7 @@ namespace Syrorix.Video.Base
         /// 高速拼接：按同步起始帧切出视频到缓存路径（&lt;n&gt;.mp4，不重新编码），供 hspt 读取
         /// </summary>
         /// <param name="obj">object[]{起始帧, 截止帧, 缓存路径, 同步偏移帧, 最大同步帧}</param>
-        public void CoypHsVideoFrame(object obj)
+        public void CopyHsVideoFrame(object obj)
         {
             try
             {
