@@ -578,7 +578,7 @@ namespace Syrorix.Video.Base
             double tempValue = 0;
             for (int videoIndex = 0; videoIndex < videoList.Count; videoIndex++)
             {
-                 currentValue = videoList[videoIndex].WavSetFrameStart()+(double)2;
+                 currentValue = videoList[videoIndex].WavSetFrameStart()+2;
                 videoList[videoIndex].currentFrame = Convert.ToInt32(currentValue);
                 if (SetFrameEvent != null)
                 {
@@ -643,10 +643,10 @@ namespace Syrorix.Video.Base
         public void ShowStitchImage(string tpath, bool isEncrypt,bool isContinue=false)
         {
 
-            Thread stich_Thread = new Thread(new ParameterizedThreadStart(StitchImage));
-            stich_Thread.IsBackground = true;
+            Thread stitchThread = new Thread(new ParameterizedThreadStart(StitchImage));
+            stitchThread.IsBackground = true;
             object[] parameters = new object[] { tpath, isEncrypt, isContinue };
-            stich_Thread.Start(parameters);
+            stitchThread.Start(parameters);
 
         }
 
@@ -776,13 +776,13 @@ namespace Syrorix.Video.Base
                         {
                             splitStartFrame = startFrame + videoOper.currentFrame - minSyncFrame;
                         }
-                        object[] obj = new object[] { splitStartFrame, endFrame, outPath, TakeFrameStep, splitFrameCount };
+                        object[] para = new object[] { splitStartFrame, endFrame, outPath, TakeFrameStep, splitFrameCount };
                         if (thread_List.Count >= 6)
                         {
                             Thread thread = thread_List[index];
                             thread = new Thread(new ParameterizedThreadStart(videoOper.ApartVideoFrame));
                             thread.IsBackground = true;
-                            thread.Start(obj);
+                            thread.Start(para);
                             lock (thread_List)
                             {
                                 thread_List[index] = thread;
@@ -794,7 +794,7 @@ namespace Syrorix.Video.Base
                             {
                                 Thread thread = new Thread(new ParameterizedThreadStart(videoOper.ApartVideoFrame));
                                 thread.IsBackground = true;
-                                thread.Start(obj);
+                                thread.Start(para);
                                 thread_List.Add(thread);
                             }
                         }
@@ -835,17 +835,17 @@ namespace Syrorix.Video.Base
                  * int offsetFrame,     同步帧数偏移量
                  * int maxSyncFrame     最大同步帧数
                  */
-                    object[] obj = new object[] { startFrame, endFrame, outPath, videoOper.currentFrame - minSyncFrame, maxSyncFrame };
+                    object[] para = new object[] { startFrame, endFrame, outPath, videoOper.currentFrame - minSyncFrame, maxSyncFrame };
                     if (IsCopy)
                     {
                         Thread thread = new Thread(new ParameterizedThreadStart(videoOper.CopyHsVideoFrame));
                         thread.IsBackground = true;
-                        thread.Start(obj);
+                        thread.Start(para);
                         thread_List.Add(thread);
                     }
                     else
                     {
-                        videoOper.ApartHsVideoFrame(obj);
+                        videoOper.ApartHsVideoFrame(para);
                     }
                 }
             }
@@ -940,18 +940,18 @@ namespace Syrorix.Video.Base
         {
             try
             {
-                List<StitchPano> panoList1;
+                List<StitchPano> initialPanos;
                 lock (panoList.SyncRoot)
                 {
-                    panoList1 = panoList.OfType<StitchPano>().Where(l => l.State == StitchState.INITIAL).ToList();
+                    initialPanos = panoList.OfType<StitchPano>().Where(l => l.State == StitchState.INITIAL).ToList();
                 }
-                for (int i = 0; i < panoList1.Count; i++)
+                for (int i = 0; i < initialPanos.Count; i++)
                 {
                     if (worker_SplitVideoFrame.CancellationPending)
                     {
                         break;
                     }
-                    StitchPano pano = panoList1[i];
+                    StitchPano pano = initialPanos[i];
                     if (pano.State == StitchState.INITIAL)
                     {
                         try
@@ -1076,7 +1076,7 @@ namespace Syrorix.Video.Base
                         stitchOper.StitchHsVideo(outPath, 6);
                         if (!isFill)
                         {
-                            bool s=ffmpegOperation.ChangeVideo(outRealPath);
+                            ffmpegOperation.ChangeVideo(outRealPath);
                         }
                         CommonOperation.isStitch = true;
                         break;
@@ -1218,14 +1218,14 @@ namespace Syrorix.Video.Base
                             {
                                 break;
                             }
-                            List<StitchPano> panoList2;
+                            List<StitchPano> finishPano;
                             lock (panoList.SyncRoot)
                             {
-                                panoList2 = panoList.OfType<StitchPano>().Where(l => l.State == StitchState.LOADING).ToList();
+                                finishPano = panoList.OfType<StitchPano>().Where(l => l.State == StitchState.LOADING).ToList();
                             }
                             if (string.IsNullOrEmpty(upFilePath))
                             {
-                                foreach (StitchPano pano in panoList2)
+                                foreach (StitchPano pano in finishPano)
                                 {
                                     pano.State = StitchState.COMPLETE;
                                     stitchFrame++;
@@ -1233,7 +1233,7 @@ namespace Syrorix.Video.Base
                             }
                             else
                             {
-                                foreach (StitchPano pano in panoList2)
+                                foreach (StitchPano pano in finishPano)
                                 {
                                     if (!upFilePath.Contains(pano.FilePath))
                                     {
@@ -1303,12 +1303,12 @@ namespace Syrorix.Video.Base
                         svList.Add(video);
                     }
                 }
-                List<StitchPano> panoList2;
+                List<StitchPano> completePanos;
                 lock (panoList.SyncRoot)
                 {
-                    panoList2 = panoList.OfType<StitchPano>().TakeWhile(l => l.State == StitchState.COMPLETE).ToList();
+                    completePanos = panoList.OfType<StitchPano>().TakeWhile(l => l.State == StitchState.COMPLETE).ToList();
                 }
-                foreach (StitchPano pano in panoList2)
+                foreach (StitchPano pano in completePanos)
                 {
                     try
                     {
@@ -1346,18 +1346,18 @@ namespace Syrorix.Video.Base
         {
             try
             {
-                List<StitchVideo> svList2;
+                List<StitchVideo> pendingVideos;
                 lock (svList.SyncRoot)
                 {
-                    svList2 = svList.OfType<StitchVideo>().Where(l => l.State == SVState.PANORAMA).ToList();
+                    pendingVideos = svList.OfType<StitchVideo>().Where(l => l.State == SVState.PANORAMA).ToList();
                 }
-                for (int index = 0; index < svList2.Count; index++)
+                for (int index = 0; index < pendingVideos.Count; index++)
                 {
                     if (worker_CreateVideo.CancellationPending)
                     {
                         return;
                     }
-                    StitchVideo video = svList2[index];
+                    StitchVideo video = pendingVideos[index];
                     if (ffmpegOperation.StitchVideo(video.FilePath, this.resolution, this.fps, this.codeType, this.rate.ToString(), fillImgPath, isFill))
                     {
                         video.State = SVState.COMPLETE;

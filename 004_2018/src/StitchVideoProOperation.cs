@@ -433,17 +433,17 @@ namespace Syrorix.Video.Base
 
         public void WavSyn()
         {
-            double vlaue1 = 0;
-            double value2 = 0;
+            double currentValue = 0;
+            double tempValue = 0;
             for (int i = 0; i < this.videoList.Count; i++)
             {
-                vlaue1 = videoList[i].WavSetFrameStart() + 2;
-                this.videoList[i].currentFrame = Convert.ToInt32(vlaue1);
+                currentValue = videoList[i].WavSetFrameStart() + 2;
+                this.videoList[i].currentFrame = Convert.ToInt32(currentValue);
                 if (this.SetFrameEvent != null)
                 {
-                    this.SetFrameEvent(i, Convert.ToInt32(vlaue1));
+                    this.SetFrameEvent(i, Convert.ToInt32(currentValue));
                 }
-                CommonOperation.panoramaLogger.Debug(i + "--tempFirstValue:" + vlaue1 + ",tempValue:" + value2);
+                CommonOperation.panoramaLogger.Debug(i + "--tempFirstValue:" + currentValue + ",tempValue:" + tempValue);
             }
         }
 
@@ -510,11 +510,11 @@ namespace Syrorix.Video.Base
         {
             Thread t = new Thread(StitchImage);
             t.IsBackground = true;
-            object[] obj = new object[3];
-            obj[0] = tpath;
-            obj[1] = isEncrypt;
-            obj[2] = isContinue;
-            t.Start(obj);
+            object[] parameters = new object[3];
+            parameters[0] = tpath;
+            parameters[1] = isEncrypt;
+            parameters[2] = isContinue;
+            t.Start(parameters);
         }
 
         public void StitchImage(object obj)
@@ -785,18 +785,18 @@ namespace Syrorix.Video.Base
         {
             try
             {
-                List<StitchPano> panoList = new List<StitchPano>();
+                List<StitchPano> initialPanos = new List<StitchPano>();
                 lock (this.panoList.SyncRoot)
                 {
-                    panoList = this.panoList.OfType<StitchPano>().Where(l => l.State == StitchState.Split).ToList();
+                    initialPanos = this.panoList.OfType<StitchPano>().Where(l => l.State == StitchState.Split).ToList();
                 }
-                for (int i = 0; i < panoList.Count; i++)
+                for (int i = 0; i < initialPanos.Count; i++)
                 {
                     if (this.worker_SplitVideoFrame.CancellationPending)
                     {
                         break;
                     }
-                    StitchPano pano = panoList[i];
+                    StitchPano pano = initialPanos[i];
                     if (pano.State == StitchState.Split)
                     {
                         try
@@ -808,8 +808,8 @@ namespace Syrorix.Video.Base
                                 {
                                     this.currentTemp = temp.LocalTempPath;
                                 }
-                                bool b = CommonOperation.ChangePtSize(this.currentTemp, pano.FilePath + @"\PTGuiTemplate.pts", 2000, this.resolution, false, false);
-                                if (b)
+                                bool changeState = CommonOperation.ChangePtSize(this.currentTemp, pano.FilePath + @"\PTGuiTemplate.pts", 2000, this.resolution, false, false);
+                                if (changeState)
                                 {
                                     pano.State = StitchState.Template;
                                 }
@@ -1027,18 +1027,18 @@ namespace Syrorix.Video.Base
                     {
                         break;
                     }
-                    List<StitchPano> panoList = new List<StitchPano>();
+                    List<StitchPano> copyPanoList = new List<StitchPano>();
                     lock (this.panoList.SyncRoot)
                     {
-                        panoList = this.panoList.OfType<StitchPano>().Where(l => l.State == StitchState.Template).ToList();
+                        copyPanoList = this.panoList.OfType<StitchPano>().Where(l => l.State == StitchState.Template).ToList();
                     }
                     if (this.stitchType == StitchType.Normal)
                     {
                         if (currentThread.GetAliveCount() > 0)
                         {
-                            for (int i = 0; i < panoList.Count; i++)
+                            for (int i = 0; i < copyPanoList.Count; i++)
                             {
-                                StitchPano pano = panoList[i];
+                                StitchPano pano = copyPanoList[i];
                                 if (this.currentThread.AddThread(stitchOper.PTStitchSimpleImage, pano))
                                 {
                                     pano.State = StitchState.Stitch;
@@ -1056,9 +1056,9 @@ namespace Syrorix.Video.Base
                         String path = "";
                         int panoCount = 12;
                         int pCount = 0;
-                        for (int i = 0; i < panoList.Count; i++)
+                        for (int i = 0; i < copyPanoList.Count; i++)
                         {
-                            StitchPano pano = panoList[i];
+                            StitchPano pano = copyPanoList[i];
                             if (pCount < panoCount)
                             {
                                 path += String.Format("\"{0}\\PTGuiTemplate.pts\" ", pano.FilePath);
@@ -1164,12 +1164,12 @@ namespace Syrorix.Video.Base
                         this.svList.Add(svVideo);
                     }
                 }
-                List<StitchPano> list = new List<StitchPano>();
+                List<StitchPano> completePanos = new List<StitchPano>();
                 lock (this.panoList.SyncRoot)
                 {
-                    list = this.panoList.OfType<StitchPano>().TakeWhile(l => l.State == StitchState.Finish).ToList();
+                    completePanos = this.panoList.OfType<StitchPano>().TakeWhile(l => l.State == StitchState.Finish).ToList();
                 }
-                foreach (StitchPano pano in list)
+                foreach (StitchPano pano in completePanos)
                 {
                     try
                     {
@@ -1211,18 +1211,18 @@ namespace Syrorix.Video.Base
             Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture("zh-cn");
             try
             {
-                List<StitchVideo> svList = new List<StitchVideo>();
+                List<StitchVideo> pendingVideos = new List<StitchVideo>();
                 lock (this.svList.SyncRoot)
                 {
-                    svList = this.svList.OfType<StitchVideo>().Where(l => l.State == SVState.Finish).ToList();
+                    pendingVideos = this.svList.OfType<StitchVideo>().Where(l => l.State == SVState.Finish).ToList();
                 }
-                for (int i = 0; i < svList.Count; i++)
+                for (int i = 0; i < pendingVideos.Count; i++)
                 {
                     if (this.worker_CreateVideo.CancellationPending)
                     {
                         return;
                     }
-                    var sv = svList[i] as StitchVideo;
+                    StitchVideo sv = pendingVideos[i];
                     if (ffmpegOperation.StitchVideo(sv.FilePath, this.resolution, fps, this.codeType, this.rate.ToString(), fillImgPath, isFill))
                     {
                         sv.State = SVState.Complete;
