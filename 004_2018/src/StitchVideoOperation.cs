@@ -24,7 +24,7 @@ namespace Syrorix.Video.Base
         //视频对象集合
         private List<VideoOperation> videoList;
         //线程池
-        private ConcurrentThread currentThread;
+        private ConcurrentThread threadPool;
         private List<Thread> thread_List = new List<Thread>();
         //拼接对象集合
         public ArrayList panoList = ArrayList.Synchronized(new ArrayList());
@@ -184,7 +184,7 @@ namespace Syrorix.Video.Base
             splitFrameCount = frame;
             stitchOper.StitchFinishEvent += new Action<StitchPano, bool>(stitchOper_StitchFinishEvent);
             int count = Convert.ToInt32(AppOperatorFace.Instance.GetValue("Thread"));
-            currentThread = new ConcurrentThread(count);
+            threadPool = new ConcurrentThread(count);
         }
 
         private bool IsCopy = false;
@@ -1175,12 +1175,12 @@ namespace Syrorix.Video.Base
                     }
                     if (stitchType == StitchType.Hugin)
                     {
-                        if (currentThread.GetAliveCount() > 0)
+                        if (threadPool.GetAliveCount() > 0)
                         {
                             for (int index = 0; index < copyPanoList.Count; index++)
                             {
                                 StitchPano pano = copyPanoList[index];
-                                if (currentThread.AddThread(stitchOper.PTStitchSimpleImage, pano))
+                                if (threadPool.AddThread(stitchOper.PTStitchSimpleImage, pano))
                                 {
                                     pano.State = StitchState.LOADING;
                                 }

@@ -16,7 +16,7 @@ namespace Syrorix.Video.Base
     public class StitchVideoProOperation
     {
         List<VideoOperation> videoList;
-        ConcurrentThread currentThread;
+        ConcurrentThread threadPool;
         StitchOperation stitchOper = new StitchOperation();
         List<Thread> thread_List = new List<Thread>();
         public ArrayList panoList = ArrayList.Synchronized(new ArrayList());
@@ -75,7 +75,7 @@ namespace Syrorix.Video.Base
             this.splitFrameCount = frame;
             this.stitchOper.StitchFinishEvent += stitchOper_StitchFinishEvent;
             int nThread = Convert.ToInt32(ValnoLio.Frameworks.Configuration.AppOperatorFace.Instance.GetValue("Thread"));
-            this.currentThread = new ConcurrentThread(nThread);
+            this.threadPool = new ConcurrentThread(nThread);
         }
 
         /// <summary>
@@ -1034,12 +1034,12 @@ namespace Syrorix.Video.Base
                     }
                     if (this.stitchType == StitchType.Normal)
                     {
-                        if (currentThread.GetAliveCount() > 0)
+                        if (threadPool.GetAliveCount() > 0)
                         {
                             for (int i = 0; i < copyPanoList.Count; i++)
                             {
                                 StitchPano pano = copyPanoList[i];
-                                if (this.currentThread.AddThread(stitchOper.PTStitchSimpleImage, pano))
+                                if (this.threadPool.AddThread(stitchOper.PTStitchSimpleImage, pano))
                                 {
                                     pano.State = StitchState.Stitch;
                                 }
