@@ -38,8 +38,7 @@ namespace Syrorix.Video.Base
                 {
                     version = "s_cuda.exe";
                 }
-                bool is64 = Environment.Is64BitOperatingSystem;
-                if (is64)
+                if (Environment.Is64BitOperatingSystem)
                 {
                     ptPath = Application.StartupPath + "\\Tools\\pt\\win64\\" + version;
                 }
@@ -57,8 +56,7 @@ namespace Syrorix.Video.Base
                 string sPath = ValnoLio.Frameworks.Configuration.AppOperatorFace.Instance.GetValue("RunStitcherPath");
                 if (sPath.IndexOf('\\') == 0)
                 {
-                    string applicationPath = Application.StartupPath;
-                    ptPath = applicationPath + sPath;
+                    ptPath = Application.StartupPath + sPath;
                 }
                 else
                 {
@@ -187,14 +185,14 @@ namespace Syrorix.Video.Base
         /// <summary>
         ///   测试使用 拼合图像
         /// </summary>
-        public string PtguiStitchSimpleImage(object str, int resolution)
+        public string PtguiStitchSimpleImage(object ptsPaths, int resolution)
         {
-            string arg = "-batch -x " + str.ToString();
+            string arg = "-batch -x " + ptsPaths.ToString();
             var proc = new Process
             {
                 StartInfo = { FileName = ptPath, Arguments = arg, UseShellExecute = true, CreateNoWindow = false, WindowStyle = ProcessWindowStyle.Hidden }
             };
-            CommonOperation.panoramaLogger.Debug(str + "   开始调用！");
+            CommonOperation.panoramaLogger.Debug(ptsPaths + "   开始调用！");
             proc.Start();
             if (!proc.WaitForExit(180000))
             {
@@ -202,7 +200,7 @@ namespace Syrorix.Video.Base
                 CommonOperation.panoramaLogger.Debug("   拼合超时系统强制结束进程并重新启动！");
             }
             proc.Close();
-            string unfinishedStitch = UnfinishedStitch(str.ToString(), resolution);
+            string unfinishedStitch = UnfinishedStitch(ptsPaths.ToString(), resolution);
             if (!string.IsNullOrEmpty(unfinishedStitch))
             {
                 CommonOperation.panoramaLogger.Debug(unfinishedStitch + "   检查到未拼合完成图片！");
@@ -211,7 +209,7 @@ namespace Syrorix.Video.Base
             else
             {
                 working = true;
-                CommonOperation.panoramaLogger.Debug(str + "   调用结束！");
+                CommonOperation.panoramaLogger.Debug(ptsPaths + "   调用结束！");
                 return "";
             }
         }
@@ -255,10 +253,10 @@ namespace Syrorix.Video.Base
         /// <summary>
         /// 检测是否存在未拼合完成的kolor
         /// </summary>
-        /// <param name="str">pts文件路径列表</param>
+        /// <param name="ptsPaths">pts文件路径列表</param>
         /// <param name="resolution">分辨率</param>
         /// <returns></returns>
-        private string UnfinishedStitch(string str, int resolution)
+        private string UnfinishedStitch(string ptsPaths, int resolution)
         {
             int jpgLength = 0;
             if (resolution > 1000)
@@ -271,7 +269,7 @@ namespace Syrorix.Video.Base
             }
             string errorStr = "";
             string[] stringSeparators = new[] { "\" \"" };
-            string[] allPtsPath = str.Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
+            string[] allPtsPath = ptsPaths.Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries);
             foreach (string path in allPtsPath)
             {
                 string ptsPath = path.Replace("\"", "").Trim();
@@ -312,11 +310,10 @@ namespace Syrorix.Video.Base
             StreamWriter streamWrite = new StreamWriter(filestream);
             StreamReader streamRead = new StreamReader(templatePath);
             string RI = "";
-            int num = 1;
+            int imageNo = 1;
             for (int i = 0; i < 200; i++)
             {
-                string line = "";
-                line = streamRead.ReadLine();
+                string line = streamRead.ReadLine();
                 if (line == null || line.Length <= 2 || line.Substring(0, 1) == "#")
                 {
                     continue;
@@ -338,13 +335,13 @@ namespace Syrorix.Video.Base
                     string[] i_options = line.Split(' ');
                     if (i_options.Length == 14)
                     {
-                        streamWrite.WriteLine(@"o f2" + arg + "n\"" + num + ".~!@#$.jpg\" " + i_options[13] + " " + i_options[2] + " " + i_options[3] + " " + i_options[4] + " " + RI);
+                        streamWrite.WriteLine(@"o f2" + arg + "n\"" + imageNo + ".~!@#$.jpg\" " + i_options[13] + " " + i_options[2] + " " + i_options[3] + " " + i_options[4] + " " + RI);
                     }
                     else
                     {
-                        streamWrite.WriteLine(@"o f2" + arg + "n\"" + num + ".~!@#$.jpg\"  " + i_options[2] + " " + i_options[3] + " " + i_options[4] + " " + RI);
+                        streamWrite.WriteLine(@"o f2" + arg + "n\"" + imageNo + ".~!@#$.jpg\"  " + i_options[2] + " " + i_options[3] + " " + i_options[4] + " " + RI);
                     }
-                    num++;
+                    imageNo++;
                 }
             }
 
