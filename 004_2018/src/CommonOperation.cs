@@ -57,7 +57,7 @@ namespace Syrorix.Video.Base
         public static bool isFill;
 
         /// <summary>预览图宽度</summary>
-        private const int PreviewWidth = 1500;
+        internal const int PreviewWidth = 1500;
 
         /// <summary>程序调用的外部工具进程名</summary>
         private static readonly string[] toolProcesses = { "s", "s_cuda", "ffmpeg", "ffplay", "PTGui", "hspt", "hsprpt" };

@@ -97,7 +97,7 @@ namespace Syrorix.Video.Base
                     }
                     else
                     {
-                        result = CommonOperation.ChangePtSize(template, tempPtoPath, 8192, Convert.ToInt32("1500"), true, isEncrypt);
+                        result = CommonOperation.ChangePtSize(template, tempPtoPath, 8192, CommonOperation.PreviewWidth, true, isEncrypt);
                     }
                     if (result)
                     {

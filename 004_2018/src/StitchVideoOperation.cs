@@ -714,10 +714,10 @@ namespace Syrorix.Video.Base
                 string fillPath = parameters[2].ToString();
                 string outPath = Application.StartupPath + "\\Temp\\ProjectFill.jpg";
                 string tempPath = Application.StartupPath + "\\Temp\\TempFill.jpg";
-                int height = Convert.ToInt32(new decimal(750) * heigthPro);
+                int height = Convert.ToInt32(new decimal(CommonOperation.PreviewWidth / 2) * heigthPro);
            
                 string filePath = "";
-                if (PremiumOperation.GetFillImage(fillPath, tempPath, 1500, height))
+                if (PremiumOperation.GetFillImage(fillPath, tempPath, CommonOperation.PreviewWidth, height))
                 {
                     if (ImageOperation.ImgCombine(tpath, tempPath, outPath, heigthPro))
                     {

@@ -581,7 +581,7 @@ namespace Syrorix.Video.Base
                 string fillPath = para[2].ToString();
                 string stitchPath = Application.StartupPath + "\\Temp\\ProjectFill.jpg";
                 string convertPath = Application.StartupPath + "\\Temp\\TempFill.jpg";
-                int resolution = 1500;
+                int resolution = CommonOperation.PreviewWidth;
                 int fillHeight = Convert.ToInt32(new decimal(resolution / 2) * heigthPro);
                 string realPath = "";
                 if (PremiumOperation.GetFillImage(fillPath, convertPath, resolution, fillHeight))
