@@ -24,8 +24,7 @@ namespace Syrorix.Video.Base
         /// <returns></returns>
         public static string GetVideoAllImage(string videoPath, string fileName, int startFrame, int frameNumber, double fps, int section = 1)
         {
-            string result = fileName;
-            string arguments = string.Format("-ss {0} -t {1} -i \"{2}\" -sameq \"{3}\\Image%6d_" + section + ".jpg\"", CommonOperation.GetDatetime(startFrame, fps), CommonOperation.GetDatetime(frameNumber + 30, fps), videoPath, result);
+            string arguments = string.Format("-ss {0} -t {1} -i \"{2}\" -sameq \"{3}\\Image%6d_" + section + ".jpg\"", CommonOperation.GetDatetime(startFrame, fps), CommonOperation.GetDatetime(frameNumber + 30, fps), videoPath, fileName);
             using Process myProcess = new Process
             {
                 StartInfo =
@@ -39,7 +38,7 @@ namespace Syrorix.Video.Base
             };
             myProcess.Start();
             myProcess.WaitForExit();
-            return result;
+            return fileName;
         }
         /// <summary>
         /// 切割视频
@@ -54,18 +53,17 @@ namespace Syrorix.Video.Base
         {       
             try
             {
-                string result = fileName;
                 string arguments = string.Empty;
                 string startTime = "";
                 string framestarttime = "";
                 CommonOperation.GetStartTime(startFrame, 30, out startTime, out framestarttime);
                 if (startFrame <= maxSyncFrame)
                 {
-                    arguments = "-ss 00:00:00 -t " + videoTimeLength + " -accurate_seek -i \"" + videoPath + "\" -c:v copy -avoid_negative_ts 1 \"" + result + "\"";
+                    arguments = "-ss 00:00:00 -t " + videoTimeLength + " -accurate_seek -i \"" + videoPath + "\" -c:v copy -avoid_negative_ts 1 \"" + fileName + "\"";
                 }
                 else
                 {
-                    arguments = "-ss " + startTime + " -accurate_seek -i \"" + videoPath + "\" -ss " + framestarttime + " -t " + videoTimeLength + " -vcodec copy  -avoid_negative_ts 1 \"" + result + "\"";
+                    arguments = "-ss " + startTime + " -accurate_seek -i \"" + videoPath + "\" -ss " + framestarttime + " -t " + videoTimeLength + " -vcodec copy  -avoid_negative_ts 1 \"" + fileName + "\"";
                 }
                 using Process myProcess = new Process
                 {
@@ -274,7 +272,6 @@ namespace Syrorix.Video.Base
         /// <returns></returns>
         public static void GetVideoWav(string videoPath, string wavFileName, string second)
         {
-            string toolPath = System.Windows.Forms.Application.StartupPath + "\\Tools\\ffmpeg.exe";
             string arguments = "-y -i \"" + videoPath + "\" -ss 0 -t " + second + " -vn \"" + wavFileName + "\"";
             using Process myProcess = new Process();
             myProcess.StartInfo.FileName = toolPath;
@@ -301,18 +298,18 @@ namespace Syrorix.Video.Base
                 p.StartInfo.FileName = toolPath;//需要执行的命令 
                 p.StartInfo.Arguments = "-i \"" + videoPath + "\"";  //查看视频信息 
                 p.Start();//启动程序
-                string temp;
+                string output;
                 using (StreamReader sr = p.StandardError)
                 {
-                    temp = sr.ReadToEnd();
+                    output = sr.ReadToEnd();
                 }
                 p.WaitForExit();
-                if (!temp.Contains("fps"))
+                if (!output.Contains("fps"))
                 {
                     return null;
                 }
-                videoInfo.Time = temp.Substring(temp.IndexOf("Duration: ") + ("Duration: ").Length, ("00:00:00.00").Length);
-                videoInfo.Fps = CommonOperation.GetVideoFps(temp);
+                videoInfo.Time = output.Substring(output.IndexOf("Duration: ") + ("Duration: ").Length, ("00:00:00.00").Length);
+                videoInfo.Fps = CommonOperation.GetVideoFps(output);
                 videoInfo.FrameCount = Convert.ToInt64(videoInfo.Fps * CommonOperation.TimeConvertSeconds(videoInfo.Time))-5;
             }
             return videoInfo;
