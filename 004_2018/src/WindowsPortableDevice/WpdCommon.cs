@@ -5,7 +5,6 @@ using System.Linq;
 using System.IO;
 using System.Windows.Forms;
 using System.Threading;
-using System.Windows.Forms;
 using Syrorix.Video.Base;
 using Syrorix.Video.DataEntity;
 
@@ -153,13 +152,13 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
 
         private static void CopyCachePhoto(object pars)
         {
-            object[] obj = pars as object[];
-            WindowsPortableDevice device = obj[0] as WindowsPortableDevice;
-            string[] sds = obj[1] as string[];
+            object[] args = pars as object[];
+            WindowsPortableDevice device = args[0] as WindowsPortableDevice;
+            string[] sds = args[1] as string[];
             string markId = sds[0];
             string deviceFlag = sds[1];
 
-            List<string[]> paths = obj[2] as List<string[]>;
+            List<string[]> paths = args[2] as List<string[]>;
             if (deviceFlag == "0")
             {
                 PortableDeviceFolder clientFolder = device.GetContents();
@@ -174,17 +173,17 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                     {
                         if (k < paths.Count)
                         {
-                            string[] tt = paths[k];
+                            string[] photo = paths[k];
 
-                            if (index == Convert.ToInt32(tt[0]))
+                            if (index == Convert.ToInt32(photo[0]))
                             {
-                                string temp = tt[1] + "\\" + markId;
+                                string temp = photo[1] + "\\" + markId;
                                 if (!Directory.Exists(temp))
                                     Directory.CreateDirectory(temp);
 
                                 device.GetFile(file, temp);
 
-                                File.Copy(temp + "\\" + file.Name, tt[1] + "\\" + markId + ".~!@#$.JPG", true);
+                                File.Copy(temp + "\\" + file.Name, photo[1] + "\\" + markId + ".~!@#$.JPG", true);
                                 Directory.Delete(temp, true);
                                 k += 1;
                             }
@@ -218,16 +217,16 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
                         {
                             if (k < paths.Count)
                             {
-                                string[] tt = paths[k];
-                                if (index == Convert.ToInt32(tt[0]))
+                                string[] photo = paths[k];
+                                if (index == Convert.ToInt32(photo[0]))
                                 {
-                                    string temp = tt[1] + "\\" + markId;
+                                    string temp = photo[1] + "\\" + markId;
                                     if (!Directory.Exists(temp))
                                         Directory.CreateDirectory(temp);
 
                                     device.GetFile(file, temp);
 
-                                    File.Copy(temp + "\\" + file.Name, tt[1] + "\\" + markId + ".~!@#$.JPG", true);
+                                    File.Copy(temp + "\\" + file.Name, photo[1] + "\\" + markId + ".~!@#$.JPG", true);
                                     Directory.Delete(temp, true);
                                     k += 1;
                                 }
@@ -246,13 +245,13 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
 
         private static void CopyBatchCachePhoto(object pars)
         {
-            object[] obj = pars as object[];
-            WindowsPortableDevice device = obj[0] as WindowsPortableDevice;
-            string[] sds = obj[1] as string[];
+            object[] args = pars as object[];
+            WindowsPortableDevice device = args[0] as WindowsPortableDevice;
+            string[] sds = args[1] as string[];
             string markId = sds[0];
             string deviceFlag = sds[1];
 
-            string path = obj[2].ToString();
+            string path = args[2].ToString();
 
             if (deviceFlag == "0")
             {
@@ -300,16 +299,16 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
 
         private static void CopyCacheSinglePhoto(object pars)
         {
-            object[] obj = pars as object[];
-            WindowsPortableDevice device = obj[0] as WindowsPortableDevice;
-            string[] sds = obj[1] as string[];
+            object[] args = pars as object[];
+            WindowsPortableDevice device = args[0] as WindowsPortableDevice;
+            string[] sds = args[1] as string[];
             string markId = sds[0];
             string deviceFlag = sds[1];
 
-            int index = Convert.ToInt32(obj[2]);
+            int index = Convert.ToInt32(args[2]);
 
             string savePath = Application.StartupPath + "\\temp\\" + sds[0];
-            string cachePath = obj[3] == null ? Application.StartupPath + "\\\\temp\\\\" : obj[3] + "\\";
+            string cachePath = args[3] == null ? Application.StartupPath + "\\\\temp\\\\" : args[3] + "\\";
             if (Directory.Exists(savePath))
             {
                 Directory.Delete(savePath, true);
@@ -382,7 +381,7 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
 
         public static string CheckPhoto(string markId)
         {
-            string[] boxs = markId.Split(Convert.ToChar(","));
+            string[] boxs = markId.Split(',');
 
             StandardWindowsPortableDeviceService m_WindowsPortableDeviceService = new StandardWindowsPortableDeviceService();
             IList<WindowsPortableDevice> m_WindowsPortableDevices = m_WindowsPortableDeviceService.Devices;
@@ -440,7 +439,7 @@ namespace Syrorix.Video.Base.WindowsPortableDevice
 
         public static bool CheckPhotoDist(string markId)
         {
-            string[] boxs = markId.Split(Convert.ToChar(","));
+            string[] boxs = markId.Split(',');
 
             StandardWindowsPortableDeviceService m_WindowsPortableDeviceService = new StandardWindowsPortableDeviceService();
             IList<WindowsPortableDevice> m_WindowsPortableDevices = m_WindowsPortableDeviceService.Devices;
