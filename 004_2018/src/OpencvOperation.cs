@@ -37,7 +37,7 @@ namespace Syrorix.Video.Base
             {
                 using (Capture capture = new Capture(videoPath))
                 {
-                    capture.SetCaptureProperty(CapProp.PosFrames, (double)frame);//定位要截取的帧数
+                    capture.SetCaptureProperty(CapProp.PosFrames, frame);//定位要截取的帧数
                     using (Mat mat = capture.QueryFrame())
                     {
                         if (mat != null)
@@ -70,7 +70,7 @@ namespace Syrorix.Video.Base
             {
                 using (Capture capture = new Capture(videoPath))
                 {
-                    capture.SetCaptureProperty(CapProp.PosFrames, (double)frame);//定位要截取的帧数    
+                    capture.SetCaptureProperty(CapProp.PosFrames, frame);//定位要截取的帧数    
                     using (Mat mat = capture.QueryFrame())
                     {
                         if (mat != null)

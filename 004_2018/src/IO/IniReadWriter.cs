@@ -65,8 +65,7 @@ namespace Syrorix.Video.Base.IO
         {
             byte[] ByteTemp = new byte[65535];
             int ReturnLength = NTKernel32.GetPrivateProfileString(section, key, "", ByteTemp, ByteTemp.Length / 2, inipath);            
-            string getString = System.Text.Encoding.Unicode.GetString(ByteTemp, 0, ReturnLength * 2).TrimEnd('\0');
-            return getString;
+            return System.Text.Encoding.Unicode.GetString(ByteTemp, 0, ReturnLength * 2).TrimEnd('\0');
         }
 
         /// <summary>  
@@ -75,8 +74,7 @@ namespace Syrorix.Video.Base.IO
         /// <returns></returns>  
         public string[] ReadSections()
         {
-            string str = Read(null, null);
-            return str.Split('\0');
+            return Read(null, null).Split('\0');
         }
         /// <summary>  
         /// 读取节下所有键名  
@@ -85,8 +83,7 @@ namespace Syrorix.Video.Base.IO
         /// <returns></returns>  
         public string[] ReadKeys(string section)
         {
-            string str = Read(section, null);
-            return str.Split('\0');
+            return Read(section, null).Split('\0');
         }
         /// <summary>  
         /// 读取INI文件(多行文本框)  
