@@ -522,15 +522,15 @@ namespace Syrorix.Video.Base
             try
             {
                 Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture("zh-cn");
-                object[] parameterObj = obj as object[];
-                string outPath = parameterObj[0].ToString();
-                bool isEncrypt = Convert.ToBoolean(parameterObj[1]);
-                bool isContinue = Convert.ToBoolean(parameterObj[2]);
-                string name = this.stitchOper.StitchImage(outPath, isEncrypt, isContinue, this.stitchType, 7);
+                object[] parameters = obj as object[];
+                string tempPath = parameters[0].ToString();
+                bool isEncrypt = Convert.ToBoolean(parameters[1]);
+                bool isContinue = Convert.ToBoolean(parameters[2]);
+                string imageFile = this.stitchOper.StitchImage(tempPath, isEncrypt, isContinue, this.stitchType, 7);
                 Image image = null;
-                if (!String.IsNullOrEmpty(name))
+                if (!String.IsNullOrEmpty(imageFile))
                 {
-                    image = Image.FromStream(new MemoryStream(File.ReadAllBytes(name)));
+                    image = Image.FromStream(new MemoryStream(File.ReadAllBytes(imageFile)));
                 }
                 if (this.ShowStitchImgEvent != null)
                 {
@@ -962,8 +962,8 @@ namespace Syrorix.Video.Base
                     {
                         if (this.isFill && CommonOperation.isStitch && CommonOperation.isFill)
                         {
-                            int rate = -999;
-                            this.ProgressEvent(rate);
+                            int length = -999;
+                            this.ProgressEvent(length);
                             Directory.Delete(outPath, true);
                             Thread.Sleep(1000);
                             try
@@ -979,8 +979,8 @@ namespace Syrorix.Video.Base
                         }
                         else if (!this.isFill && CommonOperation.isStitch)
                         {
-                            int rate = -999;
-                            this.ProgressEvent(rate);
+                            int length = -999;
+                            this.ProgressEvent(length);
                             Directory.Delete(outPath, true);
                             File.Copy(this.outRealPath + @"\TempVideo.mp4", this.outRealPath + @"\video.mp4", true);
                             try
@@ -996,12 +996,12 @@ namespace Syrorix.Video.Base
                         }
                         else
                         {
-                            long rate = CommonOperation.GetCopyVideoLength(outPath, this.outRealPath + @"\video.mp4");
+                            long length = CommonOperation.GetCopyVideoLength(outPath, this.outRealPath + @"\video.mp4");
                             if (this.isFill)
                             {
-                                rate += CommonOperation.GetCopySingleVideoLength(this.outRealPath + @"\FillVideo.mp4");
+                                length += CommonOperation.GetCopySingleVideoLength(this.outRealPath + @"\FillVideo.mp4");
                             }
-                            this.ProgressEvent((int)(rate));
+                            this.ProgressEvent((int)(length));
                         }
                     }
                 }
@@ -1073,7 +1073,7 @@ namespace Syrorix.Video.Base
                         }
                         if (path != "")
                         {
-                            String outPath = this.stitchOper.PtguiStitchSimpleImage(path, this.resolution);
+                            String upFilePath = this.stitchOper.PtguiStitchSimpleImage(path, this.resolution);
                             if (this.worker_StitchVideoFrame.CancellationPending)
                             {
                                 break;
@@ -1083,7 +1083,7 @@ namespace Syrorix.Video.Base
                             {
                                 finishPano = this.panoList.OfType<StitchPano>().Where(l => l.State == StitchState.Stitch).ToList();
                             }
-                            if (String.IsNullOrEmpty(outPath))
+                            if (String.IsNullOrEmpty(upFilePath))
                             {
                                 foreach (StitchPano pano in finishPano)
                                 {
@@ -1095,7 +1095,7 @@ namespace Syrorix.Video.Base
                             {
                                 foreach (StitchPano pano in finishPano)
                                 {
-                                    if (!outPath.Contains(pano.FilePath))
+                                    if (!upFilePath.Contains(pano.FilePath))
                                     {
                                         pano.State = StitchState.Finish;
                                         this.stitchFrame++;
@@ -1174,8 +1174,8 @@ namespace Syrorix.Video.Base
                     try
                     {
                         String inPath = String.Format("{0}\\PTGuiTemplate.jpg", pano.FilePath);
-                        String outPath = String.Format("{0}\\{1}.jpg", svVideo.FilePath, (svVideo.Count + 1).ToString().PadLeft(4, '0'));
-                        File.Move(inPath, outPath);
+                        String destFilename = String.Format("{0}\\{1}.jpg", svVideo.FilePath, (svVideo.Count + 1).ToString().PadLeft(4, '0'));
+                        File.Move(inPath, destFilename);
                         svVideo.Count++;
                         Directory.Delete(pano.FilePath, true);
                         lock (this.panoList.SyncRoot)
@@ -1226,11 +1226,11 @@ namespace Syrorix.Video.Base
                     if (ffmpegOperation.StitchVideo(sv.FilePath, this.resolution, fps, this.codeType, this.rate.ToString(), fillImgPath, isFill))
                     {
                         sv.State = SVState.Complete;
-                        string outFile = String.Format("{0}\\video.mp4", sv.FilePath);
-                        string aFile = String.Format("{0}\\video_{1}.mp4", outPath, DateTime.Now.ToString("yyyyMMddHHmmssfff"));
+                        string sourceFile = String.Format("{0}\\video.mp4", sv.FilePath);
+                        string destFile = String.Format("{0}\\video_{1}.mp4", outPath, DateTime.Now.ToString("yyyyMMddHHmmssfff"));
                         try
                         {
-                            File.Copy(outFile, aFile, true);
+                            File.Copy(sourceFile, destFile, true);
                             Thread.Sleep(100);
                             Directory.Delete(sv.FilePath, true);
                         }
