@@ -1632,15 +1632,14 @@ namespace Syrorix.Video
             foreach (string error in errorAr)
             {
                 string[] errorstrs = error.Split(',');
-                string str = errorstrs[0];
-                int errorIndex = int.Parse(str) - 1;
+                int errorIndex = int.Parse(errorstrs[0]) - 1;
                 int count = 0;
 
                 if (errorIndex < drive1_List.Count)
                 {
                     count = drive1_List[errorIndex].list.Count;
                 }
-                int n = count;
+                int keepCount = count;
                 if (errorIndex < drive2_List.Count && drive2_List[errorIndex].list.Count > count)
                 {
                     count = drive2_List[errorIndex].list.Count;
@@ -1668,40 +1667,40 @@ namespace Syrorix.Video
                 }
                 else if (count > 1)
                 {
-                    if ((errorIndex >= drive2_List.Count || n == drive2_List[errorIndex].list.Count) && (errorIndex >= drive3_List.Count || n == drive3_List[errorIndex].list.Count) && (errorIndex >= drive4_List.Count || n == drive4_List[errorIndex].list.Count) && (errorIndex >= drive5_List.Count || n == drive5_List[errorIndex].list.Count) && (errorIndex >= drive6_List.Count || n == drive6_List[errorIndex].list.Count))
+                    if ((errorIndex >= drive2_List.Count || keepCount == drive2_List[errorIndex].list.Count) && (errorIndex >= drive3_List.Count || keepCount == drive3_List[errorIndex].list.Count) && (errorIndex >= drive4_List.Count || keepCount == drive4_List[errorIndex].list.Count) && (errorIndex >= drive5_List.Count || keepCount == drive5_List[errorIndex].list.Count) && (errorIndex >= drive6_List.Count || keepCount == drive6_List[errorIndex].list.Count))
                     {
-                        n--;
+                        keepCount--;
                     }
                     else
                     {
-                        if (errorIndex < drive2_List.Count && drive2_List[errorIndex].list.Count < n)
+                        if (errorIndex < drive2_List.Count && drive2_List[errorIndex].list.Count < keepCount)
                         {
-                            n = drive2_List[errorIndex].list.Count;
+                            keepCount = drive2_List[errorIndex].list.Count;
                         }
-                        if (errorIndex < drive3_List.Count && drive3_List[errorIndex].list.Count < n)
+                        if (errorIndex < drive3_List.Count && drive3_List[errorIndex].list.Count < keepCount)
                         {
-                            n = drive3_List[errorIndex].list.Count;
+                            keepCount = drive3_List[errorIndex].list.Count;
                         }
-                        if (errorIndex < drive4_List.Count && drive4_List[errorIndex].list.Count < n)
+                        if (errorIndex < drive4_List.Count && drive4_List[errorIndex].list.Count < keepCount)
                         {
-                            n = drive4_List[errorIndex].list.Count;
+                            keepCount = drive4_List[errorIndex].list.Count;
                         }
-                        if (errorIndex < drive5_List.Count && drive5_List[errorIndex].list.Count < n)
+                        if (errorIndex < drive5_List.Count && drive5_List[errorIndex].list.Count < keepCount)
                         {
-                            n = drive5_List[errorIndex].list.Count;
+                            keepCount = drive5_List[errorIndex].list.Count;
                         }
-                        if (errorIndex < drive6_List.Count && drive6_List[errorIndex].list.Count < n)
+                        if (errorIndex < drive6_List.Count && drive6_List[errorIndex].list.Count < keepCount)
                         {
-                            n = drive6_List[errorIndex].list.Count;
+                            keepCount = drive6_List[errorIndex].list.Count;
                         }
                     }
 
-                    RemoveSectionVideo(drive1_List.ElementAtOrDefault(errorIndex), n);
-                    RemoveSectionVideo(drive2_List.ElementAtOrDefault(errorIndex), n);
-                    RemoveSectionVideo(drive3_List.ElementAtOrDefault(errorIndex), n);
-                    RemoveSectionVideo(drive4_List.ElementAtOrDefault(errorIndex), n);
-                    RemoveSectionVideo(drive5_List.ElementAtOrDefault(errorIndex), n);
-                    RemoveSectionVideo(drive6_List.ElementAtOrDefault(errorIndex), n);
+                    RemoveSectionVideo(drive1_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive2_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive3_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive4_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive5_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive6_List.ElementAtOrDefault(errorIndex), keepCount);
                 }
             }
             foreach (KeyValuePair<int, string[]> kv in errors.OrderByDescending(e => e.Key))
@@ -1744,14 +1743,14 @@ namespace Syrorix.Video
             }
         }
 
-        private void RemoveSectionVideo(VideoEntity videoEntity, int Num)
+        private void RemoveSectionVideo(VideoEntity videoEntity, int keepCount)
         {
-            int cou = videoEntity == null ? 0 : videoEntity.list.Count - Num;
-            if (cou > 0)
+            int removeCount = videoEntity == null ? 0 : videoEntity.list.Count - keepCount;
+            if (removeCount > 0)
             {
-                for (int i = 0; i < cou; i++)
+                for (int i = 0; i < removeCount; i++)
                 {
-                    videoEntity.list.RemoveAt(Num);
+                    videoEntity.list.RemoveAt(keepCount);
                 }
             }
         }

@@ -1753,97 +1753,95 @@ namespace Syrorix.Video
             foreach (string item in errorAr)
             {
                 string[] errorstrs = item.Split(',');
-                string value = errorstrs[0];
+                int errorIndex = int.Parse(errorstrs[0]) - 1;
 
-                int errorIndex = int.Parse(value) - 1;
-
-                int num = 0;
+                int count = 0;
 
                 if (errorIndex < drive1_List.Count)
                 {
-                    num = drive1_List[errorIndex].list.Count;
+                    count = drive1_List[errorIndex].list.Count;
                 }
 
                 //盘默认数
-                int num1 = num;
+                int keepCount = count;
 
-                if (errorIndex < drive2_List.Count && drive2_List[errorIndex].list.Count > num)
+                if (errorIndex < drive2_List.Count && drive2_List[errorIndex].list.Count > count)
                 {
-                    num = drive2_List[errorIndex].list.Count;
+                    count = drive2_List[errorIndex].list.Count;
                 }
 
-                if (errorIndex < drive3_List.Count && drive3_List[errorIndex].list.Count > num)
+                if (errorIndex < drive3_List.Count && drive3_List[errorIndex].list.Count > count)
                 {
-                    num = drive3_List[errorIndex].list.Count;
+                    count = drive3_List[errorIndex].list.Count;
                 }
 
-                if (errorIndex < drive4_List.Count && drive4_List[errorIndex].list.Count > num)
+                if (errorIndex < drive4_List.Count && drive4_List[errorIndex].list.Count > count)
                 {
-                    num = drive4_List[errorIndex].list.Count;
+                    count = drive4_List[errorIndex].list.Count;
                 }
 
-                if (errorIndex < drive5_List.Count && drive5_List[errorIndex].list.Count > num)
+                if (errorIndex < drive5_List.Count && drive5_List[errorIndex].list.Count > count)
                 {
-                    num = drive5_List[errorIndex].list.Count;
+                    count = drive5_List[errorIndex].list.Count;
                 }
 
-                if (errorIndex < drive6_List.Count && drive6_List[errorIndex].list.Count > num)
+                if (errorIndex < drive6_List.Count && drive6_List[errorIndex].list.Count > count)
                 {
-                    num = drive6_List[errorIndex].list.Count;
+                    count = drive6_List[errorIndex].list.Count;
                 }
-                if (errorIndex < drive7_List.Count && drive7_List[errorIndex].list.Count > num)
+                if (errorIndex < drive7_List.Count && drive7_List[errorIndex].list.Count > count)
                 {
-                    num = drive7_List[errorIndex].list.Count;
+                    count = drive7_List[errorIndex].list.Count;
                 }
 
 
-                if (num == 1)
+                if (count == 1)
                 {
                     dicErrorIndex.Add(errorIndex, errorstrs);
                 }
-                else if (num > 1)
+                else if (count > 1)
                 {
                     //最多的的视频和默认相同
-                    if ((errorIndex >= drive2_List.Count || num1 == drive2_List[errorIndex].list.Count) && (errorIndex >= drive3_List.Count || num1 == drive3_List[errorIndex].list.Count) && (errorIndex >= drive4_List.Count || num1 == drive4_List[errorIndex].list.Count) && (errorIndex >= drive5_List.Count || num1 == drive5_List[errorIndex].list.Count) && (errorIndex >= drive6_List.Count || num1 == drive6_List[errorIndex].list.Count) && (errorIndex >= drive7_List.Count || num1 == drive7_List[errorIndex].list.Count))
+                    if ((errorIndex >= drive2_List.Count || keepCount == drive2_List[errorIndex].list.Count) && (errorIndex >= drive3_List.Count || keepCount == drive3_List[errorIndex].list.Count) && (errorIndex >= drive4_List.Count || keepCount == drive4_List[errorIndex].list.Count) && (errorIndex >= drive5_List.Count || keepCount == drive5_List[errorIndex].list.Count) && (errorIndex >= drive6_List.Count || keepCount == drive6_List[errorIndex].list.Count) && (errorIndex >= drive7_List.Count || keepCount == drive7_List[errorIndex].list.Count))
                     {
-                        num1--;
+                        keepCount--;
                     }
                     else   //最多的段数为其他盘
                     {
-                        if (errorIndex < drive2_List.Count && drive2_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive2_List.Count && drive2_List[errorIndex].list.Count < keepCount)
                         {
-                            num1 = drive2_List[errorIndex].list.Count;
+                            keepCount = drive2_List[errorIndex].list.Count;
                         }
-                        if (errorIndex < drive3_List.Count && drive3_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive3_List.Count && drive3_List[errorIndex].list.Count < keepCount)
                         {
-                            num1 = drive3_List[errorIndex].list.Count;
+                            keepCount = drive3_List[errorIndex].list.Count;
                         }
-                        if (errorIndex < drive4_List.Count && drive4_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive4_List.Count && drive4_List[errorIndex].list.Count < keepCount)
                         {
-                            num1 = drive4_List[errorIndex].list.Count;
+                            keepCount = drive4_List[errorIndex].list.Count;
                         }
-                        if (errorIndex < drive5_List.Count && drive5_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive5_List.Count && drive5_List[errorIndex].list.Count < keepCount)
                         {
-                            num1 = drive5_List[errorIndex].list.Count;
+                            keepCount = drive5_List[errorIndex].list.Count;
                         }
-                        if (errorIndex < drive6_List.Count && drive6_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive6_List.Count && drive6_List[errorIndex].list.Count < keepCount)
                         {
-                            num1 = drive6_List[errorIndex].list.Count;
+                            keepCount = drive6_List[errorIndex].list.Count;
                         }
-                        if (errorIndex < drive7_List.Count && drive7_List[errorIndex].list.Count < num1)
+                        if (errorIndex < drive7_List.Count && drive7_List[errorIndex].list.Count < keepCount)
                         {
-                            num1 = drive7_List[errorIndex].list.Count;
+                            keepCount = drive7_List[errorIndex].list.Count;
                         }
                     }
 
 
-                    RemoveSectionVideo(drive1_List.ElementAtOrDefault(errorIndex), num1);
-                    RemoveSectionVideo(drive2_List.ElementAtOrDefault(errorIndex), num1);
-                    RemoveSectionVideo(drive3_List.ElementAtOrDefault(errorIndex), num1);
-                    RemoveSectionVideo(drive4_List.ElementAtOrDefault(errorIndex), num1);
-                    RemoveSectionVideo(drive5_List.ElementAtOrDefault(errorIndex), num1);
-                    RemoveSectionVideo(drive6_List.ElementAtOrDefault(errorIndex), num1);
-                    RemoveSectionVideo(drive7_List.ElementAtOrDefault(errorIndex), num1);
+                    RemoveSectionVideo(drive1_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive2_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive3_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive4_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive5_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive6_List.ElementAtOrDefault(errorIndex), keepCount);
+                    RemoveSectionVideo(drive7_List.ElementAtOrDefault(errorIndex), keepCount);
                 }
             }
 
@@ -1900,15 +1898,15 @@ namespace Syrorix.Video
         /// 删除视频
         /// </summary>
         /// <param name="videoEntity"></param>
-        /// <param name="Num"></param>
-        private void RemoveSectionVideo(VideoEntity videoEntity, int Num)
+        /// <param name="keepCount"></param>
+        private void RemoveSectionVideo(VideoEntity videoEntity, int keepCount)
         {
-            int fileNum = videoEntity == null ? 0 : videoEntity.list.Count - Num;
-            if (fileNum > 0)
+            int removeCount = videoEntity == null ? 0 : videoEntity.list.Count - keepCount;
+            if (removeCount > 0)
             {
-                for (int i = 0; i < fileNum; i++)
+                for (int i = 0; i < removeCount; i++)
                 {
-                    videoEntity.list.RemoveAt(Num);
+                    videoEntity.list.RemoveAt(keepCount);
                 }
             }
         }
