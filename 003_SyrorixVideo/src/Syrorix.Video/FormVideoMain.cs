@@ -1002,8 +1002,7 @@ namespace Syrorix.Video
             dlg.Description = "请选择输出目录";
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                string str = dlg.SelectedPath;
-                textBoxOutPath.Text = str;
+                textBoxOutPath.Text = dlg.SelectedPath;
             }
         }
 
@@ -1011,7 +1010,7 @@ namespace Syrorix.Video
         {
             try
             {
-                bool isNewStitch = true;
+                bool isContinue = true;
                 if (!System.IO.Directory.Exists(textBoxOutPath.Text))
                 {
                     MessageBox.Show("全景输出位置不存在!请重新选择!", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1033,14 +1032,14 @@ namespace Syrorix.Video
                         setVideoOperate(true);
                         return;
                     }
-                    int max = 0;
-                    if (!int.TryParse(cmbBitRate.Text, out max) || max > 24000)
+                    int rate = 0;
+                    if (!int.TryParse(cmbBitRate.Text, out rate) || rate > 24000)
                     {
-                        MessageBox.Show(max > 24000 ? "码率最大不能超过24000" : "请输入码率", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(rate > 24000 ? "码率最大不能超过24000" : "请输入码率", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         setVideoOperate(true);
                         return;
                     }
-                    isNewStitch = false;
+                    isContinue = false;
                 }
 
                 if (comboboxTemplate.SelectedValue.ToString() != "" || TempInfo.tempList.Count == 0)
@@ -1056,13 +1055,13 @@ namespace Syrorix.Video
                     }
 
                     TempInfo.tempList.Clear();
-                    var real = new TempInfoEntity();
-                    real.TempPath = LocalTempPath;
-                    real.LocalTempPath = LocalTempPath;
-                    real.Frame = 1;
-                    real.TimePoint = "00:00:00";
+                    var entity = new TempInfoEntity();
+                    entity.TempPath = LocalTempPath;
+                    entity.LocalTempPath = LocalTempPath;
+                    entity.Frame = 1;
+                    entity.TimePoint = "00:00:00";
 
-                    TempInfo.tempList.Add(real);
+                    TempInfo.tempList.Add(entity);
                 }
                 else
                 {
@@ -1075,7 +1074,7 @@ namespace Syrorix.Video
                     }
                 }
 
-                if (!isNewStitch)
+                if (!isContinue)
                 {
                     SetRunRecord();
                 }
@@ -1102,7 +1101,7 @@ namespace Syrorix.Video
                     progressBarOut.Maximum = stitchOper.GetProMaxValue(trackBarEnd.Maximum, frameCount, isFill);
                 }
 
-                bool isTemp = false;
+                bool isCopy = false;
                 stitchOper.CreatePanoramaVideo(
                     textBoxOutPath.Text,
                     Convert.ToInt32(cmbResolution.SelectedValue),
@@ -1112,7 +1111,7 @@ namespace Syrorix.Video
                     trackBarStart.Value,
                     trackBarEnd.Value,
                     maxSyncFrame, minSyncFrame, frameCount,
-                    isFill, fillPath, fillProportion, isNewStitch, isTemp);
+                    isFill, fillPath, fillProportion, isContinue, isCopy);
             }
             catch (Exception ex)
             {

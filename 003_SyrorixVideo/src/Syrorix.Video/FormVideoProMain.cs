@@ -1110,8 +1110,7 @@ namespace Syrorix.Video
             openFileDialog.Description = "请选择输出目录";
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
-                string dir = openFileDialog.SelectedPath;
-                textBoxOutPath.Text = dir;
+                textBoxOutPath.Text = openFileDialog.SelectedPath;
             }
         }
 
@@ -1124,7 +1123,7 @@ namespace Syrorix.Video
         {
             try
             {
-                bool isRecord = true;
+                bool isContinue = true;
                 if (!Directory.Exists(textBoxOutPath.Text))
                 {
                     MessageBox.Show("全景输出位置不存在!请重新选择!", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1156,7 +1155,7 @@ namespace Syrorix.Video
                         return;
                     }
 
-                    isRecord = false;
+                    isContinue = false;
                 }
 
                 if (comboboxTemplate.SelectedValue.ToString() != "" || TempInfo.tempList.Count == 0)
@@ -1194,19 +1193,19 @@ namespace Syrorix.Video
 
                 }
 
-                if (!isRecord)
+                if (!isContinue)
                 {
                     SetRunRecord();
                 }
 
-                int endFrame = trackBarEnd.Value - maxSyncFrame;
+                int frameCount = trackBarEnd.Value - maxSyncFrame;
 
                 if (trackBarStart.Value > maxSyncFrame)
                 {
-                    endFrame = trackBarEnd.Value - trackBarStart.Value - (maxSyncFrame - minSyncFrame);
+                    frameCount = trackBarEnd.Value - trackBarStart.Value - (maxSyncFrame - minSyncFrame);
                 }
 
-                progressBarOut.Maximum = endFrame + Convert.ToInt32(endFrame * 0.1);
+                progressBarOut.Maximum = frameCount + Convert.ToInt32(frameCount * 0.1);
 
                 buttonStart.Text = "生成中...";
                 SystemSleep.DisableContinuous();
@@ -1219,12 +1218,12 @@ namespace Syrorix.Video
 
                 if (stitchType == StitchType.PANO2VR)
                 {
-                    progressBarOut.Maximum = stitchOper.GetProMaxValue(trackBarEnd.Maximum, endFrame, isFill);
+                    progressBarOut.Maximum = stitchOper.GetProMaxValue(trackBarEnd.Maximum, frameCount, isFill);
                 }
 
-                bool isProcess = false;
+                bool isCopy = false;
 
-                stitchOper.CreatePanoramaVideo(textBoxOutPath.Text, Convert.ToInt32(cmbResolution.SelectedValue), stitchType, (CodeType)cmbCode.SelectedIndex, Convert.ToInt32(cmbBitRate.Text), TempInfo.tempList, trackBarStart.Value, trackBarEnd.Value, maxSyncFrame, minSyncFrame, endFrame, isFill, fillPath, fillProportion, isRecord, isProcess);
+                stitchOper.CreatePanoramaVideo(textBoxOutPath.Text, Convert.ToInt32(cmbResolution.SelectedValue), stitchType, (CodeType)cmbCode.SelectedIndex, Convert.ToInt32(cmbBitRate.Text), TempInfo.tempList, trackBarStart.Value, trackBarEnd.Value, maxSyncFrame, minSyncFrame, frameCount, isFill, fillPath, fillProportion, isContinue, isCopy);
             }
             catch (Exception ex)
             {
