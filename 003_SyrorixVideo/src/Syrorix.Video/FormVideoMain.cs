@@ -468,9 +468,9 @@ namespace Syrorix.Video
                     int length = path.LastIndexOf('.') - idxS;
                     int frame = Convert.ToInt32(path.Substring(idxS, length));
 
-                    int frameCount = (frame / 30);
-                    TimeSpan timeSpan = new TimeSpan(0, 0, frameCount);
-                    string okStr = string.Format("{0}:{1}:{2}", timeSpan.Hours.ToString().PadLeft(2, '0'),
+                    int seconds = frame / 30;
+                    TimeSpan timeSpan = new TimeSpan(0, 0, seconds);
+                    string timePoint = string.Format("{0}:{1}:{2}", timeSpan.Hours.ToString().PadLeft(2, '0'),
                         timeSpan.Minutes.ToString().PadLeft(2, '0'), timeSpan.Seconds.ToString().PadLeft(2, '0'));
 
                     TempInfo.tempList.Add(new TempInfoEntity()
@@ -478,7 +478,7 @@ namespace Syrorix.Video
                         TempPath = path,
                         LocalTempPath = path,
                         Frame = frame,
-                        TimePoint = okStr
+                        TimePoint = timePoint
                     });
                 }
             }
@@ -2316,9 +2316,9 @@ namespace Syrorix.Video
                     TempInfo.tempList.Add(first);
                 }
             }
-            int frameCount = (frameIndex / 30);
-            TimeSpan timeSpan = new TimeSpan(0, 0, frameCount);
-            string okStr = string.Format("{0}:{1}:{2}", timeSpan.Hours.ToString().PadLeft(2, '0'),
+            int seconds = frameIndex / 30;
+            TimeSpan timeSpan = new TimeSpan(0, 0, seconds);
+            string timePoint = string.Format("{0}:{1}:{2}", timeSpan.Hours.ToString().PadLeft(2, '0'),
                 timeSpan.Minutes.ToString().PadLeft(2, '0'), timeSpan.Seconds.ToString().PadLeft(2, '0'));
 
             if (!System.IO.Directory.Exists(TempDirPath))
@@ -2335,7 +2335,7 @@ namespace Syrorix.Video
                     TempPath = path,
                     LocalTempPath = tempCopyPath,
                     Frame = frameIndex,
-                    TimePoint = okStr
+                    TimePoint = timePoint
                 });
             }
             else
@@ -2522,15 +2522,15 @@ namespace Syrorix.Video
         /// </summary>
         private string GetVideoTimeLength(int frameCount)
         {
-            string str = "00:00:00";
+            string timeLength = "00:00:00";
             if (frameCount > 0)
             {
-                int seconds = Convert.ToInt32(frameCount / 30);
+                int seconds = frameCount / 30;
                 TimeSpan timeSpan = new TimeSpan(0, 0, seconds);
-                str = timeSpan.Hours.ToString().PadLeft(2, '0') + ":" + timeSpan.Minutes.ToString().PadLeft(2, '0') + ":" + timeSpan.Seconds.ToString().PadLeft(2, '0');
+                timeLength = timeSpan.Hours.ToString().PadLeft(2, '0') + ":" + timeSpan.Minutes.ToString().PadLeft(2, '0') + ":" + timeSpan.Seconds.ToString().PadLeft(2, '0');
             }
 
-            return str;
+            return timeLength;
         }
         #endregion
     }

@@ -467,14 +467,14 @@ namespace Syrorix.Video
                 foreach (var file in files)
                 {
                     int subIndex = file.LastIndexOf('_') + 1;
-                    int lastIndex = file.LastIndexOf('.') - subIndex;
+                    int length = file.LastIndexOf('.') - subIndex;
 
-                    int frame = Convert.ToInt32(file.Substring(subIndex, lastIndex));
+                    int frame = Convert.ToInt32(file.Substring(subIndex, length));
                     int sec = frame / 30;
                     System.TimeSpan ts = new System.TimeSpan(0, 0, sec);
 
-                    string tempPath = string.Format("{0}:{1}:{2}", ts.Hours.ToString().PadLeft(2, '0'), ts.Minutes.ToString().PadLeft(2, '0'), ts.Seconds.ToString().PadLeft(2, '0'));
-                    TempInfo.tempList.Add(new TempInfoEntity() { TempPath = file, LocalTempPath = file, Frame = frame, TimePoint = tempPath });
+                    string timePoint = string.Format("{0}:{1}:{2}", ts.Hours.ToString().PadLeft(2, '0'), ts.Minutes.ToString().PadLeft(2, '0'), ts.Seconds.ToString().PadLeft(2, '0'));
+                    TempInfo.tempList.Add(new TempInfoEntity() { TempPath = file, LocalTempPath = file, Frame = frame, TimePoint = timePoint });
                 }
             }
             catch (Exception ex)
@@ -2581,22 +2581,22 @@ namespace Syrorix.Video
 
             int sec = frameIndex / 30;
             System.TimeSpan ts = new System.TimeSpan(0, 0, sec);
-            string tempPath = string.Format("{0}:{1}:{2}", ts.Hours.ToString().PadLeft(2, '0'), ts.Minutes.ToString().PadLeft(2, '0'), ts.Seconds.ToString().PadLeft(2, '0'));
+            string timePoint = string.Format("{0}:{1}:{2}", ts.Hours.ToString().PadLeft(2, '0'), ts.Minutes.ToString().PadLeft(2, '0'), ts.Seconds.ToString().PadLeft(2, '0'));
 
 
             if (!Directory.Exists(TempDirPath))
             {
                 Directory.CreateDirectory(TempDirPath);
             }
-            var targetpath1 = TempDirPath + "\\Project_" + frameIndex + ".pts";
-            File.Copy(copyPath, targetpath1, true);
+            var tempCopyPath = TempDirPath + "\\Project_" + frameIndex + ".pts";
+            File.Copy(copyPath, tempCopyPath, true);
 
 
             var tempInfoEntity = TempInfo.tempList.Where(l => l.Frame == frameIndex).FirstOrDefault();
 
             if (tempInfoEntity == null)
             {
-                TempInfo.tempList.Add(new TempInfoEntity() { TempPath = path, LocalTempPath = targetpath1, Frame = frameIndex, TimePoint = tempPath });
+                TempInfo.tempList.Add(new TempInfoEntity() { TempPath = path, LocalTempPath = tempCopyPath, Frame = frameIndex, TimePoint = timePoint });
             }
             else
             {
@@ -2794,14 +2794,14 @@ namespace Syrorix.Video
         /// <returns></returns>
         private string GetVideoTimeLength(int frameCount)
         {
-            string tempPath = "00:00:00";
+            string timeLength = "00:00:00";
             if (frameCount > 0)
             {
-                int sec = Convert.ToInt32(frameCount / 30);
+                int sec = frameCount / 30;
                 System.TimeSpan ts = new System.TimeSpan(0, 0, sec);
-                tempPath = ts.Hours.ToString().PadLeft(2, '0') + ":" + ts.Minutes.ToString().PadLeft(2, '0') + ":" + ts.Seconds.ToString().PadLeft(2, '0');
+                timeLength = ts.Hours.ToString().PadLeft(2, '0') + ":" + ts.Minutes.ToString().PadLeft(2, '0') + ":" + ts.Seconds.ToString().PadLeft(2, '0');
             }
-            return tempPath;
+            return timeLength;
         }
 
         private void buttonVideo7_Click(object sender, EventArgs e)
