@@ -308,9 +308,9 @@ namespace Syrorix.Video
                             fillProportion = Convert.ToDecimal(RunRecordIni.FillProportion);
                             isApplyAllVideo = RunRecordIni.IsApplyAllVideo == "1" ? true : false;
 
-                            var stitchType = RunRecordIni.CmbModel == "PTGUI" ? StitchType.PTGui : StitchType.Self;
-                            SetStitchType(out stitchType);
-                            stitchOper.SetStitchType(stitchType);
+                            var runStitchType = RunRecordIni.CmbModel == "PTGUI" ? StitchType.PTGui : StitchType.Self;
+                            SetStitchType(out runStitchType);
+                            stitchOper.SetStitchType(runStitchType);
 
                             if (SetVideoCount())
                             {
@@ -372,9 +372,9 @@ namespace Syrorix.Video
                 ClearTemplates();
 
                 stitchOper = new StitchVideoOperation(infoPath, frameCount);
-                var stichType = comboBoxModel.Text == "PTGUI" ? StitchType.PTGui : StitchType.Self;
-                SetStitchType(out stichType);
-                stitchOper.SetStitchType(stichType);
+                var stitchType = comboBoxModel.Text == "PTGUI" ? StitchType.PTGui : StitchType.Self;
+                SetStitchType(out stitchType);
+                stitchOper.SetStitchType(stitchType);
                 stitchOper.CompleteEvent += new Action(stitchOper_CompleteEvent);
                 stitchOper.SetFrameEvent += new Action<int, int>(stitchOper_SetFrameEvent);
                 stitchOper.VideoLoadedEvent += new Action(stitchOper_VideoLoadedEvent);
@@ -737,11 +737,11 @@ namespace Syrorix.Video
 
         private void BindCmdResolution(bool b = true)
         {
-            int[] arr;
+            int[] widths;
             int index = 0;
             if (b)
             {
-                arr = new int[] { 6000, 5000, 4000, 3000, 2000, 1000 };
+                widths = new int[] { 6000, 5000, 4000, 3000, 2000, 1000 };
                 if (cmbResolution.Items.Count > 4)
                 {
                     index = cmbResolution.SelectedIndex;
@@ -758,7 +758,7 @@ namespace Syrorix.Video
             }
             else
             {
-                arr = new int[] { 4000, 3000, 2000, 1000 };
+                widths = new int[] { 4000, 3000, 2000, 1000 };
                 if (cmbResolution.Items.Count > 4)
                 {
                     if (cmbResolution.SelectedIndex > 2)
@@ -782,11 +782,11 @@ namespace Syrorix.Video
             dt.Columns.Add(colId);
             dt.Columns.Add(colName);
 
-            foreach (int n in arr)
+            foreach (int width in widths)
             {
                 var row = dt.NewRow();
-                row[0] = n;
-                row[1] = string.Format("{0} X {1}", n, n / 2);
+                row[0] = width;
+                row[1] = string.Format("{0} X {1}", width, width / 2);
 
                 dt.Rows.Add(row);
             }
@@ -866,15 +866,15 @@ namespace Syrorix.Video
         private void RefreshVideo(Label lb, int videoIndex, int frame)
         {
             lb.Visible = true;
-            int pri = trackBarPreview.Value;
+            int previewIndex = trackBarPreview.Value;
 
-            int after = frame;
-            if (pri > maxSyncFrame)
+            int templateFrame = frame;
+            if (previewIndex > maxSyncFrame)
             {
-                after = pri + frame - minSyncFrame;
+                templateFrame = previewIndex + frame - minSyncFrame;
             }
 
-            stitchOper.SingleShowVideo(videoIndex, frame, after);
+            stitchOper.SingleShowVideo(videoIndex, frame, templateFrame);
 
             pictureBoxEffectChart.LoadingIco = true;
 
@@ -1764,7 +1764,7 @@ namespace Syrorix.Video
 
         private void buttonGo_Click(object sender, EventArgs e)
         {
-            if (ChechIndex())
+            if (CheckIndex())
             {
                 ClearTemplates();
                 int index = Convert.ToInt32(textBoxIndex.Text);
@@ -1774,7 +1774,7 @@ namespace Syrorix.Video
 
         private void buttonLast_Click(object sender, EventArgs e)
         {
-            if (ChechIndex())
+            if (CheckIndex())
             {
                 int index = Convert.ToInt32(textBoxIndex.Text);
                 if (index == 1)
@@ -1792,11 +1792,11 @@ namespace Syrorix.Video
 
         private void buttonNext_Click(object sender, EventArgs e)
         {
-            if (ChechIndex())
+            if (CheckIndex())
             {
                 int index = Convert.ToInt32(textBoxIndex.Text);
-                int allCou = Convert.ToInt32(labelAllCount.Text);
-                if (index == allCou)
+                int allCount = Convert.ToInt32(labelAllCount.Text);
+                if (index == allCount)
                 {
                     MessageBox.Show("已经是最后一段视频了！");
                 }
@@ -1809,7 +1809,7 @@ namespace Syrorix.Video
             }
         }
 
-        private bool ChechIndex()
+        private bool CheckIndex()
         {
             if (CommonOperation.IsNumber(textBoxIndex.Text))
             {
@@ -1817,8 +1817,8 @@ namespace Syrorix.Video
 
                 textBoxIndex.Text = Convert.ToInt32(textBoxIndex.Text).ToString();
 
-                int allCou = Convert.ToInt32(labelAllCount.Text);
-                if (index < 1 || index > allCou)
+                int allCount = Convert.ToInt32(labelAllCount.Text);
+                if (index < 1 || index > allCount)
                 {
                     MessageBox.Show("请输入正确的范围！");
                     return false;
@@ -1845,9 +1845,9 @@ namespace Syrorix.Video
         private void buttonEnd_Click_1(object sender, EventArgs e)
         {
             ClearTemplates();
-            int allPag = Convert.ToInt32(labelAllCount.Text);
-            textBoxIndex.Text = allPag.ToString();
-            GoVideo(allPag - 1);
+            int allCount = Convert.ToInt32(labelAllCount.Text);
+            textBoxIndex.Text = allCount.ToString();
+            GoVideo(allCount - 1);
         }
 
         private void buttonVideo_Click(object sender, EventArgs e)
@@ -2138,8 +2138,8 @@ namespace Syrorix.Video
                         int count = 0;
                         foreach (string s in outFile)
                         {
-                            string sst = s.Replace("\\", "\\\\");
-                            if (allVideoText.Contains(sst))
+                            string escapedPath = s.Replace("\\", "\\\\");
+                            if (allVideoText.Contains(escapedPath))
                             {
                                 frameCount = OpencvOperation.GetVideoFrameCount(s);
                                 count += Convert.ToInt32(frameCount);

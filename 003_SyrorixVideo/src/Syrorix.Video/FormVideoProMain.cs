@@ -186,7 +186,7 @@ namespace Syrorix.Video
                     RunProRecordIni.DelType = "";
                 }
 
-                int allCount = 0;
+                int frameCount = 0;
 
                 Control.CheckForIllegalCrossThreadCalls = false;
 
@@ -272,11 +272,11 @@ namespace Syrorix.Video
 
                             outpath = RunProRecordIni.OutPath + "\\PanoramaVideo\\Backup";
 
-                            allCount = GetStitchFrame(outpath);
+                            frameCount = GetStitchFrame(outpath);
 
                             Control.CheckForIllegalCrossThreadCalls = false;
 
-                            stitchOper = new StitchVideoProOperation(infoPath, allCount);
+                            stitchOper = new StitchVideoProOperation(infoPath, frameCount);
 
                             stitchOper.CompleteEvent += stitchOper_CompleteEvent;
                             stitchOper.SetFrameEvent += stitchOper_SetFrameEvent;
@@ -392,7 +392,7 @@ namespace Syrorix.Video
 
                 ClearTemplates();
 
-                stitchOper = new StitchVideoProOperation(infoPath, allCount);
+                stitchOper = new StitchVideoProOperation(infoPath, frameCount);
 
                 StitchType stitchType = comboBoxModel.Text == "PTGUI" ? StitchType.PTGUI : StitchType.CUDA;
                 SetStitchType(out stitchType);
@@ -774,11 +774,11 @@ namespace Syrorix.Video
 
         private void BindCmdResolution(bool isOnly = true)
         {
-            int[] count;
+            int[] widths;
             int index;
             if (isOnly)
             {
-                count = new int[] { 7680, 6000, 5000, 4000, 3000, 2000, 1000 };
+                widths = new int[] { 7680, 6000, 5000, 4000, 3000, 2000, 1000 };
 
                 if (cmbResolution.Items.Count > 4)
                 {
@@ -795,7 +795,7 @@ namespace Syrorix.Video
             }
             else
             {
-                count = new int[] { 4000, 3000, 2000, 1000 };
+                widths = new int[] { 4000, 3000, 2000, 1000 };
 
                 if (cmbResolution.Items.Count > 4)
                 {
@@ -821,11 +821,11 @@ namespace Syrorix.Video
             dtSource.Columns.Add(dc);
             dtSource.Columns.Add(dc2);
 
-            foreach (int str in count)
+            foreach (int width in widths)
             {
                 DataRow dr = dtSource.NewRow();
-                dr[0] = str;
-                dr[1] = string.Format("{0} X {1}", str, str / 2);
+                dr[0] = width;
+                dr[1] = string.Format("{0} X {1}", width, width / 2);
                 dtSource.Rows.Add(dr);
             }
 
@@ -924,12 +924,12 @@ namespace Syrorix.Video
         {
             lb.Visible = true;
             int previewIndex = trackBarPreview.Value;
-            int templeteFrame = frame;
+            int templateFrame = frame;
             if (previewIndex > maxSyncFrame)
             {
-                templeteFrame = previewIndex + frame - minSyncFrame;
+                templateFrame = previewIndex + frame - minSyncFrame;
             }
-            stitchOper.SingleShowVideo(videoIndex, frame, templeteFrame);
+            stitchOper.SingleShowVideo(videoIndex, frame, templateFrame);
             pictureBoxEffectChart.LoadingIco = true;
             if (frame > maxSyncFrame)
             {
@@ -1931,7 +1931,7 @@ namespace Syrorix.Video
         /// <param name="e"></param>
         private void buttonGo_Click(object sender, EventArgs e)
         {
-            if (ChechIndex())
+            if (CheckIndex())
             {
                 ClearTemplates();
                 int index = Convert.ToInt32(textBoxIndex.Text);
@@ -1946,7 +1946,7 @@ namespace Syrorix.Video
         /// <param name="e"></param>
         private void buttonLast_Click(object sender, EventArgs e)
         {
-            if (ChechIndex())
+            if (CheckIndex())
             {
                 int index = Convert.ToInt32(textBoxIndex.Text);
 
@@ -1970,12 +1970,12 @@ namespace Syrorix.Video
         /// <param name="e"></param>
         private void buttonNext_Click(object sender, EventArgs e)
         {
-            if (ChechIndex())
+            if (CheckIndex())
             {
                 int index = Convert.ToInt32(textBoxIndex.Text);
-                int value = Convert.ToInt32(labelAllCount.Text);
+                int allCount = Convert.ToInt32(labelAllCount.Text);
 
-                if (index == value)
+                if (index == allCount)
                 {
                     MessageBox.Show("已经是最后一段视频了！");
                 }
@@ -1992,16 +1992,16 @@ namespace Syrorix.Video
         /// 验证段数值
         /// </summary>
         /// <returns></returns>
-        private bool ChechIndex()
+        private bool CheckIndex()
         {
             if (CommonOperation.IsNumber(textBoxIndex.Text))
             {
                 int index = Convert.ToInt32(textBoxIndex.Text);
                 textBoxIndex.Text = Convert.ToInt32(textBoxIndex.Text).ToString();
 
-                int value = Convert.ToInt32(labelAllCount.Text);
+                int allCount = Convert.ToInt32(labelAllCount.Text);
 
-                if (index < 1 || (index > value))
+                if (index < 1 || (index > allCount))
                 {
                     MessageBox.Show("请输入正确的范围！");
                     return false;
@@ -2364,16 +2364,16 @@ namespace Syrorix.Video
             }
             else
             {
-                string backupPath = outPath + "\\videolist.txt";
-                if (File.Exists(backupPath))
+                string videoListPath = outPath + "\\videolist.txt";
+                if (File.Exists(videoListPath))
                 {
-                    string text = File.ReadAllText(backupPath);
+                    string allVideoText = File.ReadAllText(videoListPath);
 
                     int frame = 0;
                     foreach (var video in videos)
                     {
-                        string vv = video.Replace("\\", "\\\\");
-                        if (text.Contains(vv))
+                        string escapedPath = video.Replace("\\", "\\\\");
+                        if (allVideoText.Contains(escapedPath))
                         {
                             double count = OpencvOperation.GetVideoFrameCount(video);
                             frame += Convert.ToInt32(count);
@@ -2383,7 +2383,7 @@ namespace Syrorix.Video
                             File.Delete(video);
                         }
                     }
-                    File.Delete(backupPath);
+                    File.Delete(videoListPath);
                     return frame;
                 }
                 else
