@@ -1970,15 +1970,15 @@ namespace Syrorix.Video
 
             if (photoArrayPaths.Count == 6)
             {
-                ArrayList array = new ArrayList();
-                array.Add(photoArrayPaths[0]);
-                array.Add(photoArrayPaths[1]);
-                array.Add(photoArrayPaths[2]);
-                array.Add(photoArrayPaths[3]);
-                array.Add(photoArrayPaths[4]);
-                array.Add(photoArrayPaths[5]);
-                array.Add(infoPath);
-                DeleteOptionForm f = new DeleteOptionForm(array);
+                ArrayList pathArray = new ArrayList();
+                pathArray.Add(photoArrayPaths[0]);
+                pathArray.Add(photoArrayPaths[1]);
+                pathArray.Add(photoArrayPaths[2]);
+                pathArray.Add(photoArrayPaths[3]);
+                pathArray.Add(photoArrayPaths[4]);
+                pathArray.Add(photoArrayPaths[5]);
+                pathArray.Add(infoPath);
+                DeleteOptionForm f = new DeleteOptionForm(pathArray);
                 f.ShowDialog();
                 InitializationVideo();
             }

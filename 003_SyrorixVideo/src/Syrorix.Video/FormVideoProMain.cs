@@ -289,11 +289,11 @@ namespace Syrorix.Video
                             stitchOper.InitVideoInfoTimeOut += stitchOper_InitVideoInfoTimeOut;
                             stitchOper.StitchFillCompleteEvent += stitchOper_StitchFillCompleteEvent;
 
-                            string txtPath = infoPath + "\\CameraVersion.txt";
+                            string verPath = infoPath + "\\CameraVersion.txt";
 
-                            IList<string> ar = CommonOperation.GetInfoText(txtPath);
+                            IList<string> verArray = CommonOperation.GetInfoText(verPath);
 
-                            sn = ar[0];
+                            sn = verArray[0];
 
                             photoArrayPaths = new List<string>();
                             photoArrayPaths.Add(videoPath1);
@@ -1357,11 +1357,11 @@ namespace Syrorix.Video
 
                             if (driveArr != null && driveArr.Length > 0)
                             {
-                                foreach (DriveInfo str in driveArr)
+                                foreach (DriveInfo drive in driveArr)
                                 {
-                                    if (str.DriveType.ToString() == "Removable" || str.DriveType.ToString() == "CDRom")
+                                    if (drive.DriveType.ToString() == "Removable" || drive.DriveType.ToString() == "CDRom")
                                     {
-                                        string diskPath = str.Name;//str 是磁盘路径
+                                        string diskPath = drive.Name;//磁盘路径
                                         if (sdHashTable["sd1"] != null && CommonOperation.GetWifiMac(diskPath) == sdHashTable["sd1"].ToString())
                                         {
                                             if (videoPath1 == "")
@@ -1417,18 +1417,18 @@ namespace Syrorix.Video
                                             {
                                                 infoPath = diskPath + @"\";
 
-                                                string txtPath = diskPath + @"\CameraVersion.txt";
-                                                IList<string> ar = CommonOperation.GetInfoText(txtPath);
-                                                sn = ar[0];
+                                                string verPath = diskPath + @"\CameraVersion.txt";
+                                                IList<string> verArray = CommonOperation.GetInfoText(verPath);
+                                                sn = verArray[0];
 
                                                 sdHashTable = new Hashtable();
-                                                sdHashTable.Add("sd1", ar[1]);
-                                                sdHashTable.Add("sd2", ar[2]);
-                                                sdHashTable.Add("sd3", ar[3]);
-                                                sdHashTable.Add("sd4", ar[4]);
-                                                sdHashTable.Add("sd5", ar[5]);
-                                                sdHashTable.Add("sd6", ar[6]);
-                                                sdHashTable.Add("sd7", ar[7]);
+                                                sdHashTable.Add("sd1", verArray[1]);
+                                                sdHashTable.Add("sd2", verArray[2]);
+                                                sdHashTable.Add("sd3", verArray[3]);
+                                                sdHashTable.Add("sd4", verArray[4]);
+                                                sdHashTable.Add("sd5", verArray[5]);
+                                                sdHashTable.Add("sd6", verArray[6]);
+                                                sdHashTable.Add("sd7", verArray[7]);
                                             }
                                         }
                                     }
@@ -2046,10 +2046,10 @@ namespace Syrorix.Video
             {
                 infoPath = ccConnectionForm.infoPath;
 
-                string txtPath = infoPath + "\\CameraVersion.txt";
+                string verPath = infoPath + "\\CameraVersion.txt";
 
-                IList<string> ar = CommonOperation.GetInfoText(txtPath);
-                sn = ar[0];
+                IList<string> verArray = CommonOperation.GetInfoText(verPath);
+                sn = verArray[0];
 
                 photoArrayPaths = ccConnectionForm.photoArrayPaths;
 
@@ -2180,17 +2180,17 @@ namespace Syrorix.Video
 
             if (photoArrayPaths.Count == 7)
             {
-                ArrayList ar = new ArrayList();
-                ar.Add(photoArrayPaths[0]);
-                ar.Add(photoArrayPaths[1]);
-                ar.Add(photoArrayPaths[2]);
-                ar.Add(photoArrayPaths[3]);
-                ar.Add(photoArrayPaths[4]);
-                ar.Add(photoArrayPaths[5]);
-                ar.Add(photoArrayPaths[6]);
-                ar.Add(infoPath);
+                ArrayList pathArray = new ArrayList();
+                pathArray.Add(photoArrayPaths[0]);
+                pathArray.Add(photoArrayPaths[1]);
+                pathArray.Add(photoArrayPaths[2]);
+                pathArray.Add(photoArrayPaths[3]);
+                pathArray.Add(photoArrayPaths[4]);
+                pathArray.Add(photoArrayPaths[5]);
+                pathArray.Add(photoArrayPaths[6]);
+                pathArray.Add(infoPath);
 
-                DeleteOptionForm frm = new DeleteOptionForm(ar);
+                DeleteOptionForm frm = new DeleteOptionForm(pathArray);
                 frm.ShowDialog();
                 if (frm.isSave)
                 {
@@ -2650,11 +2650,11 @@ namespace Syrorix.Video
 
             if (driveArr != null && driveArr.Length > 0)
             {
-                foreach (DriveInfo str in driveArr)
+                foreach (DriveInfo drive in driveArr)
                 {
-                    if (str.DriveType.ToString() == "Removable" || str.DriveType.ToString() == "CDRom")
+                    if (drive.DriveType.ToString() == "Removable" || drive.DriveType.ToString() == "CDRom")
                     {
-                        string diskPath = str.Name;//str 是磁盘路径
+                        string diskPath = drive.Name;//磁盘路径
 
                         //寻找信息盘
                         if (File.Exists(diskPath + @"\CameraVersion.txt"))
@@ -2663,18 +2663,18 @@ namespace Syrorix.Video
                             {
                                 infoPath = diskPath + @"\";
 
-                                string txtPath = diskPath + @"\CameraVersion.txt";
-                                IList<string> ar = CommonOperation.GetInfoText(txtPath);
-                                sn = ar[0];
+                                string verPath = diskPath + @"\CameraVersion.txt";
+                                IList<string> verArray = CommonOperation.GetInfoText(verPath);
+                                sn = verArray[0];
 
                                 sdHashTable = new Hashtable();
-                                sdHashTable.Add("sd1", ar[1]);
-                                sdHashTable.Add("sd2", ar[2]);
-                                sdHashTable.Add("sd3", ar[3]);
-                                sdHashTable.Add("sd4", ar[4]);
-                                sdHashTable.Add("sd5", ar[5]);
-                                sdHashTable.Add("sd6", ar[6]);
-                                sdHashTable.Add("sd7", ar[7]);
+                                sdHashTable.Add("sd1", verArray[1]);
+                                sdHashTable.Add("sd2", verArray[2]);
+                                sdHashTable.Add("sd3", verArray[3]);
+                                sdHashTable.Add("sd4", verArray[4]);
+                                sdHashTable.Add("sd5", verArray[5]);
+                                sdHashTable.Add("sd6", verArray[6]);
+                                sdHashTable.Add("sd7", verArray[7]);
                             }
                             break;
                         }
@@ -2685,11 +2685,11 @@ namespace Syrorix.Video
             //获取其他盘数据
             if (driveArr != null && driveArr.Length > 0)
             {
-                foreach (DriveInfo str in driveArr)
+                foreach (DriveInfo drive in driveArr)
                 {
-                    if (str.DriveType.ToString() == "Removable" || str.DriveType.ToString() == "CDRom")
+                    if (drive.DriveType.ToString() == "Removable" || drive.DriveType.ToString() == "CDRom")
                     {
-                        string diskPath = str.Name;//str 是磁盘路径
+                        string diskPath = drive.Name;//磁盘路径
                         if (sdHashTable["sd1"] != null && CommonOperation.GetWifiMac(diskPath) == sdHashTable["sd1"].ToString())
                         {
                             if (videoPath1 == "")
