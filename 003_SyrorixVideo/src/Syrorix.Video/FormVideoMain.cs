@@ -2056,10 +2056,10 @@ namespace Syrorix.Video
             {
                 IList<PanoramaTemplate> list = new List<PanoramaTemplate>();
                 string path = infoPath + "\\VideoTemplate.txt";
-                IList<string> txtArray = CommonOperation.GetInfoText(path);
-                foreach (string str in txtArray)
+                IList<string> lines = CommonOperation.GetInfoText(path);
+                foreach (string line in lines)
                 {
-                    var strArr = str.Split(',');
+                    var strArr = line.Split(',');
                     PanoramaTemplate template = new PanoramaTemplate();
                     template.PanoramaTemplateId = Convert.ToInt64(strArr[0]);
                     template.PanoramaTemplateName = strArr[1];

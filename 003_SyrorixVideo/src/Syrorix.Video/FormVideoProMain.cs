@@ -2282,11 +2282,11 @@ namespace Syrorix.Video
 
                 string path = infoPath + "\\VideoTemplate.txt";
 
-                IList<string> plist = CommonOperation.GetInfoText(path);
+                IList<string> lines = CommonOperation.GetInfoText(path);
 
-                foreach (var list in plist)
+                foreach (var line in lines)
                 {
-                    string[] strs = list.Split(',');
+                    string[] strs = line.Split(',');
 
                     PanoramaTemplate model = new PanoramaTemplate();
 
