@@ -1949,11 +1949,11 @@ namespace Syrorix.Video
 
         private void buttonTemplate_Click(object sender, EventArgs e)
         {
-            OpenFileDialog o = new OpenFileDialog();
-            o.Filter = "PTGUI模板(*.pts)|*.pts";
-            if (o.ShowDialog() == DialogResult.OK)
+            OpenFileDialog fDialog = new OpenFileDialog();
+            fDialog.Filter = "PTGUI模板(*.pts)|*.pts";
+            if (fDialog.ShowDialog() == DialogResult.OK)
             {
-                TempPath = o.FileName;
+                TempPath = fDialog.FileName;
                 pictureBoxEffectChart.LoadingIco = true;
                 isEncrypt = false;
                 stitchOper.ShowStitchImage(TempPath, isEncrypt, false);
@@ -2177,8 +2177,8 @@ namespace Syrorix.Video
             if (!string.IsNullOrEmpty(LocalTempPath))
             {
                 string ptsPath = Application.StartupPath + "\\Temp\\Project2.pts";
-                FormTempAdjust from = new FormTempAdjust(LocalTempPath, ptsPath, StitchType.PTGui);
-                if (from.ShowDialog() == DialogResult.OK)
+                FormTempAdjust form = new FormTempAdjust(LocalTempPath, ptsPath, StitchType.PTGui);
+                if (form.ShowDialog() == DialogResult.OK)
                 {
                     TempPath = ptsPath;
                     isEncrypt = false;

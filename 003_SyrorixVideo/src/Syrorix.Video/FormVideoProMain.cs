@@ -2040,18 +2040,18 @@ namespace Syrorix.Video
 
         private void buttonVideo_Click(object sender, EventArgs e)
         {
-            ClientMainProForm ccConnectionForm = new ClientMainProForm();
-            ccConnectionForm.ShowDialog();
-            if (ccConnectionForm.isSave)
+            ClientMainProForm form = new ClientMainProForm();
+            form.ShowDialog();
+            if (form.isSave)
             {
-                infoPath = ccConnectionForm.infoPath;
+                infoPath = form.infoPath;
 
                 string verPath = infoPath + "\\CameraVersion.txt";
 
                 IList<string> verArray = CommonOperation.GetInfoText(verPath);
                 sn = verArray[0];
 
-                photoArrayPaths = ccConnectionForm.photoArrayPaths;
+                photoArrayPaths = form.photoArrayPaths;
 
                 if (setTemplate(true, 0))
                 {
