@@ -145,12 +145,12 @@ namespace Syrorix.Video
             SetEnabled(!chbAuto.Checked);
         }
 
-        private void SetEnabled(bool args)
+        private void SetEnabled(bool enabled)
         {
-            trBarHighlight.Enabled = args;
-            txbHighlight.Enabled = args;
-            trBarShadow.Enabled = args;
-            txbShadow.Enabled = args;
+            trBarHighlight.Enabled = enabled;
+            txbHighlight.Enabled = enabled;
+            trBarShadow.Enabled = enabled;
+            txbShadow.Enabled = enabled;
         }
 
         private void trBarShadow_Scroll(object sender, EventArgs e)

@@ -684,9 +684,9 @@ namespace Syrorix.Video
 
         private void stitchOper_VideoLoadedEvent()
         {
-            bool isSync = RunRecordIni.IsRun == "0" ? false : true;
+            bool isRun = RunRecordIni.IsRun == "0" ? false : true;
             lblEndTime.Text = GetVideoTimeLength(trackBarEnd.Value - maxSyncFrame);
-            stitchOper.ShowStitchImage(TempPath, isEncrypt, isSync);
+            stitchOper.ShowStitchImage(TempPath, isEncrypt, isRun);
         }
 
         private void stitchOper_SetFrameEvent(int index, int frameCount)
